@@ -1,0 +1,147 @@
+using UnityEngine;
+
+/// <summary>
+/// Two independent pulses, scale and widget alpha: each ramps out over its time, back over the same
+/// time, then snaps to the value captured in Awake.
+/// </summary>
+public class UIObject : MonoBehaviour
+{
+	private UIWidget nguiWidget;
+
+	private int fadeDir;
+
+	private float fadeAmount;
+
+	private float fadeTime;
+
+	private float fadeTimer;
+
+	private float startingAlpha;
+
+	private Transform transformOverride;
+
+	private Vector3 startingScale;
+
+	private int scaleDir;
+
+	private float scaleAmount;
+
+	private float scaleTime;
+
+	private float scaleTimer;
+
+	public virtual void Awake()
+	{
+		nguiWidget = GetComponent<UIWidget>();
+		transformOverride = GetComponent<Transform>();
+		startingScale = base.transform.localScale;
+		if (nguiWidget != null)
+		{
+			startingAlpha = nguiWidget.alpha;
+		}
+	}
+
+	public virtual void Update()
+	{
+		ScaleEffect();
+		FadeEffect();
+	}
+
+	public void SetFadeEffect(float _time, float _amount, UIWidget _widgetOverride = null)
+	{
+		if (nguiWidget == null && _widgetOverride == null)
+		{
+			return;
+		}
+		if ((bool)_widgetOverride)
+		{
+			nguiWidget = _widgetOverride;
+		}
+		fadeTime = _time;
+		fadeAmount = _amount;
+		fadeDir = 1;
+		fadeTimer = 0f;
+	}
+
+	private void FadeEffect()
+	{
+		if (nguiWidget == null || fadeDir == 0)
+		{
+			return;
+		}
+		switch (fadeDir)
+		{
+		case 1:
+			if (fadeTimer >= fadeTime)
+			{
+				nguiWidget.alpha = fadeAmount;
+				fadeDir = -1;
+				fadeTimer = 0f;
+			}
+			break;
+		case -1:
+			if (fadeTimer >= fadeTime)
+			{
+				nguiWidget.alpha = startingAlpha;
+				fadeDir = 0;
+				fadeTimer = 0f;
+			}
+			break;
+		}
+		fadeTimer += Time.deltaTime;
+		// Rising alpha starts from 0, not startingAlpha; the falling phase counts down from
+		// fadeAmount.
+		float num = ((fadeDir == -1) ? nguiWidget.alpha : 0f);
+		// The 0.01 floor gives visible progress on the very first frame.
+		float num2 = Mathf.Clamp(fadeTimer / fadeTime, 0.01f, 1f);
+		nguiWidget.alpha = num + fadeAmount * num2 * (float)fadeDir;
+	}
+
+	public void SetScaleEffect(float _time, float _amount, Transform _transformOverride = null)
+	{
+		scaleTime = _time;
+		scaleAmount = _amount;
+		if ((bool)_transformOverride)
+		{
+			transformOverride = _transformOverride;
+		}
+		scaleDir = 1;
+		scaleTimer = 0f;
+	}
+
+	private void ScaleEffect()
+	{
+		if (scaleDir == 0)
+		{
+			return;
+		}
+		switch (scaleDir)
+		{
+		case 1:
+			if (scaleTimer >= scaleTime)
+			{
+				transformOverride.localScale = new Vector3(startingScale.x * scaleAmount, startingScale.y * scaleAmount, startingScale.z * scaleAmount);
+				scaleDir = -1;
+				scaleTimer = 0f;
+			}
+			break;
+		case -1:
+			if (scaleTimer >= scaleTime)
+			{
+				transformOverride.localScale = new Vector3(startingScale.x, startingScale.y, startingScale.z);
+				scaleDir = 0;
+				scaleTimer = 0f;
+			}
+			break;
+		}
+		scaleTimer += Time.deltaTime;
+		// With startingScale 1 and amount 0.5, scale rises 1 to 1.5, then falls back to 1. The
+		// offset reads only the x component for all axes.
+		float num = ((scaleDir == -1) ? (startingScale.x * scaleAmount) : 0f);
+		float t = Mathf.Clamp(scaleTimer / scaleTime, 0.01f, 1f);
+		float num2 = startingScale.x + num + scaleAmount * t * (float)scaleDir;
+		float num3 = startingScale.y + num + scaleAmount * t * (float)scaleDir;
+		float num4 = startingScale.z + num + scaleAmount * t * (float)scaleDir;
+		transformOverride.localScale = new Vector3(num2, num3, num4);
+	}
+}
