@@ -99,7 +99,7 @@ public class Character : MonoBehaviour
 				case eAnimStates.Special:
 				// Smiths without a special, or any non-Normal game mode, fall back to a swing
 				// instead.
-				if(!smithyDef.hasSpecial || GameManager.Instance.CurGameMode != eGameModeType.Normal)
+				if(!smithyDef.hasSpecial || GameManager.Instance.CurGameMode != GameMode.Normal)
 				{
 					State = eAnimStates.Swing;
 					return;
@@ -171,7 +171,7 @@ public class Character : MonoBehaviour
 			break;
 			default:
 			// Idle states re-evaluate every frame so they follow the game state.
-			State = GameManager.Instance.CurGameState == eGameStateType.Active ? eAnimStates.IdleActive : eAnimStates.Idle;
+			State = GameManager.Instance.CurGameState == GameState.Active ? eAnimStates.IdleActive : eAnimStates.Idle;
 			break;
 		}
 		if(spriteHammer != null && spriteHammer.sprite != null)

@@ -77,7 +77,7 @@ public class CmpDailyTask : MonoBehaviour
         if (def.CanCollect)
         {
             DailyTaskData.Reward(index);
-            UIManager.Instance.SubScreens[(int)eSubscreen.DailyTasks].UpdateUI();
+            UIManager.Instance.SubScreens[(int)eSubscreen.DailyTask].UpdateUI();
             // def is cleared after rewarding, so Refresh draws the "Task Completed!" state.
             def = null;
             Refresh();

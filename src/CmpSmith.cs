@@ -47,7 +47,7 @@ public class CmpSmith : MonoBehaviour
                 // Recomputed after selecting, because SetSelected may already have marked this
                 // smith as seen.
                 smithySeen = (SaveManager.ActivePlayer.smithySeen[smith.id] == 0 && smith.GetLevel() > 0);
-                SoundManager.Instance.Play2DSound(eSFX.UI_MenuNeg, 1f, 1f, 0, false, 0f);
+                SoundManager.Instance.Play2DSound(eSFX.UI_MenuNeg, 1f, 1f, 0, 0, 0f);
             }
         }
     }

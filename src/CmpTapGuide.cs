@@ -110,7 +110,7 @@ public class CmpTapGuide : GameCmp
                 "Tap on this tab here and it'll bring you straight to the list of Achievements!",
                 "Each Achievement you complete can be redeemed for Gems! Make sure to check back often!"};
 
-                tabPosition = screenStart.buttonsMain[(int)eScreenStartButtons.Bonuses].transform.position;
+                tabPosition = screenStart.buttonsMain[(int)ScreenStart.eButtonsMain.Guide].transform.position;
                 startPosition = UIManager.Instance.UIRoot.transform.position;
                 finalPosition = tabPosition;
                 labelDesc.text = stepDescriptions[0];
@@ -125,7 +125,7 @@ public class CmpTapGuide : GameCmp
                 "Tapping this tab will open up the Bonus page.",
                 "Here it is Boss! All of your Bonuses in one handy place."};
 
-                tabPosition = screenStart.buttonsMain[(int)eScreenStartButtons.Bonuses].transform.position;
+                tabPosition = screenStart.buttonsMain[(int)ScreenStart.eButtonsMain.Guide].transform.position;
                 startPosition = UIManager.Instance.UIRoot.transform.position;
                 labelDesc.text = stepDescriptions[0];
                 finalPosition = tabPosition;
@@ -139,7 +139,7 @@ public class CmpTapGuide : GameCmp
                 {"Well now, would you look at that! You just collected your first New Smith!",
                 "There's a lot of New Smiths to be found, Boss! Gotta collect them all!"};
 
-                tabPosition = screenStart.buttonsMain[(int)eScreenStartButtons.Smiths].transform.position;
+                tabPosition = screenStart.buttonsMain[(int)ScreenStart.eButtonsMain.Smiths].transform.position;
                 startPosition = UIManager.Instance.UIRoot.transform.position;
                 labelDesc.text = stepDescriptions[0];
                 finalPosition = tabPosition;
@@ -150,7 +150,7 @@ public class CmpTapGuide : GameCmp
                 stepDescriptions = new string[]{"Tap this button here to view your collection of Relics, Boss!",
                 "You can upgrade and equip your Relics here! Here's the new Relic you just found!"};
 
-                tabPosition = screenStart.buttonsMain[(int)eScreenStartButtons.Relics].transform.position;
+                tabPosition = screenStart.buttonsMain[(int)ScreenStart.eButtonsMain.Relics].transform.position;
                 startPosition = UIManager.Instance.UIRoot.transform.position;
                 labelDesc.text = stepDescriptions[0];
                 finalPosition = tabPosition;
@@ -162,7 +162,7 @@ public class CmpTapGuide : GameCmp
                 stepDescriptions = new string[]{"Tap this button here to view your Daily Tasks, Boss!",
                 "Every day you will receive three new tasks, be sure to come back to collect your reward!"};
 
-                tabPosition = screenStart.buttonsMain[(int)eScreenStartButtons.DailyTask].transform.position;
+                tabPosition = screenStart.buttonsMain[(int)ScreenStart.eButtonsMain.Daily].transform.position;
                 startPosition = UIManager.Instance.UIRoot.transform.position;
                 labelDesc.text = stepDescriptions[0];
                 finalPosition = tabPosition;
@@ -176,7 +176,7 @@ public class CmpTapGuide : GameCmp
                 "This is where you can convert the gems you have into gold, or buy chests and boosts!",
                 "Here Boss, the first chest is on the house!"};
 
-                tabPosition = screenStart.buttonsMain[(int)eScreenStartButtons.Shop].transform.position;
+                tabPosition = screenStart.buttonsMain[(int)ScreenStart.eButtonsMain.Shop].transform.position;
                 startPosition = UIManager.Instance.UIRoot.transform.position;
                 labelDesc.text = stepDescriptions[0];
                 finalPosition = tabPosition;
@@ -295,12 +295,12 @@ public class CmpTapGuide : GameCmp
             labelDesc.alpha = 0f;
             spriteBubble.alpha = 0f;
             spriteBubble.SetDimensions(10, 38);
-            SoundManager.Instance.Play2DSound(eSFX.Swoosh, 0.75f, 1f, 0f, false, 0f);
+            SoundManager.Instance.Play2DSound(eSFX.Swoosh, 0.75f, 1f, 0f, 0, 0f);
             yield return StartCoroutine(TinyUtils.MoveInWorld(squireT, squireHiddenPos, UIManager.Instance.UIRoot.transform.position, 0.25f, AnimCurves.Instance.animCurves[0]));
         }
         else if (dir == -1)
         {
-            SoundManager.Instance.Play2DSound(eSFX.Swoosh, 0.75f, 1f, 0f, false, 0f);
+            SoundManager.Instance.Play2DSound(eSFX.Swoosh, 0.75f, 1f, 0f, 0, 0f);
             yield return StartCoroutine(TinyUtils.MoveInWorld(squireT, UIManager.Instance.UIRoot.transform.position, squireHiddenPos, 0.25f, AnimCurves.Instance.animCurves[0]));
         }
     }
@@ -405,7 +405,7 @@ public class CmpTapGuide : GameCmp
                     spriteBubble.SetDimensions(10, 38);
 
                     //Squire In
-                    SoundManager.Instance.Play2DSound(eSFX.Swoosh, 0.75f, 1f, 0f, false, 0f);
+                    SoundManager.Instance.Play2DSound(eSFX.Swoosh, 0.75f, 1f, 0f, 0, 0f);
                     
                     //Move Squire From The Top
                     squireHiddenPos = new Vector3(squireHiddenPos.x, UIManager.minY + 0.5f);

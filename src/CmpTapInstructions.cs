@@ -67,8 +67,8 @@ public class CmpTapInstructions : GameCmp
         StartCoroutine( TinyUtils.IncrementNumber(1.0f, 0.0f, 
                         (x) => GameManager.Instance.timeMultiple = x, 1.0f));
 
-        StartCoroutine( TinyUtils.Move(this.containerTop.transform, new Vector3(0.0f, 300.0f, 0.0f), new Vector3(0.0f, 0.0f, 0.0f), 0.25f, AnimCurves.Instance.animCurves[(int)eCurves.ExpoOut], false, 0.0f));
-        StartCoroutine( TinyUtils.Fade(this.spriteBG, 0.0f, 0.75f, 0.5f, AnimCurves.Instance.animCurves[(int)eCurves.ExpoOut], false, 0.0f));
+        StartCoroutine( TinyUtils.Move(this.containerTop.transform, new Vector3(0.0f, 300.0f, 0.0f), new Vector3(0.0f, 0.0f, 0.0f), 0.25f, AnimCurves.Instance.animCurves[(int)eAnimCurves.ExpoOut], false, 0.0f));
+        StartCoroutine( TinyUtils.Fade(this.spriteBG, 0.0f, 0.75f, 0.5f, AnimCurves.Instance.animCurves[(int)eAnimCurves.ExpoOut], false, 0.0f));
 
         yield return new WaitForSeconds(0.1f);
 
@@ -80,7 +80,7 @@ public class CmpTapInstructions : GameCmp
 
         yield return new WaitForSeconds(0.15f);
         // The bottom panel slides in with a one second delay, after the tap hints appear.
-        StartCoroutine(TinyUtils.Move(this.containerBottom.transform, new Vector3(0.0f, -300.0f, 0.0f), new Vector3(0.0f, 0.0f, 0.0f), 0.25f, AnimCurves.Instance.animCurves[(int)eCurves.ExpoOut], false, 1.0f));
+        StartCoroutine(TinyUtils.Move(this.containerBottom.transform, new Vector3(0.0f, -300.0f, 0.0f), new Vector3(0.0f, 0.0f, 0.0f), 0.25f, AnimCurves.Instance.animCurves[(int)eAnimCurves.ExpoOut], false, 1.0f));
 
 
         // Waits here until the player has tapped six times today; taps made before the overlay
@@ -92,10 +92,10 @@ public class CmpTapInstructions : GameCmp
 
         // Restores normal game speed while the panels slide back out.
         StartCoroutine( TinyUtils.IncrementNumber(0.0f, 1.0f,   (x) => GameManager.Instance.timeMultiple = x, 1.0f));
-        StartCoroutine( TinyUtils.Fade(this.spriteBG, 0.75f, 0.0f, 0.25f, AnimCurves.Instance.animCurves[(int)eCurves.ExpoOut], false, 0.0f));
+        StartCoroutine( TinyUtils.Fade(this.spriteBG, 0.75f, 0.0f, 0.25f, AnimCurves.Instance.animCurves[(int)eAnimCurves.ExpoOut], false, 0.0f));
 
-        StartCoroutine( TinyUtils.Move(this.containerTop.transform, new Vector3(0.0f, 0.0f, 0.0f), new Vector3(0.0f, 300.0f, 0.0f), 0.25f, AnimCurves.Instance.animCurves[(int)eCurves.ExpoOut], false, 0.0f));
-        StartCoroutine(TinyUtils.Move(this.containerBottom.transform, new Vector3(0.0f, 0.0f, 0.0f), new Vector3(0.0f, -300.0f, 0.0f), 0.25f, AnimCurves.Instance.animCurves[(int)eCurves.ExpoOut], false, 0.0f));
+        StartCoroutine( TinyUtils.Move(this.containerTop.transform, new Vector3(0.0f, 0.0f, 0.0f), new Vector3(0.0f, 300.0f, 0.0f), 0.25f, AnimCurves.Instance.animCurves[(int)eAnimCurves.ExpoOut], false, 0.0f));
+        StartCoroutine(TinyUtils.Move(this.containerBottom.transform, new Vector3(0.0f, 0.0f, 0.0f), new Vector3(0.0f, -300.0f, 0.0f), 0.25f, AnimCurves.Instance.animCurves[(int)eAnimCurves.ExpoOut], false, 0.0f));
         spriteTaps[0].gameObject.SetActive(true);
         spriteTaps[1].gameObject.SetActive(true);
         // Gives the exit animations, which take 0.25 s, time to finish before the popup closes.

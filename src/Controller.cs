@@ -76,7 +76,7 @@ public class Controller : MonoBehaviour
 
     public void Tick()
 	{
-        if(GameManager.Instance.CurGameState == eGameState.InGame && !GameManager.Instance.IsStunned && GameManager.Instance.timeLeft > 0)
+        if(GameManager.Instance.CurGameState == GameState.Active && !GameManager.Instance.IsStunned && GameManager.Instance.timeLeft > 0)
 		{
             CheckInput();
 
@@ -150,7 +150,7 @@ public class Controller : MonoBehaviour
                 {
                     // The Special state set here is read later in HitCheck to skip Hit and the
                     // swing fx.
-                    Characters[0].State = TinyUtils.RollChance(GameManager.Instance.GetAttribValue(eAttributes.SmithSpecialChance), SmithyDefs[0].specialChance) ? eAnimStates.Special : eAnimStates.Attacking;
+                    Characters[0].State = TinyUtils.RollChance(GameManager.Instance.GetAttribValue(eAttributes.SmithSpecialChance), SmithyDefs[0].specialChance) ? eAnimStates.Special : eAnimStates.Swing;
                     HitCheck(InputType.Left);
 				}
 	        }
@@ -159,7 +159,7 @@ public class Controller : MonoBehaviour
 	        {
                 if(Input.GetTouch(0).position.x >= Screen.width / 2) 
 		        {
-                    Characters[1].State = TinyUtils.RollChance(GameManager.Instance.GetAttribValue(eAttributes.SmithSpecialChance), SmithyDefs[1].specialChance) ? eAnimStates.Special : eAnimStates.Attacking;
+                    Characters[1].State = TinyUtils.RollChance(GameManager.Instance.GetAttribValue(eAttributes.SmithSpecialChance), SmithyDefs[1].specialChance) ? eAnimStates.Special : eAnimStates.Swing;
                     HitCheck(InputType.Right);
 		        }
 	        }
@@ -180,7 +180,7 @@ public class Controller : MonoBehaviour
 	        {
                 if (Input.GetKey(KeyCode.A) || Input.GetKey(KeyCode.LeftArrow))
 		        {
-                    Characters[0].State = TinyUtils.RollChance(GameManager.Instance.GetAttribValue(eAttributes.SmithSpecialChance), SmithyDefs[0].specialChance) ? eAnimStates.Special : eAnimStates.Attacking;
+                    Characters[0].State = TinyUtils.RollChance(GameManager.Instance.GetAttribValue(eAttributes.SmithSpecialChance), SmithyDefs[0].specialChance) ? eAnimStates.Special : eAnimStates.Swing;
                     HitCheck(InputType.Left);
 		        }
 	        }
@@ -189,7 +189,7 @@ public class Controller : MonoBehaviour
 	        {
                 if (Input.GetKey(KeyCode.D) || Input.GetKey(KeyCode.RightArrow))
 		        {
-                    Characters[1].State = TinyUtils.RollChance(GameManager.Instance.GetAttribValue(eAttributes.SmithSpecialChance), SmithyDefs[1].specialChance) ? eAnimStates.Special : eAnimStates.Attacking;
+                    Characters[1].State = TinyUtils.RollChance(GameManager.Instance.GetAttribValue(eAttributes.SmithSpecialChance), SmithyDefs[1].specialChance) ? eAnimStates.Special : eAnimStates.Swing;
                     HitCheck(InputType.Right);
 		        }
 	        }
@@ -608,7 +608,7 @@ public class Controller : MonoBehaviour
         }
 
         //effects
-        eSFX sfx = isCritical ? eSFX.Human3_Hit : eSFX.CoinOnHit;
+        eSFX sfx = isCritical ? eSFX.HammerHitCritical : eSFX.CoinOnHit;
         // Non-crit shake reuses inputThreshold (0.1) for both magnitude and x.
         float shakeX = isCritical ? 0.5f : inputThreshold;
         float shakeMag = isCritical ? 0.13f : inputThreshold;
@@ -678,7 +678,7 @@ public class Controller : MonoBehaviour
                 }
 
                 //fx burst
-                eFX rarityFX = (int)curBuildPattern.rarity < (int)eRarity.Rare ? eFX.RarityCommon : eFX.RarityHigh;
+                eFX rarityFX = (int)curBuildPattern.rarity < (int)eRarity.Rare ? eFX.ItemMade : eFX.ItemMadeRare;
                 GameManager.Instance.CreateFX(rarityFX);
                 GameManager.Instance.CreateFX(eFX.Gear);
 
@@ -737,7 +737,7 @@ public class Controller : MonoBehaviour
 
                 // The relic ingot countdown only runs after the relic ingot event has been seen.
                 // SetNewPattern spawns one when it reaches zero.
-                if(SaveManager.ActivePlayer.eventsSeen[(int)eEvents.RelicIngot] != 0)
+                if(SaveManager.ActivePlayer.eventsSeen[(int)eEvents.RelicIngotUnlock] != 0)
                 SaveManager.ActivePlayer.relicIngotTicker--;
 
                 // Starts the short pause, which Tick counts down before calling SetNewPattern.
@@ -805,7 +805,7 @@ public class Controller : MonoBehaviour
             }
             else if (curBuildPattern.subType == eSubTypes.Chest)
             {
-                eFX chestFX = (int)curBuildPattern.rarity < (int)eRarity.Rare ? eFX.ChestAppearCommon : eFX.ChestAppearHigh;
+                eFX chestFX = (int)curBuildPattern.rarity < (int)eRarity.Rare ? eFX.ChestAppear : eFX.ChestAppearRare;
                 GameManager.Instance.CreateFX(chestFX);
                 GameManager.Instance.CreateChest(curBuildPattern);
             }
@@ -844,7 +844,7 @@ public class Controller : MonoBehaviour
 
         // Until more than 3 chests have been opened, every chest is forced to Special0, overriding
         // the roll and the upgrade.
-        chestPatternID = (SaveManager.ActivePlayer.stats[(int)eStats.TotalChestsOpened] <= 3) ? (int)eItems.Special0 : chestPatternID;
+        chestPatternID = (SaveManager.ActivePlayer.stats[(int)eStats.ChestsFound] <= 3) ? (int)eItems.Special0 : chestPatternID;
 
         return chestPatternID;
     }

@@ -223,12 +223,19 @@ public enum eAttributes {
     ReducedStunTimeinForge,
     IncreaseMerchantGold,
     CritAutoCompleteChance,
+    ReduceHitCost,
+    ReduceStunTime,
+    PowerPerSecond,
+    BonusSmithRollChance,
+    BonusSmithRollChanceRare,
+    BonusLegendaryChance,
 
 	COUNT
 }
-public enum BonusType {
+public enum eBonusType {
 	Smith,
-	Prestige
+	Prestige,
+	Additive
 }
 public enum eBoostTypes
 {
@@ -846,5 +853,156 @@ public enum eAdType
 {
     Interstitial,
     Video
+}
+#endregion
+
+#region Missing game enums
+
+/// <summary>
+/// Values equal the UIManager.SubScreens slots; None follows COUNT, as in eScreens and ePopups.
+/// </summary>
+public enum eSubscreen
+{
+	Smiths,
+	Upgrade,
+	Forge,
+	GameOver,
+	ForgeOver,
+	OutOfFuel,
+	AwardSmith,
+	Relics,
+	Shop,
+	Options,
+	MusicFound,
+	VideoAdOffer,
+	GuideBook,
+	Prestige,
+	Rate,
+	BlueprintsFound,
+	Cheats,
+	DailyTask,
+	Starter,
+	Franchise,
+	PrivateJet,
+	COUNT,
+	None
+}
+public enum eStoreItemTypes
+{
+	Gems,
+	ConvertToGold,
+	ConvertToIron,
+	WatchAdForGold,
+	Boost,
+	BlueprintCrate,
+	SquireChest,
+	KingChest,
+	StarterPackage,
+	Franchise
+}
+/// <summary>
+/// Names are lower-cased into sprite paths; the order is the sort order of the pattern lists.
+/// </summary>
+public enum eSubTypes
+{
+	Weapon,
+	Armor,
+	Accessory,
+	Item,
+	Chest,
+	RelicIngot
+}
+public enum eUnlockType
+{
+	Normal,
+	Buy,
+	Facebook,
+	Twitter,
+	DownloadDashQuest,
+	DownloadTurretGuy,
+	DownloadHappyCube
+}
+public enum eVideoOfferType
+{
+	BonusGold,
+	BonusIron,
+	BonusGems
+}
+/// <summary>
+/// BuildPatterns ids of the chests. They must stay consecutive: ChooseChest upgrades a chest by
+/// adding 1 to its id.
+/// </summary>
+public enum eItems
+{
+	Special0 = 11,
+	Special1,
+	Special2,
+	Chest_Epic,
+	Chest_Mythic,
+	Chest_Legendary
+}
+/// <summary>
+/// BuildPatterns ids. SimpleKey is the first blueprint a player finds and the fallback pattern:
+/// 127 "Pewter Ring", the first common pattern that has a blueprint.
+/// </summary>
+public enum ePatterns
+{
+	SimpleKey = 127,
+	Chest_Weapon_Forge_RelicIngot = 171
+}
+/// <summary>
+/// RelicData ids. Weapon_Rack is 29, the Ninja assistant relic: its "hearts" show when a Ninja
+/// smith works beside it (the NinjaLove secret).
+/// </summary>
+public enum eRelicIDs
+{
+	Weapon_Rack = 29,
+	DefaultBackground = 35
+}
+/// <summary>
+/// Locked is 0, the value of a new save.
+/// </summary>
+public enum eLockStatus
+{
+	Locked,
+	UnlockedAndSeen
+}
+public enum eKeyStatus
+{
+	NotCollected,
+	Collected
+}
+/// <summary>
+/// Indices into C.UIColors.
+/// </summary>
+public enum eUIColors
+{
+	textColor0,
+	textColor1,
+	textColor2,
+	textColor3,
+	textColor4,
+	textColor5,
+	Button,
+	Orange,
+	Header,
+	COUNT
+}
+/// <summary>
+/// Indices into AnimCurves.animCurves; the other slots are used by number.
+/// </summary>
+public enum eAnimCurves
+{
+	ExpoOut = 0,
+	CurveLinear = 3,
+	CurveSqrt = 6
+}
+/// <summary>
+/// SFX must stay 0: ScreenStart passes (int)eAudioMixers.SFX in Play2DSound's repeatCount place,
+/// so the sound plays once.
+/// </summary>
+public enum eAudioMixers
+{
+	SFX
 }
 #endregion

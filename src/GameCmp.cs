@@ -29,7 +29,7 @@ public class GameCmp : MonoBehaviour
         gameObject.SetActive(false);
         // Alerts are re-checked only when closing leaves the home screen with no sub screen or
         // popup open.
-        if (UIManager.Instance.activeSubscreen == eSubscreen.None && UIManager.Instance.activePopup == ePopups.None && UIManager.Instance.activeScreen == eScreen.Home)
+        if (UIManager.Instance.activeSubscreen == eSubscreen.None && UIManager.Instance.activePopup == ePopups.None && UIManager.Instance.activeScreen == eScreens.Start)
             GameManager.Instance.CheckAlert();
     }
 }

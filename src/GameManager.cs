@@ -27,7 +27,7 @@ public class GameManager : MonoBehaviour
     //Initalized.
     public static GameManager Instance;
     [NonSerialized]
-    public float[] attribs = new float[56];
+    public float[] attribs = new float[(int)eAttributes.COUNT];
     [NonSerialized]
     public int[] buildList = new int[BuildPatterns.Data.Length];
     [NonSerialized]
@@ -45,13 +45,13 @@ public class GameManager : MonoBehaviour
     [NonSerialized]
     public List<StatusEffect> statusEffects = new List<StatusEffect>();
     [NonSerialized]
-    public float[] dailyStats = new float[(int)eResources.Count];
+    public float[] dailyStats = new float[(int)eResources.COUNT];
     [NonSerialized]
-    public Transform[] Backgrounds = new Transform[(int)eBackgrounds.Count];
+    public Transform[] Backgrounds = new Transform[(int)eBackgrounds.COUNT];
     [NonSerialized]
     public GameObject[] SmitheryBGs = new GameObject[5];
     [NonSerialized]
-    public GameObject[] EnvKeyItems = new GameObject[(int)eKeyItems.Count];
+    public GameObject[] EnvKeyItems = new GameObject[(int)eKeyItems.COUNT];
     [NonSerialized]
     public GameStatus GameStatus = GameStatus.None; //Login, Purchase, Adpod etc. to track whats happening with Application.
     [NonSerialized]
@@ -350,7 +350,7 @@ public class GameManager : MonoBehaviour
             if (string.IsNullOrEmpty(def.bundleID))
                 continue;
 
-            if ((def.category == eStoreItemCategory.Regular || def.category == eStoreItemCategory.Special))
+            if ((def.category == eStoreItemCategory.IAP || def.category == eStoreItemCategory.Special))
             {
                 if (def.consumable)
                     consumableIds.Add(def.bundleID);
@@ -463,7 +463,7 @@ public class GameManager : MonoBehaviour
 
         if (waitingToStart || CurGameState == GameState.Inactive)
         {
-            if (UIManager.Instance.activePopup == ePopups.None && !UIManager.Instance.Cmps[(int)eGameCmps.Warning].isActiveAndEnabled)
+            if (UIManager.Instance.activePopup == ePopups.None && !UIManager.Instance.Cmps[(int)eGameCmps.TapInstructions].isActiveAndEnabled)
             {
                 idleTimer += Time.deltaTime;
 
@@ -536,7 +536,7 @@ public class GameManager : MonoBehaviour
                         }
 
                         //Give resources.
-                        if (UpgradeData.GetDefByID((int)eUpgradeIDs.IronMethod).GetLevel() > 0)
+                        if (UpgradeData.GetDefByID((int)eUpgrades.IronMethod).GetLevel() > 0)
                         {
                             SaveManager.ActivePlayer.IronTicker = Mathf.Clamp(SaveManager.ActivePlayer.IronTicker - Time.deltaTime * timeMultiple, 0, SaveManager.ActivePlayer.IronTicker);
 
@@ -865,7 +865,7 @@ public class GameManager : MonoBehaviour
         if (Input.GetKeyDown(KeyCode.Alpha2))
         {
             Debug.Log(GetAttribValue(eAttributes.MaxTemperature));
-            Debug.Log("Up: " + SaveManager.ActivePlayer.upgradeLevels[(int)eUpgradeIDs.Radiators]);
+            Debug.Log("Up: " + SaveManager.ActivePlayer.upgradeLevels[(int)eUpgrades.Radiators]);
             SetTimeLeft(10);
         }
 
@@ -957,9 +957,9 @@ public class GameManager : MonoBehaviour
         {
             waitingToStart = true;
             UIManager.Instance.SetPopup(ePopups.Anniversary, new object[] { 11 }, false);                  //Give away one time boosts
-            ModifyBoosts(BoostData.Data[(int)eBoostTypes.DoubleTemperature], false, 1);
-            ModifyBoosts(BoostData.Data[(int)eBoostTypes.BigHits], false, 1);
-            ModifyBoosts(BoostData.Data[(int)eBoostTypes.FastBuild], false, 1);
+            ModifyBoosts(BoostData.Data[(int)eBoostTypes.TemperatureBoost], false, 1);
+            ModifyBoosts(BoostData.Data[(int)eBoostTypes.DoublePower], false, 1);
+            ModifyBoosts(BoostData.Data[(int)eBoostTypes.ExtraTime], false, 1);
             while (UIManager.Instance.activePopup != ePopups.None)
             {
                 yield return null;
@@ -1037,7 +1037,7 @@ public class GameManager : MonoBehaviour
                     ModifyBoosts(curBoosts[i], false, -1);
                     ServerManager.ReportMetric(eMetrics.BoostUsed, curBoosts[i].id);
 
-                    if (curBoosts[i].boostType == BoostType.Combo)
+                    if (curBoosts[i].boostType == eBoostTypes.Streak)
                         SaveManager.ActivePlayer.CurStreak += (int)curBoosts[i].value;
                 }
 
@@ -1081,7 +1081,7 @@ public class GameManager : MonoBehaviour
             if (SaveManager.ActivePlayer.activeSmiths[0] == (int)eSmithIDs.Ninja || SaveManager.ActivePlayer.activeSmiths[1] == (int)eSmithIDs.Ninja)
             {
                 SaveManager.ActivePlayer.CheckSecret(eSecrets.NinjaLove);
-                if (EnvRelics[(int)eRelicSlots.WeaponRack].relicComponents.TryGetValue("hearts", out Transform hearts))
+                if (EnvRelics[(int)eRelicSlots.Assistant].relicComponents.TryGetValue("hearts", out Transform hearts))
                     hearts.gameObject.SetActive(true);
             }
         }
@@ -1109,7 +1109,7 @@ public class GameManager : MonoBehaviour
         isGameOver = false;
         playedWarning = false;
         buildList = new int[BuildPatterns.Data.Length];
-        dailyStats = new float[(int)eResources.Count];
+        dailyStats = new float[(int)eResources.COUNT];
         endOfDayTimer = endOfDayBuffer;
         waitingToStart = false;
         SaveManager.ActivePlayer.CurStreak = 0;
@@ -1229,7 +1229,7 @@ public class GameManager : MonoBehaviour
             {
                 if (SaveManager.ActivePlayer.activeSmiths[0] == (int)eSmithIDs.Ninja || SaveManager.ActivePlayer.activeSmiths[1] == (int)eSmithIDs.Ninja)
                 {
-                    if (EnvRelics[(int)eRelicSlots.WeaponRack].relicComponents.TryGetValue("hearts", out Transform hearts))
+                    if (EnvRelics[(int)eRelicSlots.Assistant].relicComponents.TryGetValue("hearts", out Transform hearts))
                         hearts.gameObject.SetActive(false);
                 }
             }
@@ -1329,8 +1329,8 @@ public class GameManager : MonoBehaviour
             reducedStunTime = Instance.GetAttribValue(eAttributes.ReducedStunTimeinForge);
 
         stunTimer = Mathf.Max(GetAttribValue(eAttributes.StunTime) - reducedStunTime, 0.1f);
-        Controller.Characters[0].State = hitType == InputType.Left ? eAnimStates.PlayAnimStunLeft : eAnimStates.PlayAnimStunRight;
-        Controller.Characters[1].State = hitType == InputType.Right ? eAnimStates.PlayAnimStunLeft : eAnimStates.PlayAnimStunRight;
+        Controller.Characters[0].State = hitType == InputType.Left ? eAnimStates.Sorry : eAnimStates.Angry;
+        Controller.Characters[1].State = hitType == InputType.Right ? eAnimStates.Sorry : eAnimStates.Angry;
 
         //Play sound:
         SoundManager.Instance.Play2DSound(eSFX.MissHit);
@@ -1666,7 +1666,7 @@ public class GameManager : MonoBehaviour
     {
         statusEffects.Add(effect);
 
-        if (effect.condition != eStatusEffectCondition.STREAK)
+        if (effect.condition != eStatusEffectCondition.Streak)
         {
             Controller.Characters[0].Buffed = true;
             Controller.Characters[1].Buffed = true;
@@ -1690,7 +1690,7 @@ public class GameManager : MonoBehaviour
             }
         }
 
-        if (count > 0 && _condition == eStatusEffectCondition.STREAK)
+        if (count > 0 && _condition == eStatusEffectCondition.Streak)
             UIManager.Instance.SetCmp(eGameCmps.TextNotif, new object[] { "STREAK BONUSES REMOVED!" });
 
         if (statusEffects.Count == 0)
@@ -1963,8 +1963,8 @@ public class GameManager : MonoBehaviour
 
     public void SetNextChestValue()
     {
-        SaveManager.ActivePlayer.stats[(int)eStats.TotalChestsOpened]++;
-        int amountOfChests = (int)SaveManager.ActivePlayer.stats[(int)eStats.TotalChestsOpened];
+        SaveManager.ActivePlayer.stats[(int)eStats.ChestsFound]++;
+        int amountOfChests = (int)SaveManager.ActivePlayer.stats[(int)eStats.ChestsFound];
         int num = Mathf.Min(C.Settings.ChestAppearValues[0] + (C.Settings.ChestAppearValues[1] * amountOfChests), C.Settings.ChestAppearValues[2]);
         SaveManager.ActivePlayer.chestTicker = num;
         SaveManager.ActivePlayer.chestTapsNeeded = num;
@@ -2493,7 +2493,7 @@ public class GameManager : MonoBehaviour
 
     #region misc
 
-    public void ShakeCamera(float _duration, float _amountX, float _amountY, float _decreaseFactor)
+    public void ShakeCamera(float _duration, float _amountX, float _amountY, float _decreaseFactor = 1f)
     {
         //Check screenshake setting.
         if (C.DisableScreenShake)
@@ -2653,7 +2653,7 @@ public class GameManager : MonoBehaviour
                     environmentObject.transform.Find("spriteOff").gameObject.SetActive(!isOn);
                     Jukebox jukeboxState = environmentObject.GetComponent<Jukebox>();
                     if (jukeboxState != null)
-                        jukeboxState.State = isOn ? eActiveState.Turning_ON : eActiveState.Turning_OFF;
+                        jukeboxState.State = isOn ? eActiveState.Active : eActiveState.Inactive;
                     break;
                 default:
                 break;
@@ -2750,8 +2750,8 @@ public class GameManager : MonoBehaviour
 
     public eRarity ChooseRarity(float fire, int[] bonusWeights = null)
     {
-        int[] weights = new int[(int)eRarity.Count];
-        int[] values = new int[(int)eRarity.Count] { (int)eRarity.Common, (int)eRarity.Uncommon, (int)eRarity.Rare, (int)eRarity.Epic, (int)eRarity.Legendary, (int)eRarity.Divine };
+        int[] weights = new int[(int)eRarity.COUNT];
+        int[] values = new int[(int)eRarity.COUNT] { (int)eRarity.Common, (int)eRarity.Uncommon, (int)eRarity.Rare, (int)eRarity.Epic, (int)eRarity.Mythic, (int)eRarity.Legendary };
 
         // Chances that are static always
         weights[(int)eRarity.Common] = Mathf.RoundToInt(Mathf.Max(10, 100 - (fire - 350) / 2));
@@ -2760,8 +2760,8 @@ public class GameManager : MonoBehaviour
         weights[(int)eRarity.Uncommon] = (fire >= C.Settings.RarityTempThresholds[(int)eRarity.Uncommon]) ? Mathf.RoundToInt(Mathf.Max(10, 80 - (fire - 350) / 4)) : 0;
         weights[(int)eRarity.Rare] = (fire >= C.Settings.RarityTempThresholds[(int)eRarity.Rare]) ? Mathf.RoundToInt(Mathf.Max(10, 60 - (fire - 350) / 12)) : 0;
         weights[(int)eRarity.Epic] = (fire >= C.Settings.RarityTempThresholds[(int)eRarity.Epic]) ? Mathf.RoundToInt(Mathf.Max(10, 60 + (fire - 350) / 10)) : 0;
-        weights[(int)eRarity.Legendary] = (fire >= C.Settings.RarityTempThresholds[(int)eRarity.Legendary]) ? Mathf.RoundToInt(Mathf.Max(10, 60 + (fire - 350) / 6)) : 0;
-        weights[(int)eRarity.Divine] = (fire >= C.Settings.RarityTempThresholds[(int)eRarity.Divine]) ? Mathf.RoundToInt(Mathf.Max(10, 60 + (fire - 350))) : 0;
+        weights[(int)eRarity.Mythic] = (fire >= C.Settings.RarityTempThresholds[(int)eRarity.Mythic]) ? Mathf.RoundToInt(Mathf.Max(10, 60 + (fire - 350) / 6)) : 0;
+        weights[(int)eRarity.Legendary] = (fire >= C.Settings.RarityTempThresholds[(int)eRarity.Legendary]) ? Mathf.RoundToInt(Mathf.Max(10, 60 + (fire - 350))) : 0;
 
         // Bonus items have a better chance to show up in higher temperature.
         if (bonusWeights != null)

@@ -102,7 +102,7 @@ public class GamePopup : MonoBehaviour
         UIManager.Instance.RemovePopup();
         // Alerts are checked only when the game screen is showing with no subscreen and no popup
         // left.
-        if (UIManager.Instance.activeSubscreen == eSubscreen.None && UIManager.Instance.activePopup == ePopups.None && UIManager.Instance.activeScreen == eScreen.Game)
+        if (UIManager.Instance.activeSubscreen == eSubscreen.None && UIManager.Instance.activePopup == ePopups.None && UIManager.Instance.activeScreen == eScreens.HUD)
         {
             GameManager.Instance.CheckAlert();
         }

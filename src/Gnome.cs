@@ -139,7 +139,7 @@ public class Gnome : ClickObject {
 
         // Gnome logic runs only in PreRun, or once life reaches 0 so it can still walk off after
         // the final tap.
-        if (GameManager.Instance.CurGameState == eGameState.PreRun || life <= 0) {
+        if (GameManager.Instance.CurGameState == GameState.Active || life <= 0) {
             timerLife += Time.deltaTime;
             if (GnomeState == eGnomeState.Hit) {
                 if (stunTimer > 0f) {
@@ -208,11 +208,11 @@ public class Gnome : ClickObject {
     }
 
     public override void OnClick(Vector3 pos) {
-        if (GameManager.Instance.CurGameState == eGameState.PreRun && life > 0 && GnomeState != eGnomeState.Hit) {
+        if (GameManager.Instance.CurGameState == GameState.Active && life > 0 && GnomeState != eGnomeState.Hit) {
             AchievementData.UpdateProgress(eAchievementGoal.PokeGnomes, 1f);
             GnomeState = eGnomeState.Hit;
             life--;
-            eFX fx = (UnityEngine.Random.Range(0, 2) == 0) ? eFX.GnomeStruggle1 : eFX.GnomeStruggle2;
+            eFX fx = (UnityEngine.Random.Range(0, 2) == 0) ? eFX.TextOomph : eFX.TextPow;
             GameManager.Instance.CreateFX(fx, _transform.position);
 
             // The final tap scores double a normal tap: streak × 10 instead of × 5.

@@ -35,7 +35,7 @@ public class Merchant : ClickObject {
     }
 
     public override void OnClick(Vector3 pos) {
-        if (life > 0 && State == eActiveState.Idle) {
+        if (life > 0 && State == eActiveState.Active) {
             // Grants 1 or 2 gold, since the int Range upper bound is exclusive, with one coin
             // effect per gold.
             int rewardAmt = UnityEngine.Random.Range(1, 3);

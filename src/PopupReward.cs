@@ -132,10 +132,10 @@ public class PopupReward : GamePopup
     IEnumerator Sequence()
     {
         yield return new WaitForSeconds(0.25f);
-        StartCoroutine( TinyUtils.Move( this.containerTitle.transform, new Vector3 ( 0.0f, 600.0f, 0.0f ), new Vector3 ( 0.0f, 0.0f, 0.0f ), 0.25f, AnimCurves.Instance.animCurves[(int)eCurves.ExpoOut], false, 0.0f ) );
+        StartCoroutine( TinyUtils.Move( this.containerTitle.transform, new Vector3 ( 0.0f, 600.0f, 0.0f ), new Vector3 ( 0.0f, 0.0f, 0.0f ), 0.25f, AnimCurves.Instance.animCurves[(int)eAnimCurves.ExpoOut], false, 0.0f ) );
 		yield return new WaitForSeconds(0.12f);
 		SoundManager.Instance.Play2DSound (eSFX.Achievement);
-        StartCoroutine( TinyUtils.Fade ( this.containerItem, 0.0f, 1.0f, 0.25f, AnimCurves.Instance.animCurves[(int)eCurves.ExpoOut], false, 0.0f ) );
+        StartCoroutine( TinyUtils.Fade ( this.containerItem, 0.0f, 1.0f, 0.25f, AnimCurves.Instance.animCurves[(int)eAnimCurves.ExpoOut], false, 0.0f ) );
         yield return new WaitForSeconds(0.25f);
 
         float cur = 0.0f;
@@ -148,7 +148,7 @@ public class PopupReward : GamePopup
             cur += Time.deltaTime * this.timeMultiple;
 
             // The paper grows to 146 wide along the ExpoOut curve.
-            float width = 146.0f * AnimCurves.Instance.animCurves[(int)eCurves.ExpoOut].Evaluate(cur / time);
+            float width = 146.0f * AnimCurves.Instance.animCurves[(int)eAnimCurves.ExpoOut].Evaluate(cur / time);
             this.spritePaper.SetDimensions(Mathf.RoundToInt ( width ), 35);
             yield return null;
         }
@@ -157,7 +157,7 @@ public class PopupReward : GamePopup
         // then.
         GameManager.Instance.UpdateEnvironment();
         this.labelDesc.alpha = 1.0f;
-        StartCoroutine( TinyUtils.Move( this.containerButton.transform, new Vector3 ( 0.0f, -250.0f, 0.0f ), new Vector3 ( 0.0f, 0.0f, 0.0f ), 0.25f, AnimCurves.Instance.animCurves[(int)eCurves.ExpoOut], false, 0.0f ) );
+        StartCoroutine( TinyUtils.Move( this.containerButton.transform, new Vector3 ( 0.0f, -250.0f, 0.0f ), new Vector3 ( 0.0f, 0.0f, 0.0f ), 0.25f, AnimCurves.Instance.animCurves[(int)eAnimCurves.ExpoOut], false, 0.0f ) );
 
         UIManager.Instance.UpdateUI();
         yield return null;

@@ -86,7 +86,7 @@ public class PopupSquire : GamePopup
 		SoundManager.Instance.Play2DSound(eSFX.Swoosh, 0.75f);
 		StartCoroutine( TinyUtils.Move(this.squire, new Vector3(-800.0f, 14.0f, 0.0f), 
                                     new Vector3(-360.0f, 17.0f, 0.0f), 
-                                    0.25f, AnimCurves.Instance.animCurves[(int)eCurves.ExpoOut],
+                                    0.25f, AnimCurves.Instance.animCurves[(int)eAnimCurves.ExpoOut],
                                     false, 
                                     0.05f));
 		yield return new WaitForSeconds(0.25f);
@@ -101,7 +101,7 @@ public class PopupSquire : GamePopup
 			cur += Time.deltaTime;
 
 			// The bubble width follows the ExpoOut curve from 0 to 166 over 0.15 s.
-			int width = Mathf.RoundToInt ( AnimCurves.Instance.animCurves[(int)eCurves.ExpoOut].Evaluate ( cur / time ) * 166 );
+			int width = Mathf.RoundToInt ( AnimCurves.Instance.animCurves[(int)eAnimCurves.ExpoOut].Evaluate ( cur / time ) * 166 );
             this.spriteBubble.SetDimensions(width, 38);
 			yield return null;
 		}

@@ -63,10 +63,10 @@ public class RelicDef {
 		return (GetLevel() < costType.Length) ? costType[GetLevel()] : eResources.Gold;
 	}
 
-	public void SetHPPointsWeight(float _hp, int _points, int _weight) {
-		HP = _hp;
-		weight = _weight;
-		points = _points;
+	public void SetHPPointsWeight(float sellingPrice, int minutesTillMaxWeight, int weightAt1) {
+		HP = sellingPrice;
+		weight = weightAt1;
+		points = minutesTillMaxWeight;
 	}
 
 	// DATABASE

@@ -517,7 +517,7 @@ public class ScreenStart : GameScreen
 			// so each reminder appears once. Start is still re-enabled on those days even after
 			// the reminder has been seen.
 			if (left == 5 || left == 0) {
-				eEvents eventToRead = (eEvents)(left == 5 ? eEvents.StarterOneLeft : eEvents.StarterLastDay);
+				eEvents eventToRead = (eEvents)(left == 5 ? eEvents.Starter5Days : eEvents.StarterLastDay);
 				string text = left == 5 ? "Hey Boss, don't forget about that Care Package Grandpa left. Only here for 5 more days!" : "Hey Boss, it's the last day for that Care Package from Grandpa. Let's take a look-see!";
 				if (SaveManager.ActivePlayer.CheckEvent(eventToRead)) {
 					// Only the last-day reminder opens the starter subscreen on OK.

@@ -168,7 +168,7 @@ public class SoundManager : MonoBehaviour
 
     public void Play2DSound(eSFX sound, float volume = 1f, float pitch = 1f, float startDelay = 0f, int repeatCount = 0, float repeatDelay = 0f)
     {
-        if (sound == eSFX.None)
+        if (sound == eSFX.NONE)
             return;
 
         StartCoroutine(Play2DSoundCR(sound, volume, pitch, startDelay, repeatCount, repeatDelay));
@@ -187,7 +187,7 @@ public class SoundManager : MonoBehaviour
 
             // The mute setting is rechecked on each repeat, so turning sound off stops a repeat
             // sequence partway.
-            if (SaveManager.GetSetting(eSettings.DisableSound) == 1 || sound == eSFX.None || SoundData.Data[(int)sound] == null)
+            if (SaveManager.GetSetting(eSettings.DisableSound) == 1 || sound == eSFX.NONE || SoundData.Data[(int)sound] == null)
                 yield break;
 
             SoundDef s = SoundData.Data[(int)sound];

@@ -44,10 +44,10 @@ public class SubScreenShop : GameSubScreen
   transform.Find("buttonClose").GetComponent<ButtonNGUI>().ClickCallback = Exit;
 
   this.subTitles[(int)eStoreItemCategory.IAP] = "Purchase any Gem bundle to remove ads!";
-  this.subTitles[(int)eStoreItemCategory.Chests] = "Chests contain Currency, Blueprints and Smith orbs!";
-  this.subTitles[(int)eStoreItemCategory.Boosts] = "Use Boosts to improve your smithing performance!";
-  this.subTitles[(int)eStoreItemCategory.Currency] = "Swap your Gems for other resources!";
-  this.subTitles[(int)eStoreItemCategory.Free] = "Need some resources? Watch a short ad for some!";
+  this.subTitles[(int)eStoreItemCategory.Chest] = "Chests contain Currency, Blueprints and Smith orbs!";
+  this.subTitles[(int)eStoreItemCategory.Boost] = "Use Boosts to improve your smithing performance!";
+  this.subTitles[(int)eStoreItemCategory.Trade] = "Swap your Gems for other resources!";
+  this.subTitles[(int)eStoreItemCategory.WatchAds] = "Need some resources? Watch a short ad for some!";
   this.subTitles[(int)eStoreItemCategory.Special] = string.Empty;
  }
 

@@ -135,7 +135,7 @@ public class SubScreenNormalOver : GameSubScreen
 		// GetRewardAmount(), which keeps gear gold out so the count-up below can add it back once.
 		resultGold = ((SaveManager.ActivePlayer.HasMaxGold) ? 0 : ((int)GameManager.Instance.dailyStats[(int)eResources.Gold] - GameManager.Instance.GetRewardAmount()));
         resultIron = ((int)GameManager.Instance.dailyStats[(int)eResources.Iron]);
-		labelTitle.text = "DAY ["+C.UIColors[(int) eUIColor.textColor2]+"][value][-] RESULTS";
+		labelTitle.text = "DAY ["+C.UIColors[(int) eUIColors.textColor2]+"][value][-] RESULTS";
 		labelTitle.text = labelTitle.text.Replace("[value]", SaveManager.ActivePlayer.day.ToString());
 		labelScore.text = GameManager.Instance.score.ToString();
         labelHighScore.gameObject.SetActive((GameManager.Instance.score > SaveManager.GetStat(eStats.Highscore)));

@@ -280,7 +280,7 @@ public class UIManager : MonoBehaviour
 		return Popups[(int)popup];
 	}
 
-	public void SetCmp(eGameCmps cmp, object[] parms = null)
+	public void SetCmp(eGameCmps cmp, params object[] parms)
 	{
 		Cmps[(int)cmp].gameObject.SetActive(true);
 		Cmps[(int)cmp].Init(parms);

@@ -1,0 +1,4 @@
+// Stand-in for NGUI's UIPanel: only fetched to reach its transform and gameObject.
+public class UIPanel : UIRect
+{
+}

@@ -1,0 +1,175 @@
+// Stand-in for Unity's Animator (every state is a 0.5 s clip; parameters stored) and AnimationCurve (Hermite keys, as Unity).
+using System;
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+    public struct AnimatorStateInfo
+    {
+        internal int m_hash;
+        internal float m_time;
+
+        public float normalizedTime { get { return m_time; } }
+        public float length { get { return Animator.ClipLength; } }
+        public int shortNameHash { get { return m_hash; } }
+        public int fullPathHash { get { return m_hash; } }
+        public bool loop { get { return false; } }
+
+        public bool IsName(string name)
+        {
+            return Animator.StringToHash(name) == m_hash || Animator.StringToHash("Base Layer." + name) == m_hash;
+        }
+    }
+
+    public class Animator : Behaviour
+    {
+        internal const float ClipLength = 0.5f;
+        internal static List<Animator> s_all = new List<Animator>();
+
+        public float speed = 1f;
+        [NonSerialized] int m_state;
+        [NonSerialized] float m_time;
+        [NonSerialized] Dictionary<int, float> m_floats = new Dictionary<int, float>();
+        [NonSerialized] Dictionary<int, bool> m_bools = new Dictionary<int, bool>();
+        [NonSerialized] Dictionary<int, int> m_ints = new Dictionary<int, int>();
+
+        internal override void OnAttach() { s_all.Add(this); }
+        internal override void OnDetach() { s_all.Remove(this); }
+
+        // Called once a frame, after Update and the coroutines.
+        internal void Advance()
+        {
+            if (!m_destroyed && enabled && m_go.Live) m_time += Time.deltaTime * speed / ClipLength;
+        }
+
+        /// <summary>The last state played (as a hash).</summary>
+        public int currentStateHash { get { return m_state; } }
+
+        public void Play(string stateName) { Play(StringToHash(stateName), -1, 0f); }
+        public void Play(string stateName, int layer) { Play(StringToHash(stateName), layer, 0f); }
+        public void Play(string stateName, int layer, float normalizedTime) { Play(StringToHash(stateName), layer, normalizedTime); }
+        public void Play(int stateNameHash) { Play(stateNameHash, -1, 0f); }
+        public void Play(int stateNameHash, int layer) { Play(stateNameHash, layer, 0f); }
+
+        public void Play(int stateNameHash, int layer, float normalizedTime)
+        {
+            m_state = stateNameHash;
+            m_time = float.IsNegativeInfinity(normalizedTime) ? 0f : normalizedTime;
+        }
+
+        public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex)
+        {
+            AnimatorStateInfo i = new AnimatorStateInfo();
+            i.m_hash = m_state;
+            i.m_time = m_time;
+            return i;
+        }
+
+        public void SetFloat(string name, float value) { m_floats[StringToHash(name)] = value; }
+        public void SetFloat(int id, float value) { m_floats[id] = value; }
+        public float GetFloat(string name) { return GetFloat(StringToHash(name)); }
+        public float GetFloat(int id) { float v; return m_floats.TryGetValue(id, out v) ? v : 0f; }
+        public void SetBool(string name, bool value) { m_bools[StringToHash(name)] = value; }
+        public void SetBool(int id, bool value) { m_bools[id] = value; }
+        public bool GetBool(string name) { return GetBool(StringToHash(name)); }
+        public bool GetBool(int id) { bool v; return m_bools.TryGetValue(id, out v) && v; }
+        public void SetInteger(string name, int value) { m_ints[StringToHash(name)] = value; }
+        public void SetInteger(int id, int value) { m_ints[id] = value; }
+        public int GetInteger(string name) { return GetInteger(StringToHash(name)); }
+        public int GetInteger(int id) { int v; return m_ints.TryGetValue(id, out v) ? v : 0; }
+        // A trigger is stored as a bool until reset.
+        public void SetTrigger(string name) { SetBool(name, true); }
+        public void SetTrigger(int id) { SetBool(id, true); }
+        public void ResetTrigger(string name) { SetBool(name, false); }
+        public void ResetTrigger(int id) { SetBool(id, false); }
+
+        // CRC-32 of the name, as Unity.
+        public static int StringToHash(string name)
+        {
+            uint crc = 0xFFFFFFFFu;
+            foreach (char ch in name ?? "")
+            {
+                crc ^= (byte)ch;
+                for (int k = 0; k < 8; k++) crc = (crc & 1u) != 0 ? (crc >> 1) ^ 0xEDB88320u : crc >> 1;
+            }
+            return (int)~crc;
+        }
+    }
+
+    public struct Keyframe
+    {
+        public float time, value, inTangent, outTangent;
+
+        public Keyframe(float time, float value) { this.time = time; this.value = value; inTangent = 0f; outTangent = 0f; }
+        public Keyframe(float time, float value, float inTangent, float outTangent)
+        {
+            this.time = time; this.value = value; this.inTangent = inTangent; this.outTangent = outTangent;
+        }
+    }
+
+    public enum WrapMode { Once = 1, Loop = 2, PingPong = 4, Default = 0, ClampForever = 8, Clamp = 1 }
+
+    [Serializable]
+    public class AnimationCurve
+    {
+        Keyframe[] m_keys;
+        public WrapMode preWrapMode = WrapMode.ClampForever;
+        public WrapMode postWrapMode = WrapMode.ClampForever;
+
+        public AnimationCurve(params Keyframe[] keys) { this.keys = keys; }
+        public AnimationCurve() { m_keys = new Keyframe[0]; }
+
+        public Keyframe[] keys
+        {
+            get { return (Keyframe[])m_keys.Clone(); }
+            set { m_keys = (Keyframe[])(value ?? new Keyframe[0]).Clone(); Array.Sort(m_keys, (a, b) => a.time.CompareTo(b.time)); }
+        }
+
+        public int length { get { return m_keys.Length; } }
+        public Keyframe this[int index] { get { return m_keys[index]; } }
+
+        public int AddKey(float time, float value) { return AddKey(new Keyframe(time, value)); }
+
+        public int AddKey(Keyframe key)
+        {
+            List<Keyframe> l = new List<Keyframe>(m_keys);
+            l.Add(key);
+            keys = l.ToArray();
+            return Array.IndexOf(m_keys, key);
+        }
+
+        // Hermite interpolation between keys using their tangents; clamped before the first and after the last key.
+        public float Evaluate(float t)
+        {
+            int n = m_keys.Length;
+            if (n == 0) return 0f;
+            if (t <= m_keys[0].time) return m_keys[0].value;
+            if (t >= m_keys[n - 1].time) return m_keys[n - 1].value;
+            int i = 0;
+            while (i < n - 2 && t >= m_keys[i + 1].time) i++;
+            Keyframe k0 = m_keys[i], k1 = m_keys[i + 1];
+            float dt = k1.time - k0.time;
+            if (dt <= 0f) return k1.value;
+            if (float.IsInfinity(k0.outTangent) || float.IsInfinity(k1.inTangent)) return k0.value;
+            float s = (t - k0.time) / dt, s2 = s * s, s3 = s2 * s;
+            float h00 = 2f * s3 - 3f * s2 + 1f, h10 = s3 - 2f * s2 + s, h01 = -2f * s3 + 3f * s2, h11 = s3 - s2;
+            return h00 * k0.value + h10 * dt * k0.outTangent + h01 * k1.value + h11 * dt * k1.inTangent;
+        }
+
+        public static AnimationCurve Linear(float timeStart, float valueStart, float timeEnd, float valueEnd)
+        {
+            float slope = timeEnd != timeStart ? (valueEnd - valueStart) / (timeEnd - timeStart) : 0f;
+            return new AnimationCurve(new Keyframe(timeStart, valueStart, 0f, slope), new Keyframe(timeEnd, valueEnd, slope, 0f));
+        }
+
+        public static AnimationCurve EaseInOut(float timeStart, float valueStart, float timeEnd, float valueEnd)
+        {
+            return new AnimationCurve(new Keyframe(timeStart, valueStart, 0f, 0f), new Keyframe(timeEnd, valueEnd, 0f, 0f));
+        }
+
+        public static AnimationCurve Constant(float timeStart, float timeEnd, float value)
+        {
+            return new AnimationCurve(new Keyframe(timeStart, value, 0f, 0f), new Keyframe(timeEnd, value, 0f, 0f));
+        }
+    }
+}

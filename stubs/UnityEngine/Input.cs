@@ -1,0 +1,116 @@
+// Stand-in for Unity's Input: the host sets presses, keys and holds that show for one frame (or while held).
+using System;
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+    public enum TouchPhase { Began = 0, Moved = 1, Stationary = 2, Ended = 3, Canceled = 4 }
+
+    public struct Touch
+    {
+        public int fingerId;
+        public Vector2 position;
+        public Vector2 deltaPosition;
+        public TouchPhase phase;
+        public int tapCount;
+    }
+
+    public enum KeyCode
+    {
+        None = 0, Backspace = 8, Tab = 9, Return = 13, Escape = 27, Space = 32,
+        Alpha0 = 48, Alpha1 = 49, Alpha2 = 50, Alpha3 = 51, Alpha4 = 52, Alpha5 = 53, Alpha6 = 54, Alpha7 = 55, Alpha8 = 56, Alpha9 = 57,
+        A = 97, B = 98, C = 99, D = 100, E = 101, F = 102, G = 103, H = 104, I = 105, J = 106, K = 107, L = 108, M = 109,
+        N = 110, O = 111, P = 112, Q = 113, R = 114, S = 115, T = 116, U = 117, V = 118, W = 119, X = 120, Y = 121, Z = 122,
+        Delete = 127, UpArrow = 273, DownArrow = 274, RightArrow = 275, LeftArrow = 276,
+        Mouse0 = 323, Mouse1 = 324, Mouse2 = 325
+    }
+
+    public static class Input
+    {
+        static HashSet<KeyCode> keysHeld = new HashSet<KeyCode>(), keysDown = new HashSet<KeyCode>(), keysUp = new HashSet<KeyCode>();
+        static HashSet<KeyCode> pendingKeys = new HashSet<KeyCode>(), releaseKeys = new HashSet<KeyCode>();
+        static bool mouseHeld, mouseDown, mouseUp;
+        static bool pendingPress, releaseNext, hold, wasHeld;
+        static Vector2 pressPos;
+        static Touch[] current = new Touch[0];
+
+        public static Vector3 mousePosition { get; private set; }
+        public static bool multiTouchEnabled = true;
+
+        public static bool GetKey(KeyCode k) { return keysHeld.Contains(k); }
+        public static bool GetKeyDown(KeyCode k) { return keysDown.Contains(k); }
+        public static bool GetKeyUp(KeyCode k) { return keysUp.Contains(k); }
+        public static bool anyKey { get { return keysHeld.Count > 0 || mouseHeld; } }
+        public static bool anyKeyDown { get { return keysDown.Count > 0 || mouseDown; } }
+
+        public static bool GetMouseButton(int button) { return button == 0 && mouseHeld; }
+        public static bool GetMouseButtonDown(int button) { return button == 0 && mouseDown; }
+        public static bool GetMouseButtonUp(int button) { return button == 0 && mouseUp; }
+
+        public static int touchCount { get { return current.Length; } }
+        public static Touch GetTouch(int index) { return current[index]; }
+        public static Touch[] touches { get { return (Touch[])current.Clone(); } }
+
+        internal static void Press(Vector2 p) { pendingPress = true; pressPos = p; }
+        internal static void PressKey(KeyCode k) { pendingKeys.Add(k); }
+        internal static void Hold(bool held) { hold = held; }
+
+        internal static void Clear()
+        {
+            keysHeld.Clear(); keysDown.Clear(); keysUp.Clear(); pendingKeys.Clear(); releaseKeys.Clear();
+            mouseHeld = mouseDown = mouseUp = pendingPress = releaseNext = hold = wasHeld = false;
+            current = new Touch[0];
+            mousePosition = Vector3.zero;
+        }
+
+        // Called at the start of each frame.
+        internal static void NextFrame()
+        {
+            keysDown.Clear();
+            keysUp.Clear();
+            foreach (KeyCode k in releaseKeys) { keysHeld.Remove(k); keysUp.Add(k); }
+            releaseKeys.Clear();
+            foreach (KeyCode k in pendingKeys) { keysDown.Add(k); keysHeld.Add(k); releaseKeys.Add(k); }
+            pendingKeys.Clear();
+
+            mouseDown = mouseUp = false;
+            if (pendingPress)
+            {
+                pendingPress = false;
+                mousePosition = pressPos;
+                mouseDown = mouseHeld = true;
+                releaseNext = !hold;
+                wasHeld = hold;
+                current = new Touch[] { MakeTouch(TouchPhase.Began) };
+            }
+            else if (hold)
+            {
+                mouseHeld = true;
+                wasHeld = true;
+                releaseNext = false;
+                current = new Touch[] { MakeTouch(TouchPhase.Stationary) };
+            }
+            else if (releaseNext || wasHeld)
+            {
+                releaseNext = wasHeld = false;
+                mouseHeld = false;
+                mouseUp = true;
+                current = new Touch[0];
+            }
+            else
+            {
+                mouseHeld = false;
+                current = new Touch[0];
+            }
+        }
+
+        static Touch MakeTouch(TouchPhase phase)
+        {
+            Touch t = new Touch();
+            t.position = mousePosition;
+            t.phase = phase;
+            t.tapCount = 1;
+            return t;
+        }
+    }
+}
