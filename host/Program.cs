@@ -54,9 +54,15 @@ public static class Program
 				EngineLoop.Frame();
 				return "";
 			case "click":
+				// `click PATH N` takes the Nth of several matches (in hierarchy order), e.g. one of a grid's clones.
+				int nth = 0, sp = arg.LastIndexOf(' ');
+				if (sp > 0 && int.TryParse(arg.Substring(sp + 1), out nth))
+					arg = arg.Substring(0, sp).TrimEnd();
 				List<GameObject> found = new List<GameObject>();
 				foreach (GameObject root in EngineLoop.SceneRoots)
 					FindByPath(root, "", arg, found);
+				if (nth > 0 && nth <= found.Count)
+					found = new List<GameObject> { found[nth - 1] };
 				if (found.Count != 1)
 					return (found.Count == 0 ? "nothing matches " : "several objects match ") + arg + "\n";
 				UICamera.Click(found[0]);

@@ -82,6 +82,8 @@ public static class Scene
 		Clickable<Gnome>(Resources.Load<GameObject>("Gnome"));
 		Clickable<MusicTrackItem>(Resources.Load<GameObject>("MusicTrackItem"));
 		Clickable<VideoAdItem>(Resources.Load<GameObject>("VideoAdItem"));
+		// The shop item prefab holds its buy effect on a child (CmpStoreItem.Awake hides it).
+		Resources.Load<GameObject>("ui/CmpStoreItem").transform.Find("fxBuy").gameObject.AddComponent<AnimatedSprite>();
 
 		Make("UIManager", null, false, Vector3.zero).AddComponent<UIManager>();
 	}

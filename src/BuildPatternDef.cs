@@ -72,17 +72,17 @@ public class BuildPatternDef
     }
 
     /// <summary>
-    /// Can be forged now: a blueprint is owned, it is not maxed, enough builds are done and, for the
-    /// first forge, the required smith is owned.
+    /// Can be forged now: it is not maxed and enough builds are done; the first forge needs a
+    /// blueprint and the required smith instead.
     /// </summary>
     public bool CanUpgrade
     {
         get
         {
-            if (disabled || IsMaxed || GetBlueprints() <= 0)
+            if (disabled || IsMaxed)
                 return false;
             if (GetLevel() == 0)
-                return requiresSmith == -1 || SmithyData.Data[requiresSmith].Owned();
+                return GetBlueprints() > 0 && (requiresSmith == -1 || SmithyData.Data[requiresSmith].Owned());
             int[] progress = GetUpgradeProgress();
             return progress[0] >= progress[1];
         }

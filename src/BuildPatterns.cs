@@ -1324,7 +1324,9 @@ public static class BuildPatterns
 
 
 		// This must run after every slot above has been assigned, since it reads each Data[i] and
-		// would throw on an unfilled slot.
+		// would throw on an unfilled slot. A second Init (the scene reloads after the save is
+		// erased) starts the list afresh.
+		SortedList.Clear();
 		for(var i = 0; i < Data.Length; i += 1)
 		{
 			// This overwrites the lower temperature bound with the floor configured for the

@@ -558,7 +558,7 @@ public class GameManager : MonoBehaviour
 
                 // Handle end of day timer, chetk for refuel.
                 bool eod = timeLeft <= 0;
-                if (eod && AutoRefuelChanceRolled == false)
+                if (eod && AutoRefuelChanceRolled == false && CurGameMode != GameMode.Forge)
                 {
                     AutoRefuelChanceRolled = true;
                     if (TinyUtils.RollChance(Instance.GetAttribValue(eAttributes.AutoRefuelChance)))
@@ -1025,6 +1025,10 @@ public class GameManager : MonoBehaviour
         {
             AchievementData.UpdateProgress(eAchievementGoal.ReachDay, SaveManager.ActivePlayer.day);
 
+            // The picked boosts count in the day's values; the streaks set below stay.
+            if (curBoosts.Count > 0)
+                ResetStats();
+
             if (GetAttribValue(eAttributes.StartDay3xStreak) > 0)
                 SaveManager.ActivePlayer.CurStreak = 3;
             else if (GetAttribValue(eAttributes.StartDay2xStreak) > 0)
@@ -1041,7 +1045,6 @@ public class GameManager : MonoBehaviour
                         SaveManager.ActivePlayer.CurStreak += (int)curBoosts[i].value;
                 }
 
-                ResetStats();
                 Controller.Init(_specificId);
                 UpdateUI();
 
@@ -1908,7 +1911,7 @@ public class GameManager : MonoBehaviour
 
     public bool HasResources(eResources resource, int amount)
     {
-        return true;
+        return GetResources(resource) >= amount;
     }
 
     public void AwardSmith(int id = -1, bool removeOrb = true, bool goMarketScreen = true)
@@ -2569,7 +2572,7 @@ public class GameManager : MonoBehaviour
             UIManager.Instance.SetCmp(eGameCmps.TapGuide, new object[] { TapGuideType.SmithBonus });
             playedTutorial = true;
         }
-        else if (SaveManager.ActivePlayer.eventsSeen[(int)eEvents.TapGuideAchievements] == 0)
+        else if (SaveManager.ActivePlayer.eventsSeen[(int)eEvents.TapGuideAchievements] == 0 && AchievementData.ReadyToCollect() > 0)
         {
             // first achievement unlocked
             int total = 0;
@@ -2705,7 +2708,7 @@ public class GameManager : MonoBehaviour
             // Iron is still spent under the hood for the correct smithy level calculations:
             SaveManager.ActivePlayer.resources[(int)eResources.Iron] = 0;
 
-            SaveManager.ActivePlayer.resources[(int)eResources.Plat] = 0;
+            SaveManager.ActivePlayer.resources[(int)eResources.Gold] = 0;
 
             // Gets player the two default continuous upgrades based on new upgrade data:
             SaveManager.ActivePlayer.SetDefaultUpgrades();

@@ -74,6 +74,9 @@ public class Player
         musicTrackIndex = (int)eMusic.Main;
         lastDailyTaskTimeStamp = string.Empty;
         SetDefaultUpgrades();
+        // The starting gear (the patterns with no blueprint to find) is known from day 1.
+        foreach (int id in new int[] { 0, 124, 125, 126 })
+            patternLevels[id] = 1;
 
         GnomeTicker = C.Settings.GnomeTickerValues[0];
         adOfferTicker = C.Settings.AdOfferTickerValues[0];

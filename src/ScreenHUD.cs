@@ -23,6 +23,7 @@ public class ScreenHUD : GameScreen
 	UILabel labelTemp;
 	UILabel labelScore;
 	UILabel labelItem;
+	UILabel labelProgress;
 	UILabel labelStreak;
 	UILabel labelBoostTimer;
 	UISprite spriteFillTime;
@@ -53,6 +54,7 @@ public class ScreenHUD : GameScreen
 		containerInput  = transform.Find("containerInput").GetComponent<UIWidget>();
 		containerBoosts = transform.Find("containerBoosts").GetComponent<UIWidget>();
 		containerTap    = transform.Find("containerTap").GetComponent<UIWidget>();
+		containerTap.transform.Find("labelTap").GetComponent<UILabel>().text = "TAP TO START!";
 		labelScore      = transform.Find("labelScore").GetComponent<UILabel>();
 		labelTime       = containerTime.transform.Find("labelTime").GetComponent<UILabel>();
 		spriteFillTime  = containerTime.transform.Find("spriteFill").GetComponent<UISprite>();
@@ -61,6 +63,7 @@ public class ScreenHUD : GameScreen
 		labelItem       = containerItem.transform.Find("labelItem").GetComponent<UILabel>();
 		spriteItem      = containerItem.transform.Find("spriteItem").GetComponent<UISprite>();
 		spriteFillItem  = containerItem.transform.Find("spriteFill").GetComponent<UISprite>();
+		labelProgress   = containerItem.transform.Find("labelProgress").GetComponent<UILabel>();
 		labelStreak     = containerStreak.transform.Find("labelStreak").GetComponent<UILabel>();
 		spriteStreakLost = containerStreak.transform.Find("spriteStreakLost").GetComponent<UISprite>();
 		fxStreak        = containerStreak.transform.Find("fxStreak").GetComponent<AnimatedSprite>();
@@ -125,7 +128,9 @@ public class ScreenHUD : GameScreen
 			float progress = gm.Controller.GetBuildPercent();
 			if (pattern.subType == eSubTypes.Chest && gm.Chest != null && gm.Chest.maxHP > 0)
 				progress = 1f - gm.Chest.hp / gm.Chest.maxHP;
-			spriteFillItem.fillAmount = Mathf.Clamp(progress, 0f, 1f);
+			progress = Mathf.Clamp(progress, 0f, 1f);
+			spriteFillItem.fillAmount = progress;
+			labelProgress.text = Mathf.RoundToInt(progress * 100) + "%";
 		}
 
 		int streak = SaveManager.ActivePlayer.CurStreak;
@@ -187,7 +192,7 @@ public class ScreenHUD : GameScreen
 			if (owned)
 			{
 				labelsBoostName[i].text = def.name.ToUpper();
-				labelsBoostCount[i].text = "x" + SaveManager.ActivePlayer.boosts[def.id];
+				SetBoostCount(i);
 				any = true;
 			}
 		}
@@ -205,7 +210,13 @@ public class ScreenHUD : GameScreen
 	{
 		boostSelected[id] = !boostSelected[id];
 		spritesBoostCheck[id].gameObject.SetActive(boostSelected[id]);
+		SetBoostCount(id);
 		SoundManager.Instance.Play2DSound(boostSelected[id] ? eSFX.UI_Hit : eSFX.UI_MenuNeg);
+	}
+
+	void SetBoostCount(int id)
+	{
+		labelsBoostCount[id].text = "x" + SaveManager.ActivePlayer.boosts[id] + (boostSelected[id] ? " - ON" : string.Empty);
 	}
 
 	void ButtonGo()

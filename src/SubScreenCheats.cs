@@ -86,12 +86,12 @@ public class SubScreenCheats : GameSubScreen
 		yield return new WaitForSeconds(0.5f);
 		
 		bool leaveMenu = false;
-		// When the secret is already set, the screen awards smiths after a 2 second pause and then
-		// closes itself.
+		// When the secret is found now, the screen awards its smith after a 2 second pause (a gift:
+		// no orb is taken and no day results follow) and then closes itself.
 		if (SaveManager.ActivePlayer.CheckSecret(eSecrets.SecretMenu)) 
 		{
 			yield return new WaitForSeconds(2.0f);
-			GameManager.Instance.AwardSmith(40);
+			GameManager.Instance.AwardSmith(40, false, false);
 			leaveMenu = true;
 		}
 		

@@ -323,13 +323,12 @@ public class SubScreenOutOfFuel : GameSubScreen
     void WatchedAdSuccess()
     {
         // The refuel and the bonus are applied only after the popup's callback runs, not when the
-        // ad finishes.
+        // ad finishes. Exit makes the game active, so it comes first: the refuel then pauses it.
+        Exit();
         GameManager.Instance.Refuel(next);
         GameManager.Instance.ModifyResources(bonusResource, bonusAmount);
 
         ServerManager.ReportMetric(eMetrics.RefuelWatchedAd, 1f);
-
-        Exit();
     }
 
     void ButtonGems()
@@ -338,12 +337,11 @@ public class SubScreenOutOfFuel : GameSubScreen
         if (GameManager.Instance.HasResources(eResources.Gems, C.Settings.RefuelCost) && !exiting)
         {
             GameManager.Instance.ModifyResources(eResources.Gems, -C.Settings.RefuelCost);
+            Exit();
             GameManager.Instance.Refuel(next);
             GameManager.Instance.ModifyResources(bonusResource, bonusAmount);
 
             ServerManager.ReportMetric(eMetrics.RefuelPaidGems, 1f);
-
-            Exit();
         }
     }
 

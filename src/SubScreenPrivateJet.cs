@@ -219,11 +219,9 @@ public class SubScreenPrivateJet : GameSubScreen {
                 SaveManager.ActivePlayer.equippedRelics[5] = bgDefs[0].id;
             } else {
                 SaveManager.ActivePlayer.equippedRelics[5] = SelectedRelic.id;
-                // The background is only re-applied on equip; on unequip, only UpdateEnvironment
-                // runs after the fallback id is written.
-                GameManager.Instance.SetCurrentSmitheryBG();
                 SoundManager.Instance.Play2DSound(SelectedRelic.onEquipSound);
             }
+            GameManager.Instance.SetCurrentSmitheryBG();
             GameManager.Instance.UpdateEnvironment();
             UpdateInfo();
         }

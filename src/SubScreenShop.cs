@@ -202,8 +202,8 @@ public class SubScreenShop : GameSubScreen
   gridContents.repositionNow = true;
   gridContents.Reposition();
   scrollviewContents.ResetPosition();
-  // Picks the tab by category value as an index, which matches only while every category below it
-  // has a tab.
-  gridItemTypes[(int)curCategory].GetComponentInChildren<UICenterOnClick>().OnClick();
+  for(int i = 0; i < gridItemTypes.Count; i++)
+   if(gridItemTypes[i].storeItemCategory == curCategory)
+    gridItemTypes[i].GetComponentInChildren<UICenterOnClick>().OnClick();
  }
 }

@@ -170,7 +170,6 @@ public class SubScreenUpgrades : GameSubScreen
         // Called explicitly because the earlier assignment does nothing if the same upgrade was
         // already selected from a previous visit.
         this.UpdateInfo();
-        this.labelDesc.text = this.SelectedUpgrade.desc;
         yield break;
     }
 

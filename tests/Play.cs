@@ -13,13 +13,17 @@ public static class Play
 	{
 		string dir = Path.Combine(Path.GetTempPath(), "forge-test-" + Guid.NewGuid().ToString("N"));
 		Environment.SetEnvironmentVariable("GAME_DATA", dir);
-		Scene.Load();
+		Restart();
 		return dir;
 	}
 
 	/// <summary>Loads the scene again on the same save folder: a returning player.</summary>
 	public static void Restart()
 	{
+		// The game's pools and lists are static, as in the engine, and would hand out the last scene's objects.
+		GameManager.genericPoolInctive.Clear();
+		CmpGuidePageAchievements0.gridItems.Clear();
+		UnityServices.TestPays = false;
 		Scene.Load();
 	}
 
