@@ -87,15 +87,7 @@ public class Chest : MonoBehaviour
             new GameReward(eRewards.Smith, 1)
         };
 
-        int blueprintsBefore = GameManager.Instance.blueprintsFound.Count;
         GameManager.Instance.ChooseReward(rewards, 1 + r / 2, transform.position);
-
-        // ChooseReward does not count blueprints in the stats; the Draft Table gift
-        // (ScreenStart.CheckAlerts) waits for BlueprintsFound > 0.
-        int newBlueprints = GameManager.Instance.blueprintsFound.Count - blueprintsBefore;
-        if (newBlueprints > 0)
-            SaveManager.SetStat(eStats.BlueprintsFound, newBlueprints, true);
-
         AchievementData.UpdateProgress(eAchievementGoal.OpenChests, 1);
     }
 }

@@ -39,9 +39,9 @@ public class ForgeTests
 	public void ABlueprintFromAChestLeadsToTheDraftTable()
 	{
 		Play.NewGameToStart();
-		// The Blueprint case of the reward roll a chest makes; the chest also counts the stat.
+		// The Blueprint case of the reward roll a chest makes.
 		GameManager.Instance.ChooseReward(new[] { new GameReward(eRewards.Blueprint, 1, 0) }, 1, Vector3.zero);
-		SaveManager.SetStat(eStats.BlueprintsFound, 1, true);
+		Assert.Equal(1, SaveManager.GetStat(eStats.BlueprintsFound));
 		Assert.Contains("COMMON[-] BLUEPRINT\\nFOUND!", Play.Do("wait 0.5", "show"));
 		GameManager.Instance.CheckAlert();
 		string shown = Play.Do("wait 2", "show");
