@@ -924,13 +924,16 @@ public class Controller : MonoBehaviour
 
         //handle repeating if we've looped around in the forge pattern
         int adjusted = curBuildIndex - 1 + spriteIndex;
-        if (adjusted > curBuildPattern.forgePattern.Length && curBuildLoops < curBuildPattern.repeatCount)
+        // Right after a wrap, slot 0 shows the last input of the pattern.
+        if (adjusted < 0)
+            adjusted += curBuildPattern.forgePattern.Length;
+        if (adjusted >= curBuildPattern.forgePattern.Length && curBuildLoops < curBuildPattern.repeatCount)
         {
             adjusted = 0;
         }
 
         //even if the player hasn't hit the last input of the patter they should see blanks once they've repeated
-        if (adjusted > curBuildPattern.forgePattern.Length && curBuildLoops + 1 > curBuildPattern.repeatCount)
+        if (adjusted >= curBuildPattern.forgePattern.Length && curBuildLoops + 1 > curBuildPattern.repeatCount)
         {
             return InputType.None;
         }

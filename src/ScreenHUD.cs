@@ -69,7 +69,7 @@ public class ScreenHUD : GameScreen
 		fxStreak        = containerStreak.transform.Find("fxStreak").GetComponent<AnimatedSprite>();
 		labelBoostTimer = containerBoosts.transform.Find("labelTimer").GetComponent<UILabel>();
 
-		// Slot 0 is the input expected now, the others are the ones after it.
+		// Slot 0 is the input just made, slot 1 the one expected now, slot 2 the next.
 		for (int i = 0; i < spritesInput.Length; i++)
 			spritesInput[i] = containerInput.transform.Find("spriteInput" + i).GetComponent<UISprite>();
 
@@ -271,19 +271,13 @@ public class ScreenHUD : GameScreen
 	}
 
 	/// <summary>
-	/// Shows the forge pattern from the expected input on, wrapping over the pattern, and blanks
-	/// the slots past the item's last move.
+	/// Shows the forge inputs around the expected one, as Controller.GetInputType gives them.
 	/// </summary>
 	void UpdateInputSprites()
 	{
-		Controller controller = GameManager.Instance.Controller;
-		BuildPatternDef pattern = controller.curBuildPattern;
 		for (int i = 0; i < spritesInput.Length; i++)
 		{
-			InputType type = InputType.None;
-			if (pattern != null && pattern.forgePattern != null && pattern.forgePattern.Length > 0 && controller.curBuildCount + i < pattern.GetTotalMoves())
-				type = pattern.forgePattern[(controller.curBuildIndex + i) % pattern.forgePattern.Length];
-
+			InputType type = GameManager.Instance.Controller.GetInputType(i);
 			spritesInput[i].gameObject.SetActive(type < InputType.None);
 			if (type < InputType.None)
 				spritesInput[i].spriteName = UIManager.Instance.spriteInputNames[(int)type];
