@@ -31,7 +31,10 @@ public static class Program
 		switch (parts[0])
 		{
 			case "wait":
-				EngineLoop.Run(float.Parse(arg, CultureInfo.InvariantCulture));
+				float seconds;
+				if (!float.TryParse(arg, NumberStyles.Float, CultureInfo.InvariantCulture, out seconds))
+					break;
+				EngineLoop.Run(seconds);
 				return "";
 			case "tap":
 				Vector2 point;
@@ -49,7 +52,10 @@ public static class Program
 				EngineLoop.Frame();
 				return "";
 			case "key":
-				EngineLoop.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), arg, true));
+				KeyCode key;
+				if (!Enum.TryParse(arg, true, out key))
+					break;
+				EngineLoop.PressKey(key);
 				EngineLoop.Frame();
 				EngineLoop.Frame();
 				return "";
@@ -70,9 +76,8 @@ public static class Program
 				return "";
 			case "show":
 				return Show();
-			default:
-				return "unknown command: " + line + "\n";
 		}
+		return "unknown command: " + line + "\n";
 	}
 
 	static GameObject FindWorldObject(string name)

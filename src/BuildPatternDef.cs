@@ -22,7 +22,7 @@ public class BuildPatternDef
     public int[] resourceCost = new int[0];
     public int repeatCount = 1;
     public bool hasBlueprint = true;
-    public bool disabled = false;
+    public bool disabled;
     /// <summary>
     /// Smith id that must be owned before the first forge, or -1 for none.
     /// </summary>
@@ -44,6 +44,9 @@ public class BuildPatternDef
         rarity = _rarity;
         subType = _subType;
         HP = _hp;
+        // The relic chest comes up only by its id (the relic round and the relic-ingot ticker),
+        // never from the blueprint pickers or the forge list.
+        disabled = _subType == eSubTypes.RelicIngot;
     }
 
     public int maxForgeLevels { get { return resourceCost.Length; } }
@@ -125,9 +128,12 @@ public class BuildPatternDef
         return baseGold + (int)Mathf.Ceil(baseGold * 0.25f) * (StatLevel(next) - 1);
     }
 
+    /// <summary>
+    /// Score points: the rarity base per level, plus the PointBonus attribute (the streak-40 bonus).
+    /// </summary>
     public int GetPoints()
     {
-        return PointsBase[(int)rarity] * StatLevel(false);
+        return PointsBase[(int)rarity] * StatLevel(false) + (int)GameManager.Instance.GetAttribValue(eAttributes.PointBonus);
     }
 
     /// <summary>

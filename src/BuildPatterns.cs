@@ -17,8 +17,8 @@ public static class BuildPatterns
 	/// </summary>
 	public static BuildPatternDef[] Data = new BuildPatternDef[172];
 	/// <summary>
-	/// This is rebuilt inside Init from Data in slot order. Init is meant to run once: a second
-	/// call appends every entry again before the reorder.
+	/// This is rebuilt inside Init from Data in slot order; Init clears it first, so a second call
+	/// (the scene reloads after the save is erased) keeps one entry per slot.
 	/// </summary>
 	public static List<BuildPatternDef> SortedList = new List<BuildPatternDef>();
 	/// <summary>

@@ -2023,7 +2023,7 @@ public class GameManager : MonoBehaviour
                         bpId = (int)ePatterns.SimpleKey;
 
                     ModifyBlueprint(bpId);
-                    SaveManager.SetStat(eStats.BlueprintsFound, 1, true);
+                    SaveManager.SetStat(eStats.BlueprintsFound, 1);
                     CreateFX(eFX.Blueprint, fxPos);
                     UIManager.Instance.SetCmp(eGameCmps.BlueprintFound, new object[] { BuildPatterns.GetDefByID(bpId) });
                     break;

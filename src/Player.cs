@@ -59,7 +59,7 @@ public class Player
 
     /// <summary>
     /// A new player: day 1, the two starting smiths (16 and 17, the pair the cheat menu restores)
-    /// owned and active, the main track found and the tickers at their first values.
+    /// owned, seen and active, the main track found and the tickers at their first values.
     /// </summary>
     public Player()
     {
@@ -68,6 +68,8 @@ public class Player
         day = 1;
         smithyLevels[16] = 1;
         smithyLevels[17] = 1;
+        smithySeen[16] = 1;
+        smithySeen[17] = 1;
         activeSmiths[0] = 16;
         activeSmiths[1] = 17;
         musicFound[(int)eMusic.Main] = 1;

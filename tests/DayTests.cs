@@ -86,6 +86,21 @@ public class DayTests
 	}
 
 	[Fact]
+	public void FromStreak40EachFinishedItemScoresTwoPointsMore()
+	{
+		Play.NewGameToStart();
+		StartDay();
+		P.CurStreak = 39;
+		for (int i = 0; i < 10 && P.CurStreak < 40; i++)
+			Alternate(1);
+		int score = GM.score, built = GM.buildCount;
+		for (int i = 0; i < 20 && GM.buildCount == built; i++)
+			Play.Do(i % 2 == 0 ? "tap left" : "tap right");
+		// A day-1 item is a level-1 Common: 1 point, and 2 for the streak.
+		Assert.Equal(score + 3, GM.score);
+	}
+
+	[Fact]
 	public void IronMethodMakesIronDuringTheDay()
 	{
 		Play.NewGameToStart();

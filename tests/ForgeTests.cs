@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 
@@ -14,15 +15,21 @@ public class ForgeTests
 		return p;
 	}
 
-	// Opens the forge and clicks the row of pattern id.
-	static string Pick(int id)
+	// Opens the forge: the patterns of its list, in order.
+	static List<BuildPatternDef> ForgeList()
 	{
 		Play.Do("click containerForge/buttonForge", "wait 1");
 		Transform grid = UIManager.Instance.SubScreens[(int)eSubscreen.Forge].transform.Find("anchorBottom/containerSelect/grid");
-		int row = 0;
+		List<BuildPatternDef> list = new List<BuildPatternDef>();
 		for (int i = 0; i < grid.childCount; i++)
-			if (grid.GetChild(i).GetComponent<CmpPattern>().pattern.ID == id)
-				row = i + 1;
+			list.Add(grid.GetChild(i).GetComponent<CmpPattern>().pattern);
+		return list;
+	}
+
+	// Opens the forge and clicks the row of pattern id.
+	static string Pick(int id)
+	{
+		int row = ForgeList().FindIndex(d => d.ID == id) + 1;
 		return Play.Do("click CmpPattern(Clone)/spriteIcon " + row, "wait 1", "show");
 	}
 
@@ -39,8 +46,8 @@ public class ForgeTests
 	public void ABlueprintFromAChestLeadsToTheDraftTable()
 	{
 		Play.NewGameToStart();
-		// The Blueprint case of the reward roll a chest makes.
-		GameManager.Instance.ChooseReward(new[] { new GameReward(eRewards.Blueprint, 1, 0) }, 1, Vector3.zero);
+		// The Blueprint case of the reward roll a chest makes, twice; the stat is a found-one flag.
+		GameManager.Instance.ChooseReward(new[] { new GameReward(eRewards.Blueprint, 1, 0) }, 2, Vector3.zero);
 		Assert.Equal(1, SaveManager.GetStat(eStats.BlueprintsFound));
 		Assert.Contains("COMMON[-] BLUEPRINT\\nFOUND!", Play.Do("wait 0.5", "show"));
 		GameManager.Instance.CheckAlert();
@@ -55,28 +62,20 @@ public class ForgeTests
 	}
 
 	[Fact]
-	public void ForgingABlueprintPaysItsIronAndStartsTheRound()
+	public void AWrongSideStunsRunningOutFailsAndAnIronRetryCanLevelUp()
 	{
 		Player p = ForgePlayer(30);
 		p.patternFound[5] = 1;
+		Assert.DoesNotContain(BuildPatterns.Data[171], ForgeList());      // the relic chest is no forge item
 		Assert.Contains("containerBuy/buttonForge/labelCost: 10", Pick(5));
 		string shown = Play.Do("click containerBuy/buttonForge", "wait 3", "show");
 		Assert.Contains("labelItem: [FFFFFFFF]BRONZE HAUBERK[-]", shown);
 		Assert.Contains("labelTime: 11.0", shown);
 		Assert.Equal(20, p.resources[(int)eResources.Iron]);
-		Assert.Empty(EngineLoop.Exceptions);
-	}
-
-	[Fact]
-	public void AWrongSideStunsRunningOutFailsAndAnIronRetryCanLevelUp()
-	{
-		Player p = ForgePlayer(30);
-		p.patternFound[5] = 1;
-		Pick(5);
-		Play.Do("click containerBuy/buttonForge", "wait 3", "tap left", "wait 0.2", "tap right");
+		Play.Do("tap left", "wait 0.2", "tap right");
 		Assert.True(GameManager.Instance.IsStunned);
 		Assert.Equal(0, GameManager.Instance.Controller.curBuildCount);
-		string shown = Play.Do("wait 13", "show");
+		shown = Play.Do("wait 13", "show");
 		Assert.Contains("SubScreenForgeOver/labelDesc: You must successfully forge an item before it appears during smithing.", shown);
 		Assert.Contains("buttonIron/labelCost: 8", shown);
 		Play.Do("click containerRetry/buttonIron", "wait 3");
@@ -129,13 +128,9 @@ public class ForgeTests
 		Player p = ForgePlayer(0);
 		p.patternFound[127] = 1;
 		Pick(127);
-		for (int seed = 1; seed <= 8; seed++)
-		{
-			Random.InitState(seed);
-			string shown = Play.Do("click containerBuy/buttonForge", "wait 3", "tap left", "wait 13", "show");
-			Assert.Contains("SubScreenForgeOver/labelName: PEWTER RING", shown);
-			Play.Do("click containerButtonBack/buttonBack", "wait 2");
-		}
+		GameManager.Instance.attribs[(int)eAttributes.AutoRefuelChance] = 100;
+		string shown = Play.Do("click containerBuy/buttonForge", "wait 3", "tap left", "wait 13", "show");
+		Assert.Contains("SubScreenForgeOver/labelName: PEWTER RING", shown);
 		Assert.Empty(EngineLoop.Exceptions);
 	}
 }

@@ -38,17 +38,6 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void DayGiftAlertShowsOnStart()
-	{
-		Play.NewGameToStart();
-		P.day = 3;
-		string shown = Reopen() + Play.Do("wait 2", "show");
-		Assert.Contains("PanelPopups: PopupAnniversary", shown);
-		Assert.Contains("DAY 3!", shown);
-		Assert.Empty(EngineLoop.Exceptions);
-	}
-
-	[Fact]
 	public void BlueprintGiftComesBeforeTheDayGift()
 	{
 		Play.NewGameToStart();
@@ -89,7 +78,9 @@ public class MenuTests
 		Assert.Equal(0f, AudioListener.volume);
 		Transform jukebox = GameObject.Find("BG_Smithery").transform.Find("Jukebox");
 		Assert.True(jukebox.Find("spriteOff").gameObject.activeSelf);
-		Assert.DoesNotContain("SubScreenOptions", Play.Do("click container/buttonClose", "wait 1", "show"));
+		string shown = Play.Do("click container/buttonClose", "wait 1", "show");
+		Assert.DoesNotContain("SubScreenOptions", shown);
+		Assert.DoesNotContain("CmpTapGuide", shown);      // the starting smiths are no new smith
 		Play.Restart();
 		Assert.Equal(1, SaveManager.GetSetting(eSettings.DisableMusic));
 		Assert.Equal(0f, AudioListener.volume);

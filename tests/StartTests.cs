@@ -30,6 +30,7 @@ public class StartTests
 		Assert.Contains("PanelGame: ScreenStart", shown);
 		Assert.Contains("labelDay: day 1", shown);
 		Assert.Contains("labelGold: 0", shown);
+		Assert.Equal("unknown command: wait abc\nunknown command: key Nope\n", Play.Do("wait abc", "key Nope"));
 		Assert.Empty(EngineLoop.Exceptions);
 	}
 
@@ -42,6 +43,7 @@ public class StartTests
 		SaveManager.ActivePlayer.upgradeLevels[2] = 3;
 		SaveManager.SaveDataToDisk();
 		Play.Restart();
+		Assert.Equal(BuildPatterns.Data.Length, BuildPatterns.SortedList.Count);      // one entry a pattern after a second load
 		Assert.Equal(4, SaveManager.ActivePlayer.day);
 		Assert.Equal(3, SaveManager.ActivePlayer.upgradeLevels[2]);
 		string shown = Play.Do("wait 1.5", "tap left", "wait 3", "show");

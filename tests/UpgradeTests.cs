@@ -22,6 +22,7 @@ public class UpgradeTests
 	public void BuyingHammerLevelsPaysTheCostRaisesHitPowerAndEndsAtMaxLevel()
 	{
 		ToUpgradesOnDay3(1000);
+		Assert.Contains("labelDesc: Each hit deals 2 power.", Play.Do("show"));
 		float power = GameManager.Instance.GetAttribValue(eAttributes.HitPower);
 		string shown = Play.Do("click containerUpgrade/buttonBuy", "click containerUpgrade/buttonBuy", "wait 1", "show");
 		Assert.Equal(3, P.upgradeLevels[(int)eUpgrades.Hammer]);
