@@ -6,8 +6,6 @@ using System.Collections.Generic;
 /// </summary>
 public class BonusDef
 {
-    public int id;
-    public eBonuses bonus;
     public eBonusType type;
     public string name;
     public string desc;
@@ -16,8 +14,6 @@ public class BonusDef
 
     public BonusDef(eBonuses _bonus, eBonusType _type, string _name, string _desc, int _requirement, eAttributes _attrib, float _value)
     {
-        bonus = _bonus;
-        id = (int)_bonus;
         type = _type;
         name = _name;
         desc = _desc;

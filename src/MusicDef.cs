@@ -3,7 +3,6 @@
 /// </summary>
 public class MusicDef
 {
-    public eMusic track;
     public string name;
     /// <summary>
     /// Seconds per frame of the jukebox animation while this track plays.
@@ -12,7 +11,6 @@ public class MusicDef
 
     public MusicDef(eMusic _track, string _name, float _animTempo)
     {
-        track = _track;
         name = _name;
         animTempo = _animTempo;
     }

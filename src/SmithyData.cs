@@ -8,12 +8,6 @@ using UnityEngine;
 /// </summary>
 public enum eSmithIDs
 {
-    SmithBoy = 16,
-    SmithGirl = 17,
-    GiftSmith = 25,
-    Bookworm = 31,
-    Glitch = 40,
-    PlayerOne = 50,
     PlayerTwo = 55,
     Ninja = 57
 }

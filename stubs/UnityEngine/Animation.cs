@@ -10,15 +10,6 @@ namespace UnityEngine
         internal float m_time;
 
         public float normalizedTime { get { return m_time; } }
-        public float length { get { return Animator.ClipLength; } }
-        public int shortNameHash { get { return m_hash; } }
-        public int fullPathHash { get { return m_hash; } }
-        public bool loop { get { return false; } }
-
-        public bool IsName(string name)
-        {
-            return Animator.StringToHash(name) == m_hash || Animator.StringToHash("Base Layer." + name) == m_hash;
-        }
     }
 
     public class Animator : Behaviour
@@ -42,14 +33,7 @@ namespace UnityEngine
             if (!m_destroyed && enabled && m_go.Live) m_time += Time.deltaTime * speed / ClipLength;
         }
 
-        /// <summary>The last state played (as a hash).</summary>
-        public int currentStateHash { get { return m_state; } }
-
         public void Play(string stateName) { Play(StringToHash(stateName), -1, 0f); }
-        public void Play(string stateName, int layer) { Play(StringToHash(stateName), layer, 0f); }
-        public void Play(string stateName, int layer, float normalizedTime) { Play(StringToHash(stateName), layer, normalizedTime); }
-        public void Play(int stateNameHash) { Play(stateNameHash, -1, 0f); }
-        public void Play(int stateNameHash, int layer) { Play(stateNameHash, layer, 0f); }
 
         public void Play(int stateNameHash, int layer, float normalizedTime)
         {
@@ -66,22 +50,13 @@ namespace UnityEngine
         }
 
         public void SetFloat(string name, float value) { m_floats[StringToHash(name)] = value; }
-        public void SetFloat(int id, float value) { m_floats[id] = value; }
-        public float GetFloat(string name) { return GetFloat(StringToHash(name)); }
         public float GetFloat(int id) { float v; return m_floats.TryGetValue(id, out v) ? v : 0f; }
         public void SetBool(string name, bool value) { m_bools[StringToHash(name)] = value; }
         public void SetBool(int id, bool value) { m_bools[id] = value; }
-        public bool GetBool(string name) { return GetBool(StringToHash(name)); }
         public bool GetBool(int id) { bool v; return m_bools.TryGetValue(id, out v) && v; }
-        public void SetInteger(string name, int value) { m_ints[StringToHash(name)] = value; }
-        public void SetInteger(int id, int value) { m_ints[id] = value; }
-        public int GetInteger(string name) { return GetInteger(StringToHash(name)); }
         public int GetInteger(int id) { int v; return m_ints.TryGetValue(id, out v) ? v : 0; }
         // A trigger is stored as a bool until reset.
         public void SetTrigger(string name) { SetBool(name, true); }
-        public void SetTrigger(int id) { SetBool(id, true); }
-        public void ResetTrigger(string name) { SetBool(name, false); }
-        public void ResetTrigger(int id) { SetBool(id, false); }
 
         // CRC-32 of the name, as Unity.
         public static int StringToHash(string name)
@@ -107,28 +82,18 @@ namespace UnityEngine
         }
     }
 
-    public enum WrapMode { Once = 1, Loop = 2, PingPong = 4, Default = 0, ClampForever = 8, Clamp = 1 }
-
     [Serializable]
     public class AnimationCurve
     {
         Keyframe[] m_keys;
-        public WrapMode preWrapMode = WrapMode.ClampForever;
-        public WrapMode postWrapMode = WrapMode.ClampForever;
 
         public AnimationCurve(params Keyframe[] keys) { this.keys = keys; }
-        public AnimationCurve() { m_keys = new Keyframe[0]; }
 
         public Keyframe[] keys
         {
             get { return (Keyframe[])m_keys.Clone(); }
             set { m_keys = (Keyframe[])(value ?? new Keyframe[0]).Clone(); Array.Sort(m_keys, (a, b) => a.time.CompareTo(b.time)); }
         }
-
-        public int length { get { return m_keys.Length; } }
-        public Keyframe this[int index] { get { return m_keys[index]; } }
-
-        public int AddKey(float time, float value) { return AddKey(new Keyframe(time, value)); }
 
         public int AddKey(Keyframe key)
         {
@@ -154,22 +119,6 @@ namespace UnityEngine
             float s = (t - k0.time) / dt, s2 = s * s, s3 = s2 * s;
             float h00 = 2f * s3 - 3f * s2 + 1f, h10 = s3 - 2f * s2 + s, h01 = -2f * s3 + 3f * s2, h11 = s3 - s2;
             return h00 * k0.value + h10 * dt * k0.outTangent + h01 * k1.value + h11 * dt * k1.inTangent;
-        }
-
-        public static AnimationCurve Linear(float timeStart, float valueStart, float timeEnd, float valueEnd)
-        {
-            float slope = timeEnd != timeStart ? (valueEnd - valueStart) / (timeEnd - timeStart) : 0f;
-            return new AnimationCurve(new Keyframe(timeStart, valueStart, 0f, slope), new Keyframe(timeEnd, valueEnd, slope, 0f));
-        }
-
-        public static AnimationCurve EaseInOut(float timeStart, float valueStart, float timeEnd, float valueEnd)
-        {
-            return new AnimationCurve(new Keyframe(timeStart, valueStart, 0f, 0f), new Keyframe(timeEnd, valueEnd, 0f, 0f));
-        }
-
-        public static AnimationCurve Constant(float timeStart, float timeEnd, float value)
-        {
-            return new AnimationCurve(new Keyframe(timeStart, value, 0f, 0f), new Keyframe(timeEnd, value, 0f, 0f));
         }
     }
 }

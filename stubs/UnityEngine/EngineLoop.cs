@@ -139,9 +139,6 @@ namespace UnityEngine
         /// <summary>Next frame: GetKeyDown/GetKey; the frame after: GetKeyUp.</summary>
         public static void PressKey(KeyCode k) { Input.PressKey(k); }
 
-        /// <summary>Keeps the mouse button and one touch held from the next frame until Hold(false).</summary>
-        public static void Hold(bool held) { Input.Hold(held); }
-
         // ---- scene bookkeeping ----
 
         internal static void AddRoot(GameObject g)

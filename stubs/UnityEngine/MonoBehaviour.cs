@@ -51,12 +51,6 @@ namespace UnityEngine
                 if (ReferenceEquals(c.m_routine, routine)) Scheduler.Stop(c);
         }
 
-        public void StopCoroutine(Coroutine routine)
-        {
-            if (routine == null) { Debug.LogError("StopCoroutine: routine is null"); return; }
-            if (ReferenceEquals(routine.m_owner, this)) Scheduler.Stop(routine);
-        }
-
         public void StopAllCoroutines()
         {
             foreach (Coroutine c in m_coroutines.ToArray()) Scheduler.Stop(c);

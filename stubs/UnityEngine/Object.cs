@@ -18,8 +18,6 @@ namespace UnityEngine
             set { Component c = this as Component; if ((object)c != null) { if ((object)c.m_go != null) c.m_go.m_name = value; } else m_name = value; }
         }
 
-        public int GetInstanceID() { return m_id; }
-
         internal static bool IsNull(Object o)
         {
             return (object)o == null || o.m_destroyed;
@@ -45,8 +43,6 @@ namespace UnityEngine
 
         public override int GetHashCode() { return m_id; }
 
-        public override string ToString() { return name + " (" + GetType().FullName + ")"; }
-
         // ---- Destroy ----
 
         public static void Destroy(Object obj) { Destroy(obj, 0f); }
@@ -57,12 +53,6 @@ namespace UnityEngine
             EngineLoop.QueueDestroy(obj, t);
         }
 
-        public static void DestroyImmediate(Object obj)
-        {
-            if (IsNull(obj)) return;
-            EngineLoop.DestroyNow(obj);
-        }
-
         // ---- Instantiate ----
 
         public static Object Instantiate(Object original) { return Clone(original, null, false, false, Vector3.zero, Quaternion.identity); }
@@ -71,10 +61,7 @@ namespace UnityEngine
         public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) { return Clone(original, null, true, true, position, rotation); }
         public static Object Instantiate(Object original, Vector3 position, Quaternion rotation, Transform parent) { return Clone(original, parent, true, true, position, rotation); }
         public static T Instantiate<T>(T original) where T : Object { return (T)Instantiate((Object)original); }
-        public static T Instantiate<T>(T original, Transform parent) where T : Object { return (T)Instantiate((Object)original, parent); }
-        public static T Instantiate<T>(T original, Transform parent, bool worldPositionStays) where T : Object { return (T)Instantiate((Object)original, parent, worldPositionStays); }
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object { return (T)Instantiate((Object)original, position, rotation); }
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object { return (T)Instantiate((Object)original, position, rotation, parent); }
 
         static Object Clone(Object original, Transform parent, bool worldStays, bool setPose, Vector3 pos, Quaternion rot)
         {
@@ -125,12 +112,6 @@ namespace UnityEngine
         }
 
         // ---- Find ----
-
-        public static T FindObjectOfType<T>() where T : Object
-        {
-            T[] all = FindObjectsOfType<T>();
-            return all.Length > 0 ? all[0] : null;
-        }
 
         public static T[] FindObjectsOfType<T>() where T : Object
         {

@@ -9,7 +9,6 @@ namespace UnityEngine
         internal static List<Collider> s_all = new List<Collider>();
 
         public bool enabled = true;
-        public bool isTrigger;
 
         internal override void OnAttach() { s_all.Add(this); }
         internal override void OnDetach() { s_all.Remove(this); }
@@ -39,8 +38,6 @@ namespace UnityEngine
         public Vector3 direction;
 
         public Ray(Vector3 origin, Vector3 direction) { this.origin = origin; this.direction = direction.normalized; }
-
-        public Vector3 GetPoint(float distance) { return origin + direction * distance; }
     }
 
     public struct RaycastHit
@@ -49,8 +46,6 @@ namespace UnityEngine
         public Vector3 point;
         public Vector3 normal;
         public float distance;
-
-        public Transform transform { get { return (object)collider != null ? collider.transform : null; } }
     }
 
     public static class Physics

@@ -8,8 +8,6 @@ namespace UnityEngine
     {
         public bool enabled = true;
         public int sortingOrder;
-        public string sortingLayerName = "Default";
-        public int sortingLayerID;
         Material m_material;
 
         public Material material
@@ -17,10 +15,6 @@ namespace UnityEngine
             get { if ((object)m_material == null) m_material = new Material("Default-Material"); return m_material; }
             set { m_material = value; }
         }
-
-        public Material sharedMaterial { get { return material; } set { m_material = value; } }
-
-        public bool isVisible { get { return enabled && m_go.activeInHierarchy; } }
 
         // World-space bounds: a unit square at the transform, scaled.
         public virtual Bounds bounds
@@ -38,7 +32,6 @@ namespace UnityEngine
         public Sprite sprite;
         public Color color = Color.white;
         public bool flipX;
-        public bool flipY;
 
         public override Bounds bounds
         {
@@ -60,8 +53,6 @@ namespace UnityEngine
         public int height = 64;
     }
 
-    public enum TextureFormat { Alpha8 = 1, RGB24 = 3, RGBA32 = 4, ARGB32 = 5 }
-
     public class Texture2D : Texture
     {
         // A 1x1 transparent PNG: nothing is rendered, but the bytes are a valid image.
@@ -73,12 +64,7 @@ namespace UnityEngine
             0xAE, 0x42, 0x60, 0x82 };
 
         public Texture2D(int width, int height) { this.width = width; this.height = height; }
-        public Texture2D(int width, int height, TextureFormat format, bool mipChain) : this(width, height) { }
 
-        public void ReadPixels(Rect source, int destX, int destY) { }
-        public void ReadPixels(Rect source, int destX, int destY, bool recalculateMipMaps) { }
-        public void Apply() { }
-        public void Apply(bool updateMipmaps) { }
         public byte[] EncodeToPNG() { return (byte[])Png.Clone(); }
     }
 
@@ -98,8 +84,6 @@ namespace UnityEngine
             pivot = new Vector2(50f, 50f);
         }
 
-        public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot) { return Create(texture, rect, pivot, 100f); }
-
         public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot, float pixelsPerUnit)
         {
             Sprite s = new Sprite((object)texture != null ? texture.name : "");
@@ -113,7 +97,6 @@ namespace UnityEngine
 
     public class Shader : Object
     {
-        public static Shader Find(string name) { Shader s = new Shader(); s.m_name = name; return s; }
     }
 
     public class Material : Object
@@ -124,18 +107,6 @@ namespace UnityEngine
         public Vector2 mainTextureScale = Vector2.one;
         public Color color = Color.white;
 
-        public Material(Shader shader) { this.shader = shader; m_name = (object)shader != null ? shader.name : ""; }
-
-        public Material(Material source)
-        {
-            m_name = source.name;
-            shader = source.shader;
-            mainTexture = source.mainTexture;
-            mainTextureOffset = source.mainTextureOffset;
-            mainTextureScale = source.mainTextureScale;
-            color = source.color;
-        }
-
         internal Material(string name) { m_name = name; }
     }
 
@@ -143,13 +114,8 @@ namespace UnityEngine
     {
         internal static List<Camera> s_all = new List<Camera>();
 
-        public bool orthographic = true;
         public float orthographicSize = 5f;
         public float nearClipPlane = 0.3f;
-        public float farClipPlane = 1000f;
-        public float depth;
-        public int cullingMask = -1;
-        public Color backgroundColor = Color.black;
         float m_aspect;
 
         internal override void OnAttach() { s_all.Add(this); }
@@ -166,23 +132,11 @@ namespace UnityEngine
             }
         }
 
-        public static Camera[] allCameras
-        {
-            get
-            {
-                List<Camera> list = new List<Camera>();
-                foreach (Camera c in s_all) if (!c.m_destroyed && c.enabled && c.m_go.Live) list.Add(c);
-                return list.ToArray();
-            }
-        }
-
         public float aspect
         {
             get { return m_aspect > 0f ? m_aspect : (float)Screen.width / Screen.height; }
             set { m_aspect = value; }
         }
-
-        public void ResetAspect() { m_aspect = 0f; }
 
         public int pixelWidth { get { return Screen.width; } }
         public int pixelHeight { get { return Screen.height; } }
@@ -208,15 +162,11 @@ namespace UnityEngine
         public Vector3 WorldToScreenPoint(Vector3 world) { return ViewportToScreenPoint(WorldToViewportPoint(world)); }
 
         public Ray ScreenPointToRay(Vector3 s) { return new Ray(ScreenToWorldPoint(new Vector3(s.x, s.y, nearClipPlane)), Vector3.forward); }
-        public Ray ViewportPointToRay(Vector3 v) { return new Ray(ViewportToWorldPoint(new Vector3(v.x, v.y, nearClipPlane)), Vector3.forward); }
     }
 
     public static class Gizmos
     {
         public static Color color;
         public static void DrawSphere(Vector3 center, float radius) { }
-        public static void DrawWireSphere(Vector3 center, float radius) { }
-        public static void DrawLine(Vector3 from, Vector3 to) { }
-        public static void DrawCube(Vector3 center, Vector3 size) { }
     }
 }

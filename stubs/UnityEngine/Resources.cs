@@ -20,21 +20,6 @@ namespace UnityEngine
             return i >= 0 ? p.Substring(i + 1) : p;
         }
 
-        /// <summary>Makes Load return this asset for this path. A GameObject becomes a prefab: out of the scene, never awoken or updated.</summary>
-        public static void Register(string path, Object asset)
-        {
-            string key = Key(path);
-            if ((object)asset == null) { registered.Remove(key); return; }
-            GameObject g = asset as GameObject;
-            if ((object)g == null && asset is Component) g = ((Component)asset).m_go;
-            if ((object)g != null && (object)g.transform.m_parent == null)
-            {
-                g.m_isAsset = true;
-                EngineLoop.RemoveRoot(g);
-            }
-            registered[key] = asset;
-        }
-
         internal static void Clear()
         {
             registered.Clear();
@@ -105,8 +90,6 @@ namespace UnityEngine
             for (int i = 0; i < all.Length; i++) r[i] = (T)all[i];
             return r;
         }
-
-        public static Object[] LoadAll(string path) { return LoadAll(path, typeof(Object)); }
 
         /// <summary>Registered assets under the path, else four blank sprites "last_0".."last_3" (for Sprite), else the single Load result.</summary>
         public static Object[] LoadAll(string path, Type type)
