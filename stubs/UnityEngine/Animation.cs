@@ -1,4 +1,4 @@
-// Stand-in for Unity's Animator (every state is a 0.5 s clip; parameters stored) and AnimationCurve (Hermite keys, as Unity).
+// Stand-in for Unity's Animator (every state is a 0.5 s clip; parameters have no effect) and AnimationCurve (Hermite keys, as Unity).
 using System;
 using System.Collections.Generic;
 
@@ -6,7 +6,6 @@ namespace UnityEngine
 {
     public struct AnimatorStateInfo
     {
-        internal int m_hash;
         internal float m_time;
 
         public float normalizedTime { get { return m_time; } }
@@ -20,9 +19,6 @@ namespace UnityEngine
         public float speed = 1f;
         [NonSerialized] int m_state;
         [NonSerialized] float m_time;
-        [NonSerialized] Dictionary<int, float> m_floats = new Dictionary<int, float>();
-        [NonSerialized] Dictionary<int, bool> m_bools = new Dictionary<int, bool>();
-        [NonSerialized] Dictionary<int, int> m_ints = new Dictionary<int, int>();
 
         internal override void OnAttach() { s_all.Add(this); }
         internal override void OnDetach() { s_all.Remove(this); }
@@ -44,19 +40,12 @@ namespace UnityEngine
         public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex)
         {
             AnimatorStateInfo i = new AnimatorStateInfo();
-            i.m_hash = m_state;
             i.m_time = m_time;
             return i;
         }
 
-        public void SetFloat(string name, float value) { m_floats[StringToHash(name)] = value; }
-        public float GetFloat(int id) { float v; return m_floats.TryGetValue(id, out v) ? v : 0f; }
-        public void SetBool(string name, bool value) { m_bools[StringToHash(name)] = value; }
-        public void SetBool(int id, bool value) { m_bools[id] = value; }
-        public bool GetBool(int id) { bool v; return m_bools.TryGetValue(id, out v) && v; }
-        public int GetInteger(int id) { int v; return m_ints.TryGetValue(id, out v) ? v : 0; }
-        // A trigger is stored as a bool until reset.
-        public void SetTrigger(string name) { SetBool(name, true); }
+        public void SetFloat(string name, float value) { }
+        public void SetTrigger(string name) { }
 
         // CRC-32 of the name, as Unity.
         public static int StringToHash(string name)
@@ -75,7 +64,6 @@ namespace UnityEngine
     {
         public float time, value, inTangent, outTangent;
 
-        public Keyframe(float time, float value) { this.time = time; this.value = value; inTangent = 0f; outTangent = 0f; }
         public Keyframe(float time, float value, float inTangent, float outTangent)
         {
             this.time = time; this.value = value; this.inTangent = inTangent; this.outTangent = outTangent;
@@ -95,13 +83,6 @@ namespace UnityEngine
             set { m_keys = (Keyframe[])(value ?? new Keyframe[0]).Clone(); Array.Sort(m_keys, (a, b) => a.time.CompareTo(b.time)); }
         }
 
-        public int AddKey(Keyframe key)
-        {
-            List<Keyframe> l = new List<Keyframe>(m_keys);
-            l.Add(key);
-            keys = l.ToArray();
-            return Array.IndexOf(m_keys, key);
-        }
 
         // Hermite interpolation between keys using their tangents; clamped before the first and after the last key.
         public float Evaluate(float t)

@@ -19,10 +19,9 @@ namespace UnityEngine
         public bool loop;
         public bool ignoreListenerVolume;
         public float time;
-        [NonSerialized] bool m_playing;
 
-        public void Play() { m_playing = true; time = 0f; }
-        public void Stop() { m_playing = false; }
+        public void Play() { time = 0f; }
+        public void Stop() { }
     }
 
     public class AudioListener : Behaviour

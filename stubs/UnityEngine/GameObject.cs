@@ -102,9 +102,6 @@ namespace UnityEngine
                 Debug.LogError("AddComponent: cannot add " + type.Name + " to " + m_name);
                 return null;
             }
-            foreach (RequireComponent r in type.GetCustomAttributes(typeof(RequireComponent), true))
-                foreach (Type need in new Type[] { r.m_Type0, r.m_Type1, r.m_Type2 })
-                    if (need != null && Find(need) == null) AddComponent(Cloner.Concrete(need) ?? need);
             Component c = (Component)Activator.CreateInstance(type, true);
             Attach(c);
             EngineLoop.ComponentAdded(c);
@@ -243,12 +240,6 @@ namespace UnityEngine
             foreach (GameObject g in EngineLoop.AllSceneObjects())
                 if (g.tag == tag && g.activeInHierarchy) list.Add(g);
             return list.ToArray();
-        }
-
-        public static GameObject FindWithTag(string tag)
-        {
-            GameObject[] all = FindGameObjectsWithTag(tag);
-            return all.Length > 0 ? all[0] : null;
         }
     }
 }

@@ -4,7 +4,7 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public enum TouchPhase { Began = 0, Stationary = 2 }
+    public enum TouchPhase { Began = 0 }
 
     public struct Touch
     {
@@ -26,8 +26,8 @@ namespace UnityEngine
     {
         static HashSet<KeyCode> keysHeld = new HashSet<KeyCode>(), keysDown = new HashSet<KeyCode>(), keysUp = new HashSet<KeyCode>();
         static HashSet<KeyCode> pendingKeys = new HashSet<KeyCode>(), releaseKeys = new HashSet<KeyCode>();
-        static bool mouseHeld, mouseDown, mouseUp;
-        static bool pendingPress, releaseNext, hold, wasHeld;
+        static bool mouseHeld, mouseDown;
+        static bool pendingPress, releaseNext;
         static Vector2 pressPos;
         static Touch[] current = new Touch[0];
 
@@ -45,12 +45,11 @@ namespace UnityEngine
 
         internal static void Press(Vector2 p) { pendingPress = true; pressPos = p; }
         internal static void PressKey(KeyCode k) { pendingKeys.Add(k); }
-        internal static void Hold(bool held) { hold = held; }
 
         internal static void Clear()
         {
             keysHeld.Clear(); keysDown.Clear(); keysUp.Clear(); pendingKeys.Clear(); releaseKeys.Clear();
-            mouseHeld = mouseDown = mouseUp = pendingPress = releaseNext = hold = wasHeld = false;
+            mouseHeld = mouseDown = pendingPress = releaseNext = false;
             current = new Touch[0];
             mousePosition = Vector3.zero;
         }
@@ -65,33 +64,18 @@ namespace UnityEngine
             foreach (KeyCode k in pendingKeys) { keysDown.Add(k); keysHeld.Add(k); releaseKeys.Add(k); }
             pendingKeys.Clear();
 
-            mouseDown = mouseUp = false;
+            mouseDown = false;
             if (pendingPress)
             {
+                // A press is down for one frame and released on the next.
                 pendingPress = false;
                 mousePosition = pressPos;
-                mouseDown = mouseHeld = true;
-                releaseNext = !hold;
-                wasHeld = hold;
+                mouseDown = mouseHeld = releaseNext = true;
                 current = new Touch[] { MakeTouch(TouchPhase.Began) };
-            }
-            else if (hold)
-            {
-                mouseHeld = true;
-                wasHeld = true;
-                releaseNext = false;
-                current = new Touch[] { MakeTouch(TouchPhase.Stationary) };
-            }
-            else if (releaseNext || wasHeld)
-            {
-                releaseNext = wasHeld = false;
-                mouseHeld = false;
-                mouseUp = true;
-                current = new Touch[0];
             }
             else
             {
-                mouseHeld = false;
+                releaseNext = mouseHeld = false;
                 current = new Touch[0];
             }
         }

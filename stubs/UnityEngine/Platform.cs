@@ -59,7 +59,6 @@ namespace UnityEngine
     public static class Debug
     {
         public static void Log(object message) { Console.Error.WriteLine(Text(message)); }
-        public static void LogWarning(object message) { Console.Error.WriteLine("Warning: " + Text(message)); }
         public static void LogError(object message) { Console.Error.WriteLine("Error: " + Text(message)); }
         public static void LogException(Exception e) { Console.Error.WriteLine("Exception: " + e); }
 
@@ -111,12 +110,6 @@ namespace UnityEngine
     [AttributeUsage(AttributeTargets.Field)] public sealed class SerializeField : Attribute { }
     [AttributeUsage(AttributeTargets.Field)] public sealed class HideInInspector : Attribute { }
     [AttributeUsage(AttributeTargets.Class)] public sealed class ExecuteInEditMode : Attribute { }
-
-    [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
-    public sealed class RequireComponent : Attribute
-    {
-        public Type m_Type0, m_Type1, m_Type2;
-    }
 }
 
 namespace UnityEngine.SocialPlatforms

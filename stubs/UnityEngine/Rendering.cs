@@ -95,16 +95,10 @@ namespace UnityEngine
         }
     }
 
-    public class Shader : Object
-    {
-    }
-
     public class Material : Object
     {
-        public Shader shader;
         public Texture mainTexture;
         public Vector2 mainTextureOffset;
-        public Vector2 mainTextureScale = Vector2.one;
         public Color color = Color.white;
 
         internal Material(string name) { m_name = name; }

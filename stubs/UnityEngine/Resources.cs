@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine.Resources: registered assets, else blank assets and placeholder prefabs named after the path.
+// Stand-in for UnityEngine.Resources: blank assets and placeholder prefabs named after the path.
 using System;
 using System.Collections.Generic;
 
@@ -6,7 +6,6 @@ namespace UnityEngine
 {
     public static class Resources
     {
-        static Dictionary<string, Object> registered = new Dictionary<string, Object>();
         static Dictionary<string, GameObject> prefabs = new Dictionary<string, GameObject>();
         static Dictionary<string, Object> assets = new Dictionary<string, Object>();
         static Dictionary<string, Object[]> sets = new Dictionary<string, Object[]>();
@@ -22,7 +21,6 @@ namespace UnityEngine
 
         internal static void Clear()
         {
-            registered.Clear();
             prefabs.Clear();
             assets.Clear();
             sets.Clear();
@@ -35,9 +33,6 @@ namespace UnityEngine
         public static Object Load(string path, Type type)
         {
             string key = Key(path);
-            Object r;
-            if (registered.TryGetValue(key, out r)) return As(r, type);
-
             if (type == typeof(Object) || type == typeof(GameObject) || typeof(Component).IsAssignableFrom(type))
             {
                 GameObject g;
@@ -52,22 +47,13 @@ namespace UnityEngine
             }
 
             string akey = type.FullName + ":" + key;
+            Object r;
             if (!assets.TryGetValue(akey, out r))
             {
                 r = Blank(type, LastPart(path));
                 if ((object)r != null) assets[akey] = r;
             }
             return r;
-        }
-
-        static Object As(Object r, Type type)
-        {
-            if (type.IsInstanceOfType(r)) return r;
-            GameObject g = r as GameObject;
-            if ((object)g != null && typeof(Component).IsAssignableFrom(type)) return g.GetComponent(type);
-            Component c = r as Component;
-            if ((object)c != null && type == typeof(GameObject)) return c.m_go;
-            return null;
         }
 
         static Object Blank(Type type, string name)
@@ -91,15 +77,10 @@ namespace UnityEngine
             return r;
         }
 
-        /// <summary>Registered assets under the path, else four blank sprites "last_0".."last_3" (for Sprite), else the single Load result.</summary>
+        /// <summary>Four blank sprites "last_0".."last_3" (for Sprite), else the single Load result.</summary>
         public static Object[] LoadAll(string path, Type type)
         {
             string key = Key(path);
-            List<Object> found = new List<Object>();
-            foreach (KeyValuePair<string, Object> p in registered)
-                if ((p.Key == key || p.Key.StartsWith(key + "/")) && type.IsInstanceOfType(p.Value)) found.Add(p.Value);
-            if (found.Count > 0) return found.ToArray();
-
             if (type == typeof(Sprite) || type == typeof(Object))
             {
                 Object[] s;

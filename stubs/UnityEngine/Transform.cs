@@ -31,13 +31,6 @@ namespace UnityEngine
 
         public IEnumerator GetEnumerator() { return m_children.ToArray().GetEnumerator(); }
 
-        public void SetSiblingIndex(int index)
-        {
-            if ((object)m_parent == null) return;
-            m_parent.m_children.Remove(this);
-            m_parent.m_children.Insert(Math.Max(0, Math.Min(index, m_parent.m_children.Count)), this);
-        }
-
         public bool IsChildOf(Transform p)
         {
             for (Transform t = this; (object)t != null; t = t.m_parent)
