@@ -15,10 +15,9 @@ public class ForgeTests
 		return p;
 	}
 
-	// Opens the forge: the patterns of its list, in order.
+	// The patterns of the open forge's list, in order.
 	static List<BuildPatternDef> ForgeList()
 	{
-		Play.Do("click containerForge/buttonForge", "wait 1");
 		Transform grid = UIManager.Instance.SubScreens[(int)eSubscreen.Forge].transform.Find("anchorBottom/containerSelect/grid");
 		List<BuildPatternDef> list = new List<BuildPatternDef>();
 		for (int i = 0; i < grid.childCount; i++)
@@ -29,6 +28,7 @@ public class ForgeTests
 	// Opens the forge and clicks the row of pattern id.
 	static string Pick(int id)
 	{
+		Play.Do("click containerForge/buttonForge", "wait 1");
 		int row = ForgeList().FindIndex(d => d.ID == id) + 1;
 		return Play.Do("click CmpPattern(Clone)/spriteIcon " + row, "wait 1", "show");
 	}
@@ -66,8 +66,8 @@ public class ForgeTests
 	{
 		Player p = ForgePlayer(30);
 		p.patternFound[5] = 1;
-		Assert.DoesNotContain(BuildPatterns.Data[171], ForgeList());      // the relic chest is no forge item
 		Assert.Contains("containerBuy/buttonForge/labelCost: 10", Pick(5));
+		Assert.DoesNotContain(BuildPatterns.Data[171], ForgeList());      // the relic chest is no forge item
 		string shown = Play.Do("click containerBuy/buttonForge", "wait 3", "show");
 		Assert.Contains("labelItem: [FFFFFFFF]BRONZE HAUBERK[-]", shown);
 		Assert.Contains("labelTime: 11.0", shown);

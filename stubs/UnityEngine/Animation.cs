@@ -16,8 +16,6 @@ namespace UnityEngine
         internal const float ClipLength = 0.5f;
         internal static List<Animator> s_all = new List<Animator>();
 
-        public float speed = 1f;
-        [NonSerialized] int m_state;
         [NonSerialized] float m_time;
 
         internal override void OnAttach() { s_all.Add(this); }
@@ -26,16 +24,11 @@ namespace UnityEngine
         // Called once a frame, after Update and the coroutines.
         internal void Advance()
         {
-            if (!m_destroyed && enabled && m_go.Live) m_time += Time.deltaTime * speed / ClipLength;
+            if (!m_destroyed && enabled && m_go.Live) m_time += Time.deltaTime / ClipLength;
         }
 
-        public void Play(string stateName) { Play(StringToHash(stateName), -1, 0f); }
-
-        public void Play(int stateNameHash, int layer, float normalizedTime)
-        {
-            m_state = stateNameHash;
-            m_time = float.IsNegativeInfinity(normalizedTime) ? 0f : normalizedTime;
-        }
+        // Every state is the same clip, so playing one restarts the clock.
+        public void Play(string stateName) { m_time = 0f; }
 
         public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex)
         {
@@ -46,18 +39,6 @@ namespace UnityEngine
 
         public void SetFloat(string name, float value) { }
         public void SetTrigger(string name) { }
-
-        // CRC-32 of the name, as Unity.
-        public static int StringToHash(string name)
-        {
-            uint crc = 0xFFFFFFFFu;
-            foreach (char ch in name ?? "")
-            {
-                crc ^= (byte)ch;
-                for (int k = 0; k < 8; k++) crc = (crc & 1u) != 0 ? (crc >> 1) ^ 0xEDB88320u : crc >> 1;
-            }
-            return (int)~crc;
-        }
     }
 
     public struct Keyframe

@@ -26,8 +26,9 @@ namespace UnityEngine
     {
         static HashSet<KeyCode> keysHeld = new HashSet<KeyCode>(), keysDown = new HashSet<KeyCode>(), keysUp = new HashSet<KeyCode>();
         static HashSet<KeyCode> pendingKeys = new HashSet<KeyCode>(), releaseKeys = new HashSet<KeyCode>();
-        static bool mouseHeld, mouseDown;
-        static bool pendingPress, releaseNext;
+        // A press is down for one frame only, so the button is held exactly while it is down.
+        static bool mouseDown;
+        static bool pendingPress;
         static Vector2 pressPos;
         static Touch[] current = new Touch[0];
 
@@ -37,7 +38,7 @@ namespace UnityEngine
         public static bool GetKeyDown(KeyCode k) { return keysDown.Contains(k); }
         public static bool GetKeyUp(KeyCode k) { return keysUp.Contains(k); }
 
-        public static bool GetMouseButton(int button) { return button == 0 && mouseHeld; }
+        public static bool GetMouseButton(int button) { return button == 0 && mouseDown; }
         public static bool GetMouseButtonDown(int button) { return button == 0 && mouseDown; }
 
         public static int touchCount { get { return current.Length; } }
@@ -49,7 +50,7 @@ namespace UnityEngine
         internal static void Clear()
         {
             keysHeld.Clear(); keysDown.Clear(); keysUp.Clear(); pendingKeys.Clear(); releaseKeys.Clear();
-            mouseHeld = mouseDown = pendingPress = releaseNext = false;
+            mouseDown = pendingPress = false;
             current = new Touch[0];
             mousePosition = Vector3.zero;
         }
@@ -64,20 +65,15 @@ namespace UnityEngine
             foreach (KeyCode k in pendingKeys) { keysDown.Add(k); keysHeld.Add(k); releaseKeys.Add(k); }
             pendingKeys.Clear();
 
-            mouseDown = false;
+            mouseDown = pendingPress;
             if (pendingPress)
             {
-                // A press is down for one frame and released on the next.
                 pendingPress = false;
                 mousePosition = pressPos;
-                mouseDown = mouseHeld = releaseNext = true;
                 current = new Touch[] { MakeTouch(TouchPhase.Began) };
             }
             else
-            {
-                releaseNext = mouseHeld = false;
                 current = new Touch[0];
-            }
         }
 
         static Touch MakeTouch(TouchPhase phase)
