@@ -1141,9 +1141,7 @@ public static class BuildPatterns
 		Data[148].rarity = eRarity.Mythic;
 		Data[148].requiresSmith = 52;
 
-		// This slot's constructor ID differs from its slot index. Lookups by slot and lookups by
-		// ID therefore reach different entries here.
-		Data[149] = new BuildPatternDef(144, "Chain Gun", eRarity.Mythic, eSubTypes.Weapon);
+		Data[149] = new BuildPatternDef(149, "Chain Gun", eRarity.Mythic, eSubTypes.Weapon);
 		Data[149].tempRange = new float[]{360,500};
 		Data[149].forgePattern = ForgePatterns[26];
 		Data[149].resourceCost = new int[]{30,40,50,60,70};

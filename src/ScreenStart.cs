@@ -478,7 +478,7 @@ public class ScreenStart : GameScreen
 
 		//New Smith
 		if (UIManager.Instance.activeSubscreen == eSubscreen.None && GameManager.Instance.SmithOrbCount > 0) {
-			GameManager.Instance.AwardSmith();
+			GameManager.Instance.AwardSmith(-1, true, false);
 			canStart = true;
 			yield break;
 		}

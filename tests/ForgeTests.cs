@@ -68,6 +68,7 @@ public class ForgeTests
 		p.patternFound[5] = 1;
 		Assert.Contains("containerBuy/buttonForge/labelCost: 10", Pick(5));
 		Assert.DoesNotContain(BuildPatterns.Data[171], ForgeList());      // the relic chest is no forge item
+		Assert.Contains(BuildPatterns.Data[149], ForgeList());            // the Chain Gun has its own row
 		string shown = Play.Do("click containerBuy/buttonForge", "wait 3", "show");
 		Assert.Contains("labelItem: [FFFFFFFF]BRONZE HAUBERK[-]", shown);
 		Assert.Contains("labelTime: 11.0", shown);

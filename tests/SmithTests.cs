@@ -30,6 +30,10 @@ public class SmithTests
 		Assert.Contains("labelStatus: UNLOCKED!", shown);
 		Assert.Equal(0, P.smithRolls);
 		Assert.Equal(levels + 1, P.smithyLevels.Sum());
+		// An orb from the Start screen is no end of day: closing the award leads back, with no results.
+		shown = Play.Do("click SubScreenAwardSmith/containerBottomRight/buttonBack", "wait 20", "show");
+		Assert.Contains("PanelGame: ScreenStart", shown);
+		Assert.DoesNotContain("RESULTS", shown);
 		Assert.Empty(EngineLoop.Exceptions);
 	}
 
