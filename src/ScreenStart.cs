@@ -568,8 +568,7 @@ public class ScreenStart : GameScreen
 	}
 
 	/// <summary>
-	/// The resting layout. It must match the Move targets in Sequence. Daily rests at y -311 here
-	/// but animates to -319 in Sequence.
+	/// The resting layout. It must match the Move targets in Sequence.
 	/// </summary>
 	void SetFinalStatus()
 	{
@@ -581,7 +580,7 @@ public class ScreenStart : GameScreen
 		containerSmithLevel.transform.localPosition = new Vector3(90, -81);
 		containerGuideBook.transform.localPosition  = new Vector3(90, -208);
 		containerCamera.transform.localPosition     = new Vector3(90, -422);
-		containerDaily.transform.localPosition      = new Vector3(90, -311);
+		containerDaily.transform.localPosition      = new Vector3(90, -319);
 		containerStarter.transform.localPosition    = new Vector3(-62, -205, 0);
 		containerFranchise.transform.localPosition  = new Vector3(-62, -385, 0);
 		containerPrivateJet.transform.localPosition      = new Vector3(90, -526);

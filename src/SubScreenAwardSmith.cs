@@ -339,7 +339,7 @@ public class SubScreenAwardSmith : GameSubScreen
    yield return null;
   }
   // Snaps to the exact resting values, since the loop's last frame need not land on t=1.
-  labelTitle.transform.localPosition = new Vector3(-240, -60f, 0);
+  labelTitle.transform.localPosition = new Vector3(-240, -50f, 0);
   labelStatus.leftAnchor.absolute = Mathf.RoundToInt(40f);
   labelNumber.leftAnchor.absolute = -200;
   labelNumber.rightAnchor.absolute = 200;

@@ -45,8 +45,8 @@ public class SubScreenBlueprintsFound : GameSubScreen {
         // New blueprints come first, then higher rarity; the sort makes a copy, so the shared list
         // keeps its order.
         list = list.OrderByDescending(o => o.IsNewBlueprint).ThenByDescending(o => (int)o.rarity).ToList();
-        // The count includes disabled blueprints, which PopulateCR never shows.
-        labelQuantity.text = "x" + list.Count;
+        // Disabled blueprints are left out of the count, as PopulateCR never shows them.
+        labelQuantity.text = "x" + list.Count(o => !o.disabled);
 
         Reset();
         StartCoroutine(Sequence());

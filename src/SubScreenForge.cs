@@ -152,19 +152,25 @@ public class SubScreenForge : GameSubScreen
         }
     }
 
+    // The scale or move that UpdateUICR is running, so UpdateUI can stop it with the routine.
+    private IEnumerator updateUIStep;
+
     private IEnumerator UpdateUICR()
     {
         containerBuy.transform.localPosition = new Vector3(0, 9);
-        yield return StartCoroutine(TinyUtils.Scale(spriteIcon.transform, new Vector3(5.25f, 5.25f, 5.25f), new Vector3(6f, 6f, 6f), 0.1f, AnimCurves.Instance.animCurves[0]));
-        yield return StartCoroutine(TinyUtils.Move(containerBuy.transform, new Vector3(0, 9f, 0), new Vector3(0f, -141f, 0), 0.15f, AnimCurves.Instance.animCurves[0]));
+        yield return StartCoroutine(updateUIStep = TinyUtils.Scale(spriteIcon.transform, new Vector3(5.25f, 5.25f, 5.25f), new Vector3(6f, 6f, 6f), 0.1f, AnimCurves.Instance.animCurves[0]));
+        yield return StartCoroutine(updateUIStep = TinyUtils.Move(containerBuy.transform, new Vector3(0, 9f, 0), new Vector3(0f, -141f, 0), 0.15f, AnimCurves.Instance.animCurves[0]));
      
     }
 
     public override void UpdateUI()
     {
         // Stopping by name only halts a coroutine started by name, which is why both calls use the
-        // string form; clicking quickly restarts the pop-in animation instead of stacking it.
+        // string form; the scale or move it waits on runs on its own and is stopped too, so
+        // clicking quickly restarts the pop-in animation instead of stacking it.
         StopCoroutine("UpdateUICR");
+        if (updateUIStep != null)
+            StopCoroutine(updateUIStep);
         StartCoroutine("UpdateUICR");
 
         // The three info panels are exclusive: never found and no blueprints shows the mystery
@@ -195,12 +201,12 @@ public class SubScreenForge : GameSubScreen
         labelNextValue.text = SelectedPattern.GetRewardAmount(true) + " [" + C.UIColors[6] + "](+" + gain + ")";
 
         int gainHits = SelectedPattern.GetPowerNeeded(true) - SelectedPattern.GetPowerNeeded(false);
-        // Shows the current hits needed followed by the increase the next level adds.
-        labelHitsReqNext.text = "[" + C.UIColors[7] + "]" + SelectedPattern.GetPowerNeeded(false) + "[-] [" + C.UIColors[6] + "](+" + gainHits + ")";
+        // Shows the next level's hits needed followed by the increase it adds.
+        labelHitsReqNext.text = "[" + C.UIColors[7] + "]" + SelectedPattern.GetPowerNeeded(true) + "[-] [" + C.UIColors[6] + "](+" + gainHits + ")";
 
         labelCost.text = SelectedPattern.GetForgeCost().ToString();
-        // Cost colour is checked against Iron only, whereas Forge checks GetForgeResource.
-        labelCost.color = GameManager.Instance.HasResources(eResources.Iron, SelectedPattern.GetForgeCost()) ? Color.white : Color.red;
+        // Cost colour is checked against the same resource that Forge checks.
+        labelCost.color = GameManager.Instance.HasResources(SelectedPattern.GetForgeResource(), SelectedPattern.GetForgeCost()) ? Color.white : Color.red;
 
         // The shown temperature is never below 100, whatever MinTemp holds.
         labelTempReq.text = Mathf.Max(SelectedPattern.MinTemp, 100f).ToString() + "°";

@@ -76,12 +76,10 @@ public class SubScreenForgeOver : GameSubScreen
         string levelMessage = SelectedPattern.IsMaxed ? "Max Level" : "Level " + SelectedPattern.GetLevel();
         labelDesc.text = wasSuccess ? "is now [00FF00]" + levelMessage + "[-]!" + extraMessage + "\n\nKeep Smithing!" : failMessage;
         labelCost.text = discountCost.ToString();
-        // This label shows the raw setting, so above 50% it reads higher than the discount
-        // actually applied.
-        labelDiscount.text = (C.Settings.ForgeRetryDiscount * 100f).ToString("0") + "%\nDiscount";
-        // The colour is checked against the full forge cost, while the label and RetryIron use the
-        // discounted cost.
-        labelCost.color = GameManager.Instance.HasResources(eResources.Iron, SelectedPattern.GetForgeCost()) ? Color.white : Color.red;
+        // The badge shows the discount actually applied, capped at 50% like the cost above.
+        labelDiscount.text = (Mathf.Min(0.5f, C.Settings.ForgeRetryDiscount) * 100f).ToString("0") + "%\nDiscount";
+        // The colour is checked against the discounted cost, as the label and RetryIron use it.
+        labelCost.color = GameManager.Instance.HasResources(eResources.Iron, discountCost) ? Color.white : Color.red;
 
         spriteIcon.spriteName = "patternIcon_" + SelectedPattern.ID.ToString();
 

@@ -219,7 +219,8 @@ public class SubScreenGuideBook : GameSubScreen {
     }
     void ButtonR() {
 
-        // Pressing right on the last page counts up; more than 10 such presses opens page 99.
+        // Pressing right on the last page counts up; more than 10 such presses on the Tips tab,
+        // the only one with a page 99, opens it.
         if (CurPage < tabPageCounts[(int)curTab]-1) {
             CurPage++;
         } else {
@@ -228,7 +229,7 @@ public class SubScreenGuideBook : GameSubScreen {
 
         // The counter is checked after it is incremented, so the 11th press at the end switches
         // page.
-        if (easterEggCounter > 10) {
+        if (easterEggCounter > 10 && curTab == eGuideTabs.Tips) {
             // SetPageCR resets easterEggCounter, so it has to build up again from zero.
             CurPage = 99;
 

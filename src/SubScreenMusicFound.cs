@@ -62,6 +62,9 @@ public class SubScreenMusicFound : GameSubScreen {
 
     void ButtonClose() {
 
+        // Hidden at once so a second tap cannot start a second closing sequence.
+        buttonClose.gameObject.SetActive(false);
+
         SoundManager.Instance.Play2DSound(eSFX.RecordScratch);
 
         SoundManager.Instance.SetMusicTrack(startTrack, 0.3f);

@@ -195,7 +195,7 @@ public class SubScreenSmiths : GameSubScreen
         labelSpecial.text = (SelectedSmith.GetLevel() > 0) ? SelectedSmith.special : "???";
         labelSpecial.gameObject.SetActive(SelectedSmith.hasSpecial);
         labelCost.text = SelectedSmith.resourceCost.ToString();
-        labelCost.color = GameManager.Instance.HasResources(eResources.Gems, SelectedSmith.resourceCost) ? Color.white : Color.red;
+        labelCost.color = GameManager.Instance.HasResources(SelectedSmith.resourceCostType, SelectedSmith.resourceCost) ? Color.white : Color.red;
         labelStatsHits.text = SelectedSmith.GetTotalHits().ToString();
         labelStatsUsed.text = SelectedSmith.GetTimesUsed().ToString();
         spriteIcon.spriteName = "smithIcon_" + SelectedSmith.id;
@@ -280,9 +280,8 @@ public class SubScreenSmiths : GameSubScreen
     {
         UpdateInfo();
 
-        // Picks the sound by slot index, so slot 0 plays the first entry in SmithyData.Data and
-        // slot 1 the second, whichever smith is equipped.
-        SoundManager.Instance.Play2DSound(SmithyData.Data[slotId].onEquipSound, 1f);
+        // Plays the equip sound of the smith now in this slot.
+        SoundManager.Instance.Play2DSound(SmithyData.Data[SaveManager.ActivePlayer.activeSmiths[slotId]].onEquipSound, 1f);
         Characters[slotId].Init(slotId, SaveManager.ActivePlayer.activeSmiths[slotId]);
 
         // Pins the preview sprite's sorting order and turns off SortOnLayer so it cannot change
@@ -303,7 +302,7 @@ public class SubScreenSmiths : GameSubScreen
     void Buy()
     {
         // Does nothing when the player cannot afford it; the cost label is already shown in red
-        // for gems the player lacks.
+        // for a cost the player lacks.
         if (GameManager.Instance.HasResources(SelectedSmith.resourceCostType, SelectedSmith.resourceCost))
         {
             // Takes the cost first, then grants a level, so the purchase panel hides once

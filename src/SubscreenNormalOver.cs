@@ -405,7 +405,7 @@ public class SubScreenNormalOver : GameSubScreen
 		}
 
 		ServerManager.ReportMetric(eMetrics.DayOverGearTotal, GameManager.Instance.buildCount);
-		ServerManager.ReportMetric(eMetrics.DayOverGearTotal, gearGold);
+		ServerManager.ReportMetric(eMetrics.DayOverGoldTotal, gearGold);
 		
 		if (count == 0 ) {
 			DustAnim.gameObject.SetActive(true);
