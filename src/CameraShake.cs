@@ -53,6 +53,6 @@ public class CameraShake : MonoBehaviour
 	public void SetPosition(Vector3 newPos)
 	{
 		camTransform.position = newPos;
-		originalPos = newPos;
+		originalPos = camTransform.localPosition;
 	}
 }

@@ -4,8 +4,8 @@ using UnityEngine;
 public class CmpGuidePageAchievements0 : CmpGuidePage
 {
     /// <summary>
-    /// Instance and gridItems are static, so the list persists across page instances. If this page
-    /// is destroyed and rebuilt, the old entries stay.
+    /// Instance and gridItems are static; a new page clears the list in Awake, so a rebuilt page
+    /// fills its own grid.
     /// </summary>
     public static CmpGuidePageAchievements0 Instance;
     public static CmpAchievement ScrolledToDef;
@@ -16,6 +16,7 @@ public class CmpGuidePageAchievements0 : CmpGuidePage
     void Awake()
     {
         Instance = this;
+        gridItems.Clear();
         scrollview = transform.Find("scrollview").GetComponent<UIScrollView>();
         grid = scrollview.transform.Find("grid").GetComponent<UIGrid>();
         labelComplete = transform.Find("labelComplete").GetComponent<UILabel>();

@@ -31,10 +31,10 @@ public class CmpSmith : MonoBehaviour
     {
         smith = SmithyData.GetDefByID(_id);
         subScreen = _subscreen;
-        SetSelected(false);
-        labelName.text = string.Empty;
         // New when owned (level above zero) and not yet marked seen in the save.
         smithySeen = (SaveManager.ActivePlayer.smithySeen[smith.id] == 0 && smith.GetLevel() > 0);
+        SetSelected(false);
+        labelName.text = string.Empty;
     }
 
     public void Click()

@@ -75,7 +75,7 @@ public class CmpStoreItem : MonoBehaviour
             labelQuantity.text = (storeItemDef.itemType == eStoreItemTypes.Boost) ? "x" + storeItemDef.value.ToString() : string.Empty;
             labelName.text = storeItemDef.name.ToUpper();
 
-            labelName.text = labelName.text.Replace("[value]", storeItemDef.GetModifiedValue().ToString());
+            labelName.text = labelName.text.Replace("[VALUE]", storeItemDef.GetModifiedValue().ToString());
 
             labelName.gameObject.SetActive(storeItemDef.category != eStoreItemCategory.IAP);
             labelDesc.text = storeItemDef.desc;
@@ -99,6 +99,7 @@ public class CmpStoreItem : MonoBehaviour
     private void Buy()
     {
         bool isIAP = false;
+        bool bought = false;
         switch (storeItemDef.itemType)
         {
             case eStoreItemTypes.ConvertToGold:
@@ -106,12 +107,14 @@ public class CmpStoreItem : MonoBehaviour
                 if (GameManager.Instance.HasResources(eResources.Gems, (int)storeItemDef.GetCost()) == true)
                 {
                     storeItemDef.Use();
+                    bought = true;
                 }
                 break;
             case eStoreItemTypes.ConvertToIron:
                 if (GameManager.Instance.HasResources(eResources.Gems, (int)storeItemDef.GetCost()) == true)
                 {
                     storeItemDef.Use();
+                    bought = true;
                 }
                 break;
             case eStoreItemTypes.Gems:
@@ -128,6 +131,7 @@ public class CmpStoreItem : MonoBehaviour
                 if (GameManager.Instance.HasResources(eResources.Gems, (int)storeItemDef.GetCost()) == true)
                 {
                     storeItemDef.Use();
+                    bought = true;
                 }
                 break;
             case eStoreItemTypes.BlueprintCrate:
@@ -155,8 +159,12 @@ public class CmpStoreItem : MonoBehaviour
         // Refreshes every shop entry, since spending gems changes which costs are affordable.
         UIManager.RefreshShopItems();
 
-        fxBuy.gameObject.SetActive(true);
-        fxBuy.Play();
+        // The effect plays only when gems were spent here.
+        if (bought == true)
+        {
+            fxBuy.gameObject.SetActive(true);
+            fxBuy.Play();
+        }
     }
 
     private void OnWatchedAdForGold()

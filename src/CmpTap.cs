@@ -33,6 +33,10 @@ public class CmpTap : GameCmp
 	{
 		base.Init(parms);
 
+		// A new showing counts its own idle time and reacts to input again, even when the last
+		// one was hidden before its fade-out ended.
+		timer = 0;
+		isExiting = false;
 		StartCoroutine(Sequence());
 	}
 
@@ -47,7 +51,7 @@ public class CmpTap : GameCmp
 		// The timer never resets here, so after ten seconds CheckSecret is called every frame.
 		timer += Time.deltaTime;
 
-		if(timer > secretTime)
+		if(!isExiting && timer > secretTime)
 		{
 			SaveManager.ActivePlayer.CheckSecret(eSecrets.IdleHands);
 		}

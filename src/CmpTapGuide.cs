@@ -274,9 +274,9 @@ public class CmpTapGuide : GameCmp
 
             float time = 0.15f;
             float cur = time;
-            while (cur > time)
+            while (cur > 0f)
             {
-                cur += Time.deltaTime;
+                cur -= Time.deltaTime;
                 int value = Mathf.RoundToInt(AnimCurves.Instance.animCurves[0].Evaluate(cur / time) * 166);
                 spriteBubble.SetDimensions(value, 38);
                 yield return null;
@@ -311,9 +311,9 @@ public class CmpTapGuide : GameCmp
     private IEnumerator AchievementEndCR()
     {
         //Move Squire Back to Edge of the screen
-        squireHiddenPos = new Vector3(squireHiddenPos.x, UIManager.minY + 0.5f);
+        Vector3 bottomHiddenPos = new Vector3(squireHiddenPos.x, UIManager.minY + 0.5f);
         Vector3 finalSquirePos = new Vector3(UIManager.Instance.UIRoot.transform.position.x, UIManager.minY + 0.5f);
-        yield return StartCoroutine(TinyUtils.MoveInWorld(squireT, squireT.transform.position, squireHiddenPos, 0.25f, AnimCurves.Instance.animCurves[0]));
+        yield return StartCoroutine(TinyUtils.MoveInWorld(squireT, squireT.transform.position, bottomHiddenPos, 0.25f, AnimCurves.Instance.animCurves[0]));
 
         Exit();
     }
@@ -408,9 +408,9 @@ public class CmpTapGuide : GameCmp
                     SoundManager.Instance.Play2DSound(eSFX.Swoosh, 0.75f, 1f, 0f, 0, 0f);
                     
                     //Move Squire From The Top
-                    squireHiddenPos = new Vector3(squireHiddenPos.x, UIManager.minY + 0.5f);
+                    Vector3 bottomHiddenPos = new Vector3(squireHiddenPos.x, UIManager.minY + 0.5f);
                     Vector3 finalSquirePos = new Vector3(UIManager.Instance.UIRoot.transform.position.x, UIManager.minY + 0.5f);
-                    yield return StartCoroutine(TinyUtils.MoveInWorld(squireT, squireHiddenPos, finalSquirePos, 0.25f, AnimCurves.Instance.animCurves[0]));
+                    yield return StartCoroutine(TinyUtils.MoveInWorld(squireT, bottomHiddenPos, finalSquirePos, 0.25f, AnimCurves.Instance.animCurves[0]));
 
                     //Text In
                     yield return StartCoroutine(SpriteBubbleCR(1));
@@ -575,6 +575,12 @@ public class CmpTapGuide : GameCmp
                     //Slot + Relic Def
                     SubScreenRelics relicSubScreen = (UIManager.Instance.SubScreens[(int)eSubscreen.Relics]) as SubScreenRelics;
 
+                    // No relic selected means nothing to point at, so the guide ends.
+                    if (GameManager.Instance.relicIngotDefSelected == null)
+                    {
+                        Exit();
+                        yield break;
+                    }
 
                     // Open the relic screen on the slot of the relic that triggered this guide;
                     // Background leaves the selected slot unchanged.
@@ -599,11 +605,6 @@ public class CmpTapGuide : GameCmp
                             break;
                     }
                     relicSubScreen.SelectedRelic = GameManager.Instance.relicIngotDefSelected;
-
-                    if (GameManager.Instance.relicIngotDefSelected == null)
-                    {
-                        Exit();
-                    }
 
                     yield return new WaitForSeconds(1.0f);
 

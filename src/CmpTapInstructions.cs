@@ -44,6 +44,7 @@ public class CmpTapInstructions : GameCmp
         this.containerBottom.transform.localPosition = new Vector3(0.0f, -300.0f, 0.0f);
         this.containerTop.transform.localPosition = new Vector3(0.0f, 300.0f, 0.0f);
         this.spriteBG.alpha = 0.0f;
+        this.alpha = 0.75f;
         this.spriteTaps[0].gameObject.SetActive(false);
         this.spriteTaps[1].gameObject.SetActive(false);
         StartCoroutine(Sequence());
@@ -96,8 +97,8 @@ public class CmpTapInstructions : GameCmp
 
         StartCoroutine( TinyUtils.Move(this.containerTop.transform, new Vector3(0.0f, 0.0f, 0.0f), new Vector3(0.0f, 300.0f, 0.0f), 0.25f, AnimCurves.Instance.animCurves[(int)eAnimCurves.ExpoOut], false, 0.0f));
         StartCoroutine(TinyUtils.Move(this.containerBottom.transform, new Vector3(0.0f, 0.0f, 0.0f), new Vector3(0.0f, -300.0f, 0.0f), 0.25f, AnimCurves.Instance.animCurves[(int)eAnimCurves.ExpoOut], false, 0.0f));
-        spriteTaps[0].gameObject.SetActive(true);
-        spriteTaps[1].gameObject.SetActive(true);
+        spriteTaps[0].gameObject.SetActive(false);
+        spriteTaps[1].gameObject.SetActive(false);
         // Gives the exit animations, which take 0.25 s, time to finish before the popup closes.
         yield return new WaitForSeconds(1.0f);
 

@@ -62,9 +62,8 @@ public class CmpTransition : GameCmp
 	public override void Init (object[] parms)
 	{
 		base.Init (parms);
-		// StopCoroutine with a fresh IEnumerator instance does not stop a running Transition, so a
-		// second Init runs two at once.
-		StopCoroutine (Transition ());
+		// A second Init stops the running Transition and its fills before starting again.
+		StopAllCoroutines ();
 		StartCoroutine (Transition ());
 	}
 

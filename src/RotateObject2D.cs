@@ -19,10 +19,10 @@ public class RotateObject2D : MonoBehaviour {
 	void Update () 
 	{
 		// The linked object turns by the same amount each frame.
-		transform.Rotate(new Vector3(0, 0, transform.rotation.z+newSpeed) * Time.deltaTime);
+		transform.Rotate(new Vector3(0, 0, newSpeed) * Time.deltaTime);
 		if(linkedObject!=null)
 		{
-			linkedObject.transform.Rotate(new Vector3(0, 0, transform.rotation.z+newSpeed) * Time.deltaTime);			
+			linkedObject.transform.Rotate(new Vector3(0, 0, newSpeed) * Time.deltaTime);			
 		}
 	}
 }

@@ -61,12 +61,15 @@ public class SoundManager : MonoBehaviour
 
     void Awake()
     {
-        // Singleton: a second SoundManager destroys its own GameObject, but the code below still
-        // runs on it for that frame.
+        // Singleton: a second SoundManager destroys its own GameObject and stops here, so the
+        // music source stays the first one's.
         if (Instance == null)
             Instance = this;
         else if (Instance != this)
+        {
             Destroy(this.gameObject);
+            return;
+        }
 
         musicSource = GetComponent<AudioSource>();
         musicSource.ignoreListenerVolume = true;
@@ -140,9 +143,9 @@ public class SoundManager : MonoBehaviour
         soundObj.source.clip = clip;
         soundObj.source.volume = volume;
         soundObj.source.pitch = pitch;
-        // clip.length is in unscaled audio seconds, so a pitch other than 1 makes the release time
-        // wrong. Example: pitch 2 finishes a 1 s clip in 0.5 s but holds the source for 1 s.
-        soundObj.timeLeft = clip.length;
+        // clip.length is in unscaled audio seconds, so it is divided by the pitch. Example: pitch
+        // 0.5 plays a 1 s clip for 2 s.
+        soundObj.timeLeft = clip.length / pitch;
 
         soundObj.source.Play();
         playing.Add(soundObj);
@@ -204,7 +207,7 @@ public class SoundManager : MonoBehaviour
 
             if (toPlay != null)
             {
-                PlayClipPool(toPlay, volume * sfxVolume, pitch);
+                PlayClipPool(toPlay, volume, pitch);
                 // The next repeat waits for this clip to finish plus repeatDelay; a missing clip
                 // waits only repeatDelay.
                 delay += toPlay.length;

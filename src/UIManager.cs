@@ -83,6 +83,7 @@ public class UIManager : MonoBehaviour
 		else if (Instance != this)
 		{
 			UnityEngine.Object.Destroy(base.gameObject);
+			return;
 		}
 		UIRoot = GameObject.Find("UI Root").GetComponent<UIRoot>();
 		UICamera = UIRoot.transform.Find("Camera").GetComponent<Camera>();
@@ -437,7 +438,7 @@ public class UIManager : MonoBehaviour
 		if (time != -1f)
 		{
 			StartCoroutine(TinyUtils.Fade(component, 1f, 0f, 0.25f, null, false, time - 0.25f));
-			UnityEngine.Object.Destroy(component, time);
+			UnityEngine.Object.Destroy(component.gameObject, time);
 		}
 	}
 

@@ -2,7 +2,7 @@ using UnityEngine;
 
 /// <summary>
 /// Two independent pulses, scale and widget alpha: each ramps out over its time, back over the same
-/// time, then snaps to the value captured in Awake.
+/// time, then snaps to the value captured in Awake (or from an override widget when it is set).
 /// </summary>
 public class UIObject : MonoBehaviour
 {
@@ -53,9 +53,10 @@ public class UIObject : MonoBehaviour
 		{
 			return;
 		}
-		if ((bool)_widgetOverride)
+		if ((bool)_widgetOverride && _widgetOverride != nguiWidget)
 		{
 			nguiWidget = _widgetOverride;
+			startingAlpha = nguiWidget.alpha;
 		}
 		fadeTime = _time;
 		fadeAmount = _amount;
@@ -91,7 +92,7 @@ public class UIObject : MonoBehaviour
 		fadeTimer += Time.deltaTime;
 		// Rising alpha starts from 0, not startingAlpha; the falling phase counts down from
 		// fadeAmount.
-		float num = ((fadeDir == -1) ? nguiWidget.alpha : 0f);
+		float num = ((fadeDir == -1) ? fadeAmount : 0f);
 		// The 0.01 floor gives visible progress on the very first frame.
 		float num2 = Mathf.Clamp(fadeTimer / fadeTime, 0.01f, 1f);
 		nguiWidget.alpha = num + fadeAmount * num2 * (float)fadeDir;
@@ -135,9 +136,8 @@ public class UIObject : MonoBehaviour
 			break;
 		}
 		scaleTimer += Time.deltaTime;
-		// With startingScale 1 and amount 0.5, scale rises 1 to 1.5, then falls back to 1. The
-		// offset reads only the x component for all axes.
-		float num = ((scaleDir == -1) ? (startingScale.x * scaleAmount) : 0f);
+		// With startingScale 1 and amount 0.5, scale rises 1 to 1.5, then falls back to 1.
+		float num = ((scaleDir == -1) ? scaleAmount : 0f);
 		float t = Mathf.Clamp(scaleTimer / scaleTime, 0.01f, 1f);
 		float num2 = startingScale.x + num + scaleAmount * t * (float)scaleDir;
 		float num3 = startingScale.y + num + scaleAmount * t * (float)scaleDir;

@@ -75,6 +75,8 @@ public class GuideTests
 		Assert.Contains("containerKeyItems/containerPage0/labelComplete: 0/11", Play.Do("click buttonTab3", "wait 1", "show"));
 		Assert.Contains("gridL/CmpBonus(Clone)/labelProgress: 2/5", Play.Do("click buttonTab4", "wait 1", "show"));
 		Assert.Empty(EngineLoop.Exceptions);
+		Reopen();
+		Assert.Contains("CmpAchievement(Clone)/labelName: TAPPER", Play.Do("click containerGuide", "wait 1", "click buttonTab2", "wait 1", "show"));
 	}
 
 	[Fact]

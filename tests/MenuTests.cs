@@ -69,6 +69,20 @@ public class MenuTests
 	}
 
 	[Fact]
+	public void RelicTapGuideWithNoRelicChosenEndsOnTheRelicsScreen()
+	{
+		Play.NewGameToStart();
+		P.day = 2;
+		P.eventsSeen[(int)eEvents.TapGuideFirstSmith] = 1;
+		UIManager.ShowRelicUnlockTapGuide = true;
+		Assert.Contains("view your collection of Relics, Boss!", Reopen() + Play.Do("wait 3", "show"));
+		string shown = Play.Do("click main/centerButton", "wait 3", "show");
+		Assert.Contains("PanelGame: ScreenStart, SubScreenRelics", shown);
+		Assert.DoesNotContain("CmpTapGuide", shown);
+		Assert.Empty(EngineLoop.Exceptions);
+	}
+
+	[Fact]
 	public void OptionsTogglesAreSavedAndLinksOpen()
 	{
 		Play.NewGameToStart();

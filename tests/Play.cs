@@ -22,7 +22,6 @@ public static class Play
 	{
 		// The game's pools and lists are static, as in the engine, and would hand out the last scene's objects.
 		GameManager.genericPoolInctive.Clear();
-		CmpGuidePageAchievements0.gridItems.Clear();
 		UnityServices.TestPays = false;
 		Scene.Load();
 	}

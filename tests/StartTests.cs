@@ -35,6 +35,15 @@ public class StartTests
 	}
 
 	[Fact]
+	public void IdlePromptHiddenByTheDayStartIsTappedAwayWhenItShowsAgain()
+	{
+		Play.NewGameToStart();
+		Assert.Contains("CmpTap,", Play.Do("wait 5", "show"));
+		Play.Do("tap left", "click buttonStart", "wait 7");
+		Assert.Contains("PanelCmps: AnchorTop, AnchorTopR\n", Play.Do("tap left", "wait 2", "show"));
+	}
+
+	[Fact]
 	public void ReturningPlayerLandsOnTheStartScreenWithTheSavedDayAndGold()
 	{
 		Play.NewGameToStart();
