@@ -185,7 +185,7 @@ public class Character : MonoBehaviour
 			// Frames match by the part after the last underscore, e.g. "a_swing_3" pairs with
 			// "b_swing_3"; with no underscore the whole name is compared.
 			var index = spriteName.LastIndexOf("_") + 1;
-			var s = Array.Find(spritesChar, item => item.name.Substring(index) == spriteName.Substring(index));
+			var s = Array.Find(spritesChar, item => item.name.Substring(item.name.LastIndexOf("_") + 1) == spriteName.Substring(index));
 			if(s)spriteChar.sprite = s;
 		}
 	}

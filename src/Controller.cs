@@ -892,7 +892,7 @@ public class Controller : MonoBehaviour
                     }
                 }
 
-                anyFound = unlocked.Count > 0;
+                anyFound = true;
             }
             if (bestOption.Count > 0)
             {

@@ -491,7 +491,7 @@ public class GameManager : MonoBehaviour
                             statusEffects[i].time -= Time.deltaTime;
 
                             if (statusEffects[i].time < 0)
-                                statusEffects.RemoveAt(i);
+                                statusEffects.RemoveAt(i--);
                         }
                     }
                 }
@@ -917,7 +917,7 @@ public class GameManager : MonoBehaviour
         // RelicIngots:
         CanGetRelicIngots = RelicData.CanGetRelicIngots();
 
-        if (SaveManager.ActivePlayer.eventsSeen[(int)eEvents.RelicIngotUnlock] == 0 && SaveManager.ActivePlayer.day >= 30)
+        if (SaveManager.ActivePlayer.eventsSeen[(int)eEvents.RelicIngotUnlock] == 0 && SaveManager.ActivePlayer.day >= 30 && _gameMode == GameMode.Normal)
         {
             SaveManager.ActivePlayer.CheckEvent(eEvents.RelicIngotUnlock);
 
@@ -927,6 +927,8 @@ public class GameManager : MonoBehaviour
                 CurUnlockMode = UnlockMode.RelicIngot;
                 StartCoroutine(StartGameCR((int)ePatterns.Chest_Weapon_Forge_RelicIngot));
             }
+            else
+                StartCoroutine(StartGameCR(_specificId));
         }
         else
         {
@@ -1547,9 +1549,9 @@ public class GameManager : MonoBehaviour
         }
         else
         {
-            if (boost.id < curBoosts.Count)
+            if (curBoosts.Contains(boost))
             {
-                curBoosts.RemoveAt(boost.id);
+                curBoosts.Remove(boost);
             }
         }
     }
@@ -1975,7 +1977,7 @@ public class GameManager : MonoBehaviour
 
     public bool RollChance(eAttributes _attrib, int _smith = -1)
     {
-        return Random.Range(0, 100) <= GetAttribValue(_attrib, _smith);
+        return Random.Range(0, 100) < GetAttribValue(_attrib, _smith);
     }
 
     public void ChooseReward(GameReward[] _rewards, int _rolls = 1, Vector3 fxPos = default(Vector3), bool GuarenteedToNotOwn = false)
@@ -2521,8 +2523,8 @@ public class GameManager : MonoBehaviour
         counts[0] += BuildPatterns.GetCounts()[0];
         counts[1] += BuildPatterns.GetCounts()[1];
 
-        counts[0] += BuildPatterns.GetCounts()[0];
-        counts[1] += BuildPatterns.GetCounts()[1];
+        counts[0] += RelicData.GetCounts()[0];
+        counts[1] += RelicData.GetCounts()[1];
 
         counts[0] += SaveManager.ActivePlayer.SecretsFoundCount;
         counts[1] += SaveManager.ActivePlayer.secretsFound.Count;

@@ -109,7 +109,7 @@ public class Gnome : ClickObject {
         // 12.
         int dir = UnityEngine.Random.Range(0, 100) < 50 ? -1 : 1;
         startPos = new Vector2(12 * dir, UnityEngine.Random.Range(0f, -3f));
-        endPos = new Vector2(startPos.x * dir * -1f, UnityEngine.Random.Range(0f, -3f));
+        endPos = new Vector2(startPos.x * -1f, UnityEngine.Random.Range(0f, -3f));
         _transform.position = startPos;
         SetTargetPos();
 

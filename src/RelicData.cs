@@ -307,9 +307,9 @@ public static class RelicData{
     {
         List<RelicDef> ingotPossibilities = new List<RelicDef>();
 
-        // This keeps relics at level 0 outside the Background slot. Background entries never call
-        // SetHPPointsWeight, and this filter keeps them out of the weighted draw.
-        ingotPossibilities = Data.Where(x => x.GetLevel() == 0 && x.slotType != eRelicSlots.Background).ToList();
+        // This keeps enabled relics at level 0 outside the Background slot. Background entries never
+        // call SetHPPointsWeight, and this filter keeps them out of the weighted draw.
+        ingotPossibilities = Data.Where(x => x.GetLevel() == 0 && x.slotType != eRelicSlots.Background && !x.disabled).ToList();
 
         return ingotPossibilities;
     }

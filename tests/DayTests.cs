@@ -134,8 +134,10 @@ public class DayTests
 		Play.NewGameToStart();
 		P.GnomeTicker = 0.5f;
 		StartDay();
-		Play.Do("wait 1");
-		Assert.NotNull(GM.Gnome);
+		Play.Do("tap right", "tap left");      // with these rolls it comes in from the left
+		for (int i = 0; i < 20 && GM.Gnome == null; i++)
+			Play.Do("wait 0.1");
+		float startX = GM.Gnome.transform.position.x;
 		int life = GM.Gnome.life;
 		for (int i = 0; i < life; i++)
 		{
@@ -144,6 +146,7 @@ public class DayTests
 			Assert.True(Res(eResources.Gold) + Res(eResources.Iron) > before);
 		}
 		Assert.Equal(0, GM.Gnome.life);
+		Assert.Equal(-12 * System.Math.Sign(startX), GM.Gnome.targetPos.x);      // it leaves on the other side
 		Assert.Empty(EngineLoop.Exceptions);
 	}
 

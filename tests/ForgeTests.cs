@@ -105,6 +105,19 @@ public class ForgeTests
 	}
 
 	[Fact]
+	public void OnDay30TheForgeForgesAndLeavesTheRelicRoundForADay()
+	{
+		Player p = ForgePlayer(30);
+		p.day = 30;
+		p.keyItemStatus[(int)eKeyItems.Backpack] = 1;
+		p.patternProgress[0] = 10;
+		Pick(0);
+		Assert.Contains("labelItem: [FFFFFFFF]SHORT SWORD[-]", Play.Do("click containerBuy/buttonForge", "wait 3", "show"));
+		Assert.Equal(GameMode.Forge, GameManager.Instance.CurGameMode);
+		Assert.Equal(0, p.eventsSeen[(int)eEvents.RelicIngotUnlock]);
+	}
+
+	[Fact]
 	public void TheForgeRefusesWithoutIronOrEnoughBuilds()
 	{
 		Player p = ForgePlayer(5);

@@ -43,6 +43,19 @@ public class RelicTests
 	}
 
 	[Fact]
+	public void Day30WithEveryRelicOwnedStartsANormalDay()
+	{
+		Player p = ReturnOnDay(30);
+		for (int i = 0; i < 35; i++)
+			p.relicLevels[i] = i == 31 ? 0 : 1;      // 31 is disabled, no relic to find
+		string shown = Play.Do("click buttonStart", "wait 3", "show");
+		Assert.Contains("PanelGame: ScreenHUD", shown);
+		Assert.DoesNotContain("RELIC CHEST", shown);
+		Assert.Equal(GameMode.Normal, GameManager.Instance.CurGameMode);
+		Assert.Equal(0, p.relicLevels[31]);
+	}
+
+	[Fact]
 	public void AfterTheUnlockRoundTheTickerBringsARelicIngotIntoANormalDay()
 	{
 		Player p = ReturnOnDay(31);
