@@ -100,9 +100,9 @@ public class GamePopup : MonoBehaviour
         // The popup is removed only after the fade ends, so a popup opened during the 0.1 s fade
         // sees this one still active.
         UIManager.Instance.RemovePopup();
-        // Alerts are checked only when the game screen is showing with no subscreen and no popup
-        // left.
-        if (UIManager.Instance.activeSubscreen == eSubscreen.None && UIManager.Instance.activePopup == ePopups.None && UIManager.Instance.activeScreen == eScreens.HUD)
+        // Alerts are checked only when the Start screen is showing with no subscreen and no popup
+        // left, as CheckAlert itself requires.
+        if (UIManager.Instance.activeSubscreen == eSubscreen.None && UIManager.Instance.activePopup == ePopups.None && UIManager.Instance.activeScreen == eScreens.Start)
         {
             GameManager.Instance.CheckAlert();
         }

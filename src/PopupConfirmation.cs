@@ -26,16 +26,17 @@ public class PopupConfirmation : GamePopup
     {
         base.Init(parms);
 
+		// Cleared on every use, so a later Init without a callback does not run an earlier one.
+		this.yesCallback = null;
 		if(parms != null)
 		{
-            // parms[0] is set as the description first, then replaced when parms[1] exists.
+            // parms[0] is set as the description first; with parms[1] it is the title and parms[1]
+            // the description.
             this.labelDesc.text = parms[0] as string;
-            if (parms.Length >= 1)
+            if (parms.Length >= 2)
                 this.labelTitle.text = (string)parms[0];
             if (parms.Length >= 2)
                 this.labelDesc.text = (string)parms[1];
-			// yesCallback stays from an earlier use when a later Init passes fewer than three
-			// items.
 			if(parms.Length >= 3)
 				this.yesCallback = (System.Action)parms[2];
 		}

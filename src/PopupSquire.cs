@@ -37,7 +37,7 @@ public class PopupSquire : GamePopup
         base.Init(parms);
 
         this.additionalText = null;
-        // Only read when parms[4] is given; a value there must be a boxed float or the cast
+        // Replaced by parms[4] when given; a value there must be a boxed float or the cast
         // throws.
         float lastItemTime = 1.5f;
         this.CloseCallback = null;
@@ -52,10 +52,9 @@ public class PopupSquire : GamePopup
 			if(parms.Length > 1)
 				this.CloseCallback = parms[1] as System.Action;
 
-            // frame is changed after spriteBubble.spriteName has been set, so the suffix has no
-            // visible effect.
+            // The suffix picks a variant of the bubble frame, e.g. "_red".
             if(parms.Length > 2)
-                frame += parms[2] as string;
+                this.spriteBubble.spriteName = frame + (parms[2] as string);
 
             // Optional extra lines, typed one at a time after the first message.
             if (parms.Length > 3)
@@ -66,7 +65,7 @@ public class PopupSquire : GamePopup
 		}
         
 		Reset();
-		StartCoroutine(Sequence());
+		StartCoroutine(Sequence(lastItemTime));
 	} 
 
 	void Reset()
@@ -80,7 +79,7 @@ public class PopupSquire : GamePopup
 
     }
 
-    IEnumerator Sequence()
+    IEnumerator Sequence(float lastItemTime)
     {
 		yield return new WaitForSeconds(0.1f);
 		SoundManager.Instance.Play2DSound(eSFX.Swoosh, 0.75f);
@@ -112,14 +111,15 @@ public class PopupSquire : GamePopup
 
         if (this.additionalText != null && this.additionalText.Length > 0)
         {
-            // Each extra line is shown 1.5 s after the last one started typing.
+            // Each extra line is shown 1.5 s after the last one started typing; the last one stays
+            // lastItemTime before the close button shows.
             yield return new WaitForSeconds(this.additionalTextDelayTime);
 
             for (int i = 0; i < this.additionalText.Length; i++)
             {
                 this.labelDesc.text = this.additionalText[i];
                 this.typeEffect.ResetToBeginning();
-                yield return new WaitForSeconds(this.additionalTextDelayTime);
+                yield return new WaitForSeconds(i < this.additionalText.Length - 1 ? this.additionalTextDelayTime : lastItemTime);
             }
         }
 

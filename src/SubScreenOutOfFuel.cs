@@ -350,8 +350,11 @@ public class SubScreenOutOfFuel : GameSubScreen
     /// </summary>
     void SkipNow()
     {
-        GameManager.Instance.GameOver(GameManager.Instance.Controller.curBuildPattern, false, true);
-        Exit();
+        if (!exiting)
+        {
+            GameManager.Instance.GameOver(GameManager.Instance.Controller.curBuildPattern, false, true);
+            Exit();
+        }
     }
     #endregion
 

@@ -150,9 +150,8 @@ public class SubScreenVideoAdOffer : GameSubScreen
         labelDesc.gameObject.SetActive (true);
         labelDesc.alpha = 0;
 
-        // Shown unconditionally here, even for offers where Init hid it because the offer is not a
-        // resource.
-        labelCurrencyAmount.gameObject.SetActive(true);
+        // Shown only for resource offers, as in Init, since Reset hid it again.
+        labelCurrencyAmount.gameObject.SetActive(videoAdOffer.IsResource);
         time = .25f;
         timer = 0;
         while (timer < time)

@@ -189,7 +189,7 @@ public class DayTests
 		Play.Do("click buttonGems", "wait 0.5");
 		Assert.Equal(0, GM.refuelCount);
 		Assert.Equal(eSubscreen.OutOfFuel, UIManager.Instance.activeSubscreen);
-		Play.Do("click buttonSkip");
+		Play.Do("click buttonSkip", "click buttonSkip");      // a second tap while it closes ends no second day
 		RunOutUntil(eSubscreen.GameOver);
 		Assert.Equal(eSubscreen.GameOver, UIManager.Instance.activeSubscreen);
 		Assert.Equal(C.Settings.RefuelDayRequirement + 2, P.day);
