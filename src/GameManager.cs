@@ -1549,10 +1549,8 @@ public class GameManager : MonoBehaviour
         }
         else
         {
-            if (curBoosts.Contains(boost))
-            {
-                curBoosts.Remove(boost);
-            }
+            // Remove leaves the list as it is when the boost is not in it.
+            curBoosts.Remove(boost);
         }
     }
 

@@ -34,9 +34,10 @@ public class PopupConfirmation : GamePopup
             // the description.
             this.labelDesc.text = parms[0] as string;
             if (parms.Length >= 2)
+            {
                 this.labelTitle.text = (string)parms[0];
-            if (parms.Length >= 2)
                 this.labelDesc.text = (string)parms[1];
+            }
 			if(parms.Length >= 3)
 				this.yesCallback = (System.Action)parms[2];
 		}
