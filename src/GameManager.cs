@@ -969,14 +969,13 @@ public class GameManager : MonoBehaviour
             gotFirstFreeBoosts = true;
         }
 
-        UIManager.Instance.SetActiveScreen(eScreens.HUD);
-
         if (CurGameMode == GameMode.Unlock)
             GetPatternDefFromRelicIngot();
 
         //Reset variables.
         ResetStats();
         Controller.Init(_specificId);
+        UIManager.Instance.SetActiveScreen(eScreens.HUD);
         UpdateUI();
         
         //START SEQUENCE

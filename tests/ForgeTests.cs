@@ -118,6 +118,18 @@ public class ForgeTests
 	}
 
 	[Fact]
+	public void AForgeAfterADayThatEndedOnAChestStartsOnTheChosenItem()
+	{
+		Player p = ForgePlayer(30);
+		p.patternProgress[0] = 10;
+		Pick(0);
+		GameManager.Instance.Controller.curBuildPattern = BuildPatterns.Data[(int)eItems.Special0];   // the Basic Chest a day ended on
+		string shown = Play.Do("click containerBuy/buttonForge", "wait 3", "show");
+		Assert.Contains("labelItem: [FFFFFFFF]SHORT SWORD[-]", shown);
+		Assert.Empty(EngineLoop.Exceptions);
+	}
+
+	[Fact]
 	public void TheForgeRefusesWithoutIronOrEnoughBuilds()
 	{
 		Player p = ForgePlayer(5);
