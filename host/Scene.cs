@@ -1,4 +1,4 @@
-// The start: makes what the game's scene held (shared/JOBS.md "Start sequence"); the scene file itself is not here.
+// The start: makes what the game's scene held; the scene file itself is not here.
 using System;
 using UnityEngine;
 

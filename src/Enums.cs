@@ -856,7 +856,7 @@ public enum eAdType
 }
 #endregion
 
-#region Missing game enums
+#region Other game enums
 
 /// <summary>
 /// Values equal the UIManager.SubScreens slots; None follows COUNT, as in eScreens and ePopups.
