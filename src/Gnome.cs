@@ -137,8 +137,8 @@ public class Gnome : ClickObject {
     public override void Update() {
         base.Update();
 
-        // Gnome logic runs only in PreRun, or once life reaches 0 so it can still walk off after
-        // the final tap.
+        // Gnome logic runs only while the day is active, or once life reaches 0 so it can still walk
+        // off after the final tap.
         if (GameManager.Instance.CurGameState == GameState.Active || life <= 0) {
             timerLife += Time.deltaTime;
             if (GnomeState == eGnomeState.Hit) {

@@ -4,7 +4,7 @@ public class VideoAdItem : ClickObject
 {
 	public override void OnClick (Vector3 pos)
 	{
-		// Only a ground pickup during arcade setup opens the offer; other clicks do nothing.
+		// Only an active pickup during a running Normal day opens the offer; other clicks do nothing.
 		if (GameManager.Instance.CurGameState == GameState.Active && 
 		    State == eActiveState.Active && GameManager.Instance.CurGameMode == GameMode.Normal) {
 			UIManager.Instance.SetSubscreen(eSubscreen.VideoAdOffer, null, null);
