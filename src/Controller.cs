@@ -296,7 +296,7 @@ public class Controller : MonoBehaviour
                     SoundManager.Instance.Play2DSound(eSFX.HammerHit);
                 }
 
-                GameManager.Instance.UpdateIngot(curBuildCount / (float)curBuildPattern.GetTotalMoves());
+                GameManager.Instance.UpdateIngot(curBuildCount / curBuildPattern.GetTotalMoves());
             }
             else
             {
@@ -663,7 +663,7 @@ public class Controller : MonoBehaviour
                 if (KeyItemData.GetStatus(eKeyItems.Backpack) > 0 && SaveManager.ActivePlayer.day >= C.Settings.MinDayForBoostsAppear && TinyUtils.RollChance(GameManager.Instance.GetAttribValue(eAttributes.BoostOnCompleteChance), 0))
                 {
                     int boostItem = BoostData.GetRandomItem();
-                    GameManager.Instance.ModifyBoosts((BoostDef)boostItem, false, 1);
+                    GameManager.Instance.ModifyBoosts(boostItem, false, 1);
                     GameManager.Instance.CreateFX(eFX.BonusItem, default(Vector2), eSpace.PassThrough, new object[] { boostItem });
                 }
 
@@ -678,7 +678,7 @@ public class Controller : MonoBehaviour
                 }
 
                 //fx burst
-                eFX rarityFX = (int)curBuildPattern.rarity < (int)eRarity.Rare ? eFX.ItemMade : eFX.ItemMadeRare;
+                eFX rarityFX = curBuildPattern.rarity < eRarity.Rare ? eFX.ItemMade : eFX.ItemMadeRare;
                 GameManager.Instance.CreateFX(rarityFX);
                 GameManager.Instance.CreateFX(eFX.Gear);
 
@@ -805,7 +805,7 @@ public class Controller : MonoBehaviour
             }
             else if (curBuildPattern.subType == eSubTypes.Chest)
             {
-                eFX chestFX = (int)curBuildPattern.rarity < (int)eRarity.Rare ? eFX.ChestAppear : eFX.ChestAppearRare;
+                eFX chestFX = curBuildPattern.rarity < eRarity.Rare ? eFX.ChestAppear : eFX.ChestAppearRare;
                 GameManager.Instance.CreateFX(chestFX);
                 GameManager.Instance.CreateChest(curBuildPattern);
             }
@@ -951,18 +951,18 @@ public class Controller : MonoBehaviour
         {
             if(GameManager.Instance.CurGameMode == GameMode.Normal)
             {
-            return curBuildCount / (float)curBuildPattern.GetPowerNeeded();
+            return curBuildCount / curBuildPattern.GetPowerNeeded();
             }
             else if(GameManager.Instance.CurGameMode == GameMode.Forge)
             {
-                return curBuildCount / (float) curBuildPattern.GetTotalMoves();
+                return curBuildCount / curBuildPattern.GetTotalMoves();
             }
             else if (GameManager.Instance.CurGameMode == GameMode.Unlock)
             {
                 switch (GameManager.Instance.CurUnlockMode)
                 {
                     case UnlockMode.RelicIngot:
-                        return curBuildCount / (float)curBuildPattern.GetPowerNeeded();
+                        return curBuildCount / curBuildPattern.GetPowerNeeded();
                     default:
                         break;
                 }

@@ -33,7 +33,7 @@ public class EnvObject : MonoBehaviour
 					Destroy(transform.GetChild(a).gameObject);
 				}
 				
-				GameObject child = Instantiate(Resources.Load<GameObject>(resource), Vector3.zero, Quaternion.identity) as GameObject;
+				GameObject child = Instantiate(Resources.Load<GameObject>(resource), Vector3.zero, Quaternion.identity);
 				if(child != null)
 				{
 					child.name = "obj";

@@ -34,7 +34,7 @@ public class EnvRelic : MonoBehaviour
 			relicDef = RelicData.Data[SaveManager.ActivePlayer.equippedRelics[(int)relicSlot]];
 			if(relicDef != null)
 			{
-				GameObject child = Instantiate(Resources.Load<GameObject>("enviro/relic_" + relicDef.id), Vector3.zero, Quaternion.identity) as GameObject;
+				GameObject child = Instantiate(Resources.Load<GameObject>("enviro/relic_" + relicDef.id), Vector3.zero, Quaternion.identity);
 				if(child != null)
 				{
 					child.name = "obj";

@@ -1795,10 +1795,10 @@ public class GameManager : MonoBehaviour
             if (!checkLevel || def.GetLevel() > 0 || def.MinTemp == 0)
             {
                 //Check temp.
-                if (!checkTemp || Temperature >= (float)def.MinTemp)
+                if (!checkTemp || Temperature >= def.MinTemp)
                 {
                     //Check max temp.
-                    if (!checkTemp || Temperature <= (float)def.MaxTemp)
+                    if (!checkTemp || Temperature <= def.MaxTemp)
                     rangeables.Add(def.ID);
                 }
             }
