@@ -574,7 +574,6 @@ public class Controller : MonoBehaviour
         //check for multiplier
         if (GameManager.Instance.GetAttribValue(eAttributes.PowerMultiplier) > 0)
         {
-            float curMulti = GameManager.Instance.GetAttribValue(eAttributes.PowerMultiplier);
             // The multiplier adds at least 1 power. For example, hitPower 10 with multiplier 0.15
             // gives 11.5, while hitPower 4 gives 4 + max(1, 0.6) = 5.
             hitPower += Mathf.Max(1, hitPower * GameManager.Instance.GetAttribValue(eAttributes.PowerMultiplier));

@@ -182,14 +182,12 @@ public static class DailyTaskData
 
     public static bool OwnsFaxMachine()
     {
-        bool owns = KeyItemData.GetStatus(eKeyItems.FaxMachine) > 0;
-        return owns;
+        return KeyItemData.GetStatus(eKeyItems.FaxMachine) > 0;
     }
 
     public static bool CheckAssignNewTasks()
     {
         // Requires both the Fax Machine and an elapsed timer. Any positive status counts as owned.
-        bool canAssignTasks = KeyItemData.GetStatus(eKeyItems.FaxMachine) > 0 && TimeTillNextDailyTask.TotalSeconds <= 0;
-        return canAssignTasks;
+        return KeyItemData.GetStatus(eKeyItems.FaxMachine) > 0 && TimeTillNextDailyTask.TotalSeconds <= 0;
     }
 }

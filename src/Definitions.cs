@@ -219,7 +219,6 @@ public class SmithyDef
     /// </summary>
     public static implicit operator SmithyDef(int id)
     {
-        SmithyDef def = SmithyData.GetDefByID(id);
-        return def;
+        return SmithyData.GetDefByID(id);
     }
 }

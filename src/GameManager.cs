@@ -1487,8 +1487,6 @@ public class GameManager : MonoBehaviour
         if (pattern.GetLevel() == 0 && pattern.rarity == eRarity.Legendary)
             AchievementData.UpdateProgress(eAchievementGoal.ForgeLegendaryItems, 1);
 
-        int goalProg = pattern.GetUpgradeProgress()[1];
-
         SaveManager.ActivePlayer.patternLevels[pattern.ID] = Mathf.Min(SaveManager.ActivePlayer.patternLevels[pattern.ID] + 1, pattern.maxForgeLevels);
 
         if (pattern.GetLevel() > 1)
@@ -2819,8 +2817,7 @@ public class GameManager : MonoBehaviour
             check[i] = GetGeneric<T>(name, Quick.ZERO, Quaternion.identity);
         for (int i = 0; i < count; i++)
         {
-            Component c = check[i];
-            GenericDead(c, name);
+            GenericDead(check[i], name);
         }
     }
 
