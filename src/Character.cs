@@ -136,7 +136,7 @@ public class Character : MonoBehaviour
     public void SetHammerSprites()
     {
         // Level 0 still loads "hammers/1", as the minimum is 1.
-        var hammerLevel = Mathf.Max(1, UpgradeData.GetDefByID(2).GetLevel());
+        var hammerLevel = Mathf.Max(1, UpgradeData.GetDefByID((int)eUpgrades.Hammer).GetLevel());
         spritesHammer = Resources.LoadAll<Sprite>("hammers/" + hammerLevel);
     }
 

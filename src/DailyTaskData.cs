@@ -172,7 +172,7 @@ public static class DailyTaskData
             candidates.RemoveAt(rand);
         }
 
-        SaveManager.ActivePlayer.buttonNotif[4] = 1;
+        SaveManager.ActivePlayer.buttonNotif[(int)eButtonNotifs.StartFaxMachine] = 1;
     }
 
     public static TimeSpan GetDailyTaskTimePeriod()

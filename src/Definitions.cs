@@ -19,9 +19,9 @@ public class RewardDef
         {
             case eRewards.KeyItem:
                 KeyItemData.SetStatus(value, 1);
-                // Key item 4 is the one that starts daily tasks, so granting it also stamps server
-                // time and builds the first task set.
-                if (value == 4)
+                // The Fax Machine is the key item that starts daily tasks, so granting it also stamps
+                // server time and builds the first task set.
+                if (value == (int)eKeyItems.FaxMachine)
                 {
                     // The time stamp is written only when this callback runs, which may be after
                     // GenerateDailyTasks below; a null or empty time leaves the previous stamp in

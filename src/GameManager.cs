@@ -21,7 +21,7 @@ public class GameManager : MonoBehaviour
     public bool DisplayDebug
     {
         get { return displayDebug; }
-        set { displayDebug = value; UIManager.Instance.Cmps[7].Alpha = value ? 1 : 0; }
+        set { displayDebug = value; UIManager.Instance.Cmps[(int)eGameCmps.Debug].Alpha = value ? 1 : 0; }
     }
 
     //Initalized.
@@ -290,8 +290,8 @@ public class GameManager : MonoBehaviour
         EnvRelics = FindObjectsOfType<EnvRelic>().OrderBy(x => (int) x.relicSlot).ToArray();
 
 		// Populate EnvKeyItems.
-		EnvKeyItems[(int)eKeyItems.Jukebox] = Backgrounds[0].transform.Find ("Jukebox").gameObject;
-		EnvKeyItems[(int)eKeyItems.FaxMachine] = Backgrounds[0].transform.Find ("FaxMachine").gameObject;
+		EnvKeyItems[(int)eKeyItems.Jukebox] = Backgrounds[(int)eBackgrounds.Smithery].transform.Find ("Jukebox").gameObject;
+		EnvKeyItems[(int)eKeyItems.FaxMachine] = Backgrounds[(int)eBackgrounds.Smithery].transform.Find ("FaxMachine").gameObject;
 
         //Set controller and camera shake references.
         Controller = GetComponent<Controller>();
@@ -382,7 +382,7 @@ public class GameManager : MonoBehaviour
 
         // *************
 
-        Transform p = Backgrounds[0];
+        Transform p = Backgrounds[(int)eBackgrounds.Smithery];
 
         for(int i = 0; i < SmitheryBGs.Length; ++i)
         {
@@ -675,10 +675,10 @@ public class GameManager : MonoBehaviour
             if(b.id == (int)eRelicIDs.DefaultBackground && relicLevels[b.id] == 0)
             {
                 relicLevels[b.id] = 1;
-                equippedRelics[5] = b.id;
+                equippedRelics[(int)eRelicSlots.Background] = b.id;
             }
 
-            SmitheryBGs[(int)b.values[0]].gameObject.SetActive(equippedRelics[5] == b.id);
+            SmitheryBGs[(int)b.values[0]].gameObject.SetActive(equippedRelics[(int)eRelicSlots.Background] == b.id);
         }
     }
 
@@ -1100,7 +1100,7 @@ public class GameManager : MonoBehaviour
         isIdle = false;
         roundTime = GetAttribValue(eAttributes.Duration);
         stunTimer = 0;
-        Temperature = (UpgradeData.Data[0].valueBase) + GetAttribValue(eAttributes.StartTemperature);
+        Temperature = (UpgradeData.Data[(int)eUpgrades.Furnace].valueBase) + GetAttribValue(eAttributes.StartTemperature);
         timeLeft = roundTime;
         buildCount = 0;
         refuelCount = 0;
@@ -1190,7 +1190,7 @@ public class GameManager : MonoBehaviour
                     SaveManager.SetStat(eStats.TapsInDay, Mathf.Max(tapsInDay, SaveManager.GetStat(eStats.TapsInDay)), false);
 
                     // Submit score:
-                    UnityServices.SubmitScore((int)SaveManager.GetStat(eStats.Highscore), UnityServices.GetLeaderboardId(0));
+                    UnityServices.SubmitScore((int)SaveManager.GetStat(eStats.Highscore), UnityServices.GetLeaderboardId((int)eLeaderboard.TopSmiths));
 
                     curBoosts = new List<BoostDef>();
                     
@@ -2564,7 +2564,7 @@ public class GameManager : MonoBehaviour
         bool playedTutorial = false;
 
         // check for bonuses first
-        if (BonusData.IsApplied(BonusData.Data[0]) && SaveManager.ActivePlayer.eventsSeen[(int)eEvents.TapGuideSmithBonus] == 0)
+        if (BonusData.IsApplied(BonusData.Data[(int)eBonuses.Smith1]) && SaveManager.ActivePlayer.eventsSeen[(int)eEvents.TapGuideSmithBonus] == 0)
         {
             SaveManager.ActivePlayer.CheckEvent(eEvents.TapGuideSmithBonus);
             UIManager.Instance.SetCmp(eGameCmps.TapGuide, new object[] { TapGuideType.SmithBonus });

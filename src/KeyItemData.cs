@@ -6,7 +6,7 @@ public static class KeyItemData
     /// Indexed by the eKeyItems value, so each entry sits at its own enum number. Init fills all
     /// eleven slots.
     /// </summary>
-    public static KeyItemDef[] Data = new KeyItemDef[11];
+    public static KeyItemDef[] Data = new KeyItemDef[(int)eKeyItems.COUNT];
 
     public static int TotalItems{ get { return Data.Length; } }
     /// <summary>

@@ -45,7 +45,7 @@ public class Merchant : ClickObject {
                 GameManager.Instance.CreateFX(eFX.Coin, new Vector2(pos.x, pos.y));
             }
 
-            (UIManager.Instance.SubScreens[3] as SubScreenNormalOver).ClickedMerchant(rewardAmt);
+            (UIManager.Instance.SubScreens[(int)eSubscreen.GameOver] as SubScreenNormalOver).ClickedMerchant(rewardAmt);
             SoundManager.Instance.Play2DSound(eSFX.TakeDamage);
             life--;
             anim.Play("merchantHit");

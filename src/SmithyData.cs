@@ -202,7 +202,7 @@ public static class SmithyData
 
     static List<SmithyDef> GetRollPool(bool rare)
     {
-        return Data.Where(x => !x.IsDisabled && x.unlockType == eUnlockType.Normal && Array.IndexOf(NotRolled, x.id) == -1 && ((int)x.rarity >= 2) == rare).ToList();
+        return Data.Where(x => !x.IsDisabled && x.unlockType == eUnlockType.Normal && Array.IndexOf(NotRolled, x.id) == -1 && (x.rarity >= eRarity.Rare) == rare).ToList();
     }
 
     /// <summary>
