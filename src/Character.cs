@@ -142,9 +142,9 @@ public class Character : MonoBehaviour
 
     void LateUpdate()
 	{
-		var acurrentClipInfo = animController.GetCurrentAnimatorStateInfo(0);
+		var stateInfo = animController.GetCurrentAnimatorStateInfo(0);
         // Truncated normalized time reaches 1 once the clip has played through once.
-        var animTime = (int)acurrentClipInfo.normalizedTime;
+        var animTime = (int)stateInfo.normalizedTime;
 		// Cleared before the switch so the State setter below is not blocked when the special
 		// ends.
 		specialActive = State == eAnimStates.Special && animTime < 1;

@@ -1300,11 +1300,11 @@ public class GameManager : MonoBehaviour
     public void UpdateEnvironment()
     {
         //Apply env objects.
-        foreach (EnvObject obj in EnvObjects)
-            obj.Init();
+        foreach (EnvObject envObject in EnvObjects)
+            envObject.Init();
 
-        foreach (EnvRelic obj in EnvRelics)
-            obj.Init();
+        foreach (EnvRelic envRelic in EnvRelics)
+            envRelic.Init();
 
         if (Controller.Characters != null && Controller.Characters.Length > 0)
         {
@@ -1503,8 +1503,8 @@ public class GameManager : MonoBehaviour
     {
         //Add it.
         SmithyDef smithDef = SmithyData.Data[_id];
-        bool addingNew = smithDef.GetLevel() > 0;
-        if (!addingNew)
+        bool alreadyOwned = smithDef.GetLevel() > 0;
+        if (!alreadyOwned)
         {
             AchievementData.UpdateProgress(eAchievementGoal.UnlockSmiths, 1);
         }
@@ -1965,9 +1965,9 @@ public class GameManager : MonoBehaviour
     {
         SaveManager.ActivePlayer.stats[(int)eStats.ChestsFound]++;
         int amountOfChests = (int)SaveManager.ActivePlayer.stats[(int)eStats.ChestsFound];
-        int num = Mathf.Min(C.Settings.ChestAppearValues[0] + (C.Settings.ChestAppearValues[1] * amountOfChests), C.Settings.ChestAppearValues[2]);
-        SaveManager.ActivePlayer.chestTicker = num;
-        SaveManager.ActivePlayer.chestTapsNeeded = num;
+        int tapsNeeded = Mathf.Min(C.Settings.ChestAppearValues[0] + (C.Settings.ChestAppearValues[1] * amountOfChests), C.Settings.ChestAppearValues[2]);
+        SaveManager.ActivePlayer.chestTicker = tapsNeeded;
+        SaveManager.ActivePlayer.chestTapsNeeded = tapsNeeded;
     }
 
     public bool RollChance(eAttributes _attrib, int _smith = -1)
@@ -2652,9 +2652,9 @@ public class GameManager : MonoBehaviour
                 case eEnvObjects.Jukebox:
                     environmentObject.transform.Find("spriteOn").gameObject.SetActive(isOn);
                     environmentObject.transform.Find("spriteOff").gameObject.SetActive(!isOn);
-                    Jukebox jukeboxState = environmentObject.GetComponent<Jukebox>();
-                    if (jukeboxState != null)
-                        jukeboxState.State = isOn ? eActiveState.Active : eActiveState.Inactive;
+                    Jukebox jukebox = environmentObject.GetComponent<Jukebox>();
+                    if (jukebox != null)
+                        jukebox.State = isOn ? eActiveState.Active : eActiveState.Inactive;
                     break;
                 default:
                 break;

@@ -31,8 +31,8 @@ public class RelicIngot : MonoBehaviour
         wasOpened = false;
         gameObject.SetActive(true);
         // An id of 3 gives "relicIcon_3".
-        string idString = "relicIcon_" + def.id.ToString();
-        spriteRelicUnlock.sprite = GameManager.relicIconSprites[idString];
+        string iconName = "relicIcon_" + def.id.ToString();
+        spriteRelicUnlock.sprite = GameManager.relicIconSprites[iconName];
         spriteRelicUnlock.gameObject.SetActive(false);
         SoundManager.Instance.Play2DSound(eSFX.ChestSpawn);
     }
@@ -78,14 +78,14 @@ public class RelicIngot : MonoBehaviour
     private void GetReward()
     {
         // The reward uses the selected def's id, not this chest's def.
-        int ix = GameManager.Instance.relicIngotDefSelected.id;
-        if (SaveManager.ActivePlayer.relicLevels[ix] == 0)
+        int relicId = GameManager.Instance.relicIngotDefSelected.id;
+        if (SaveManager.ActivePlayer.relicLevels[relicId] == 0)
         {
-            SaveManager.ActivePlayer.relicLevels[ix] = 1;
+            SaveManager.ActivePlayer.relicLevels[relicId] = 1;
         }
         else
         {
-            Debug.LogError("[RelicIngot] -- Error... shouldnt be trying to level up a relic from past 1 -- ID:" + ix);
+            Debug.LogError("[RelicIngot] -- Error... shouldnt be trying to level up a relic from past 1 -- ID:" + relicId);
         }
     }
 }
