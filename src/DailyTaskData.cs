@@ -17,7 +17,7 @@ public static class DailyTaskData
 
     public static void Init()
     {
-        // The arguments are id, name, text with a [value] placeholder, goal, a {min, max} forge
+        // The arguments are id, name, text with a [value] placeholder, goal, a {min, max} upgrade
         // count window where -1 means no bound, goals by tier, a reward array and null. Only
         // values[0..5] are ever read, because GetTier never returns more than 5.
         Data[0] = new DailyTaskDef(0, "Tap", "Tap [value] Times", eAchievementGoal.Taps, new int[]{ -1, -1 },       new int[9] { 500,1000,1500,2000,2500,3000,3500,4000,5000 }, new int[9] { 50,  100, 150, 200, 250, 300, 350, 15,  20 }, null);
@@ -32,12 +32,12 @@ public static class DailyTaskData
         // Eight goals are enough here because the tier index never goes above 5.
         Data[9] = new DailyTaskDef(9, "Upgrade", "Purchase [value] Smithery Upgrades", eAchievementGoal.UpgradeCount, new int[]{ -1, -1 }, new int[8] { 10, 10,  10,  10,  10,  10,  10,  10 }, new int[9] { 50,  100, 150, 200, 250, 300, 350, 15,  20 }, null);
         
-        // Max 250 keeps forgeDone at or below 250, which GetTier maps to tier 3 at most. Only
+        // Max 250 keeps upgradesBought at or below 250, which GetTier maps to tier 3 at most. Only
         // values[0..3] are drawn, so the trailing zeros never become a goal.
         Data[10] = new DailyTaskDef(10, "Common", "Smith [value] Common Gear", eAchievementGoal.SmithCommon, new int[]{ -1, 250 }, new int[9] { 50,  75, 100, 125, 150, 0, 0, 0, 0 }, new int[9] { 50,  100, 150, 200, 250, 300, 350, 15,  20 }, null);
         Data[11] = new DailyTaskDef(11, "Uncommon", "Smith [value] Uncommon Gear", eAchievementGoal.SmithUncommon, new int[]{ -1, 300 }, new int[9] { 25,  50, 75, 100, 125, 150, 0, 0, 0 }, new int[9] { 50,  100, 150, 200, 250, 300, 350, 15,  20 }, null);
         Data[12] = new DailyTaskDef(12, "Rare", "Smith [value] Rare Gear", eAchievementGoal.SmithRare, new int[]{ -1, 350 }, new int[9] { 5,  25,  50, 75,  100, 125, 150, 0, 0 }, new int[9] { 50,  100, 150, 200, 250, 300, 350, 15,  20 }, null);
-        // Min 101 means forgeDone is over 75, so the tier is at least 2 and the leading zeros are
+        // Min 101 means upgradesBought is over 75, so the tier is at least 2 and the leading zeros are
         // skipped. In the same way, 151 forces tier 3 or more for Mythic and Legendary.
         Data[13] = new DailyTaskDef(13, "Epic", "Smith [value] Epic Gear", eAchievementGoal.SmithEpic, new int[]{ 101, -1 }, new int[9] { 0,  0,  5,  25,  50,  75, 100, 125, 150 }, new int[9] { 50,  100, 150, 200, 250, 300, 350, 15,  20 }, null);
         Data[14] = new DailyTaskDef(14, "Mythic", "Smith [value] Mythic Gear", eAchievementGoal.SmithMythic, new int[]{ 151, -1 }, new int[9] { 0,  0,  0,  5,   25,  50, 75, 100, 125 }, new int[9] { 50,  100, 150, 200, 250, 300, 350, 15,  20 }, null);
@@ -84,22 +84,22 @@ public static class DailyTaskData
     }
 
     /// <summary>
-    /// Maps the forge count to a tier from 0 to 5 using strict thresholds. For example, 100 gives
+    /// Maps the upgrade count to a tier from 0 to 5 using strict thresholds. For example, 100 gives
     /// tier 2 and exactly 75 gives tier 1. The result indexes DailyTaskDef.values.
     /// </summary>
     public static int GetTier()
     {
         int tier = 0;
 
-        float[] taskCounts = UpgradeData.GetCounts();
+        float[] upgradeCounts = UpgradeData.GetCounts();
 
         // Get Tier
-        float forgeDone = taskCounts[0];
-        if (forgeDone > 25) tier = 1;
-        if (forgeDone > 75) tier = 2;
-        if (forgeDone > 150) tier = 3;
-        if (forgeDone > 300) tier = 4;
-        if (forgeDone > 450) tier = 5;
+        float upgradesBought = upgradeCounts[0];
+        if (upgradesBought > 25) tier = 1;
+        if (upgradesBought > 75) tier = 2;
+        if (upgradesBought > 150) tier = 3;
+        if (upgradesBought > 300) tier = 4;
+        if (upgradesBought > 450) tier = 5;
 
         return tier;
     }
@@ -139,7 +139,7 @@ public static class DailyTaskData
         
         int tier = GetTier();
         // This is the same count GetTier reads, truncated to int for the window checks below.
-        int forgeDone = (int)UpgradeData.GetCounts()[0];
+        int upgradesBought = (int)UpgradeData.GetCounts()[0];
         List<int> candidates = new List<int>();
 
         for(int i=0; i<Data.Length; i++)
@@ -148,9 +148,9 @@ public static class DailyTaskData
             if (taskDef.disabled) continue;
 
             // Window bounds are inclusive, and -1 on either side leaves that side open.
-            if (forgeDone >= taskDef.reqUpgrades[0] || taskDef.reqUpgrades[0] == -1)
+            if (upgradesBought >= taskDef.reqUpgrades[0] || taskDef.reqUpgrades[0] == -1)
             {
-                if (forgeDone <= taskDef.reqUpgrades[1] || taskDef.reqUpgrades[1] == -1)
+                if (upgradesBought <= taskDef.reqUpgrades[1] || taskDef.reqUpgrades[1] == -1)
                 {
                     candidates.Add(i);
                 }
