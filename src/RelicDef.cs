@@ -63,10 +63,10 @@ public class RelicDef {
 		return (GetLevel() < costType.Length) ? costType[GetLevel()] : eResources.Gold;
 	}
 
-	public void SetHPPointsWeight(float sellingPrice, int minutesTillMaxWeight, int weightAt1) {
-		HP = sellingPrice;
-		weight = weightAt1;
-		points = minutesTillMaxWeight;
+	public void SetHPPointsWeight(float hitPoints, int scorePoints, int drawWeight) {
+		HP = hitPoints;
+		weight = drawWeight;
+		points = scorePoints;
 	}
 
 	// DATABASE
