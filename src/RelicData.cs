@@ -301,7 +301,6 @@ public static class RelicData{
 
 
 
-    static Func<RelicDef, bool> amt;
     // Return a collection of all Relics that could be found as an Ingot
     public static List<RelicDef> GetAllRelicIngotPossibilities()
     {
