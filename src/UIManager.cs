@@ -82,7 +82,7 @@ public class UIManager : MonoBehaviour
 		}
 		else if (Instance != this)
 		{
-			UnityEngine.Object.Destroy(base.gameObject);
+			Destroy(gameObject);
 			return;
 		}
 		UIRoot = GameObject.Find("UI Root").GetComponent<UIRoot>();
@@ -210,20 +210,17 @@ public class UIManager : MonoBehaviour
 		{
 			return;
 		}
-		UIPopupRequest uIPopupRequest = StaticPopupQueue.Dequeue();
-		ePopups type = uIPopupRequest.Type;
-		object[] parms = uIPopupRequest.Params;
-		SetPopup(type, parms, true, null);
+		UIPopupRequest request = StaticPopupQueue.Dequeue();
+		SetPopup(request.Type, request.Params, true, null);
 	}
 
 	public static void PushStaticPopupRequest(ePopups PopupType, object[] PopupParams)
 	{
-		UIPopupRequest item = new UIPopupRequest
+		StaticPopupQueue.Enqueue(new UIPopupRequest
 		{
 			Type = PopupType,
 			Params = PopupParams
-		};
-		StaticPopupQueue.Enqueue(item);
+		});
 	}
 
 	public void Init(eScreens startScreen)
@@ -264,14 +261,14 @@ public class UIManager : MonoBehaviour
 					// The stored parameters are a copy of what the popup kept after Init, so later
 					// changes to its Parms do not alter the saved entry. Null parameters are
 					// stored as an empty array.
-					object[] array = Popups[(int)popup].Parms;
-					int num = (array != null) ? array.Length : 0;
-					object[] array2 = new object[num];
-					if (array != null)
+					object[] keptParms = Popups[(int)popup].Parms;
+					int count = (keptParms != null) ? keptParms.Length : 0;
+					object[] parmsCopy = new object[count];
+					if (keptParms != null)
 					{
-						Array.Copy(array, array2, num);
+						Array.Copy(keptParms, parmsCopy, count);
 					}
-					PopupParms.Add(array2);
+					PopupParms.Add(parmsCopy);
 				}
 			}
 		}
@@ -352,13 +349,13 @@ public class UIManager : MonoBehaviour
 		{
 			Cmps[8].gameObject.SetActive(false);
 		}
-		bool flag = false;
+		bool forcedTransition = false;
 		// Switching from one open sub-screen to a different one counts as a forced transition. The
 		// old sub-screen is flagged wasForceOpen before it exits, and the new one is flagged below
 		// with the same value.
 		if (activeSubscreen != eSubscreen.None && SubScreens[(int)activeSubscreen] != null && activeSubscreen != subscreen)
 		{
-			flag = true;
+			forcedTransition = true;
 			InSubScreenForcedTransition = true;
 			SubScreens[(int)activeSubscreen].wasForceOpen = true;
 			SubScreens[(int)activeSubscreen].Exit();
@@ -370,7 +367,7 @@ public class UIManager : MonoBehaviour
 		activeSubscreen = subscreen;
 		if (activeSubscreen != eSubscreen.None)
 		{
-			SubScreens[(int)activeSubscreen].wasForceOpen = flag;
+			SubScreens[(int)activeSubscreen].wasForceOpen = forcedTransition;
 		}
 		GameSubScreen gameSubScreen = (activeSubscreen == eSubscreen.None) ? null : SubScreens[(int)activeSubscreen];
 		// The start screen refreshes on every sub-screen change, including closing to None.
@@ -398,11 +395,11 @@ public class UIManager : MonoBehaviour
 	{
         // This reads wasForceOpen before activeSubscreen is cleared, since afterwards the index is
         // gone.
-        bool a = activeSubscreen == eSubscreen.None ? false : SubScreens[(int)activeSubscreen].wasForceOpen;
+        bool wasForceOpen = activeSubscreen == eSubscreen.None ? false : SubScreens[(int)activeSubscreen].wasForceOpen;
 		activeSubscreen = eSubscreen.None;
 		// The alert check runs only when closing a sub-screen that was not reached through a
 		// forced switch, and only on the Start screen. Saving happens on every close.
-		if (activeScreen == eScreens.Start && !a)
+		if (activeScreen == eScreens.Start && !wasForceOpen)
 		{
 			GameManager.Instance.CheckAlert();
 		}
@@ -422,23 +419,22 @@ public class UIManager : MonoBehaviour
 
 	public void CreateLabel(string text, Vector3 worldPos, float time = -1f, Color col = default(Color), Vector3 endPos = default(Vector3), AnimationCurve animCurve = null)
 	{
-		GameObject original = (GameObject)Resources.Load("ui/CmpLabel");
-		GameObject gameObject = (GameObject)(object)UnityEngine.Object.Instantiate(original, worldPos, Quaternion.identity);
-		UIWidget component = gameObject.GetComponent<UIWidget>();
-		UILabel componentInChildren = component.GetComponentInChildren<UILabel>();
-		componentInChildren.text = text;
+		GameObject prefab = (GameObject)Resources.Load("ui/CmpLabel");
+		GameObject labelObject = Instantiate(prefab, worldPos, Quaternion.identity);
+		UIWidget widget = labelObject.GetComponent<UIWidget>();
+		UILabel label = widget.GetComponentInChildren<UILabel>();
+		label.text = text;
 		// default(Color) is transparent black, so passing no colour gives white text.
-		componentInChildren.color = ((col == default(Color)) ? Color.white : col);
+		label.color = ((col == default(Color)) ? Color.white : col);
 		// The label is instantiated at worldPos and then moved into UI-camera space, so it appears
 		// over that world point.
-		Vector3 position = WorldToNGUI(worldPos);
-		component.transform.position = position;
+		widget.transform.position = WorldToNGUI(worldPos);
 		// A time of -1 keeps the label on screen. Otherwise the fade lasts 0.25 s and ends at
 		// time. For example, with time = 2, it fades from 1.75 s to 2 s.
 		if (time != -1f)
 		{
-			StartCoroutine(TinyUtils.Fade(component, 1f, 0f, 0.25f, null, false, time - 0.25f));
-			UnityEngine.Object.Destroy(component.gameObject, time);
+			StartCoroutine(TinyUtils.Fade(widget, 1f, 0f, 0.25f, null, false, time - 0.25f));
+			Destroy(widget.gameObject, time);
 		}
 	}
 
