@@ -35,13 +35,13 @@ public class UIManager : MonoBehaviour
 	[NonSerialized]
 	public ePopups activePopup = ePopups.None;
 	[NonSerialized]
-	public GameScreen[] Screens = new GameScreen[6];
+	public GameScreen[] Screens = new GameScreen[(int)eScreens.COUNT];
 	[NonSerialized]
-	public GameSubScreen[] SubScreens = new GameSubScreen[21];
+	public GameSubScreen[] SubScreens = new GameSubScreen[(int)eSubscreen.COUNT];
 	[NonSerialized]
-	public GamePopup[] Popups = new GamePopup[12];
+	public GamePopup[] Popups = new GamePopup[(int)ePopups.COUNT];
 	[NonSerialized]
-	public GameCmp[] Cmps = new GameCmp[11];
+	public GameCmp[] Cmps = new GameCmp[(int)eGameCmps.COUNT];
 	public List<ePopups> PopupQueue = new List<ePopups>();
 	public List<object[]> PopupParms = new List<object[]>();
 	[NonSerialized]
@@ -62,7 +62,7 @@ public class UIManager : MonoBehaviour
 	{
 		get
 		{
-			return Screens[1] as ScreenHUD;
+			return Screens[(int)eScreens.HUD] as ScreenHUD;
 		}
 	}
 
@@ -70,7 +70,7 @@ public class UIManager : MonoBehaviour
 	{
 		get
 		{
-			return Screens[0] as ScreenStart;
+			return Screens[(int)eScreens.Start] as ScreenStart;
 		}
 	}
 
@@ -102,57 +102,57 @@ public class UIManager : MonoBehaviour
 		PanelPopups.gameObject.SetActive(true);
 		// Each component goes into the slot equal to its enum value, because lookups elsewhere
 		// index these arrays with casts such as Screens[(int)screen]. The ScreenHUD and
-		// ScreenStart properties depend on slots 1 and 0.
-		Screens[1] = PanelGame.transform.Find("ScreenHUD").gameObject.AddComponent<ScreenHUD>();
-		Screens[0] = PanelGame.transform.Find("ScreenStart").gameObject.AddComponent<ScreenStart>();
-		Screens[2] = PanelGame.transform.Find("ScreenWarning").gameObject.AddComponent<ScreenWarning>();
-		Screens[3] = PanelGame.transform.Find("ScreenIntro").gameObject.AddComponent<ScreenIntro>();
-		Screens[4] = PanelGame.transform.Find("ScreenCamera").gameObject.AddComponent<ScreenCamera>();
-		Screens[5] = PanelGame.transform.Find("ScreenScreenshot").gameObject.AddComponent<ScreenScreenshot>();
-		SubScreens[1] = PanelGame.transform.Find("SubScreenUpgrades").gameObject.AddComponent<SubScreenUpgrades>();
-		SubScreens[0] = PanelGame.transform.Find("SubScreenSmiths").gameObject.AddComponent<SubScreenSmiths>();
-		SubScreens[2] = PanelGame.transform.Find("SubScreenForge").gameObject.AddComponent<SubScreenForge>();
-		SubScreens[3] = PanelGame.transform.Find("SubScreenNormalOver").gameObject.AddComponent<SubScreenNormalOver>();
-		SubScreens[4] = PanelGame.transform.Find("SubScreenForgeOver").gameObject.AddComponent<SubScreenForgeOver>();
-		SubScreens[5] = PanelGame.transform.Find("SubScreenOutOfFuel").gameObject.AddComponent<SubScreenOutOfFuel>();
-		SubScreens[6] = PanelGame.transform.Find("SubScreenAwardSmith").gameObject.AddComponent<SubScreenAwardSmith>();
-		SubScreens[8] = PanelGame.transform.Find("SubScreenShop").gameObject.AddComponent<SubScreenShop>();
-		SubScreens[9] = PanelGame.transform.Find("SubScreenOptions").gameObject.AddComponent<SubScreenOptions>();
-		SubScreens[7] = PanelGame.transform.Find("SubScreenRelics").gameObject.AddComponent<SubScreenRelics>();
-		SubScreens[11] = PanelGame.transform.Find("SubScreenVideoAdOffer").gameObject.AddComponent<SubScreenVideoAdOffer>();
-		SubScreens[10] = PanelGame.transform.Find("SubScreenMusicFound").gameObject.AddComponent<SubScreenMusicFound>();
-		SubScreens[12] = PanelGame.transform.Find("SubScreenGuideBook").gameObject.AddComponent<SubScreenGuideBook>();
-		SubScreens[13] = PanelGame.transform.Find("SubScreenPrestige").gameObject.AddComponent<SubScreenPrestige>();
-		SubScreens[14] = PanelGame.transform.Find("SubScreenRate").gameObject.AddComponent<SubScreenRate>();
-		SubScreens[15] = PanelGame.transform.Find("SubScreenBlueprintsFound").gameObject.AddComponent<SubScreenBlueprintsFound>();
-		SubScreens[16] = PanelGame.transform.Find("SubScreenCheats").gameObject.AddComponent<SubScreenCheats>();
-		SubScreens[17] = PanelGame.transform.Find("SubScreenDailyTask").gameObject.AddComponent<SubScreenDailyTask>();
-		SubScreens[18] = PanelGame.transform.Find("SubScreenStarter").gameObject.AddComponent<SubScreenStarter>();
-		SubScreens[19] = PanelGame.transform.Find("SubScreenFranchise").gameObject.AddComponent<SubScreenFranchise>();
-		SubScreens[20] = PanelGame.transform.Find("SubScreenPrivateJet").gameObject.AddComponent<SubScreenPrivateJet>();
-		Popups[1] = PanelPopups.transform.Find("PopupDialog").gameObject.AddComponent<PopupDialog>();
-		Popups[0] = PanelPopups.transform.Find("PopupConfirmation").gameObject.AddComponent<PopupConfirmation>();
-		Popups[2] = PanelPopups.transform.Find("PopupWatchedAd").gameObject.AddComponent<PopupWatchedAd>();
-		Popups[3] = PanelPopups.transform.Find("PopupSquire").gameObject.AddComponent<PopupSquire>();
-		Popups[4] = PanelPopups.transform.Find("PopupReward").gameObject.AddComponent<PopupReward>();
-		Popups[5] = PanelPopups.transform.Find("PopupAnniversary").gameObject.AddComponent<PopupAnniversary>();
-		Popups[6] = PanelPopups.transform.Find("PopupOpenChest").gameObject.AddComponent<PopupOpenChest>();
-		Popups[7] = PanelPopups.transform.Find("PopupNewVersion").gameObject.AddComponent<PopupNewVersion>();
-		Popups[8] = PanelPopups.transform.Find("PopupMessage").gameObject.AddComponent<PopupMessage>();
-		Popups[9] = PanelPopups.transform.Find("PopupChestConfirm").gameObject.AddComponent<PopupChestConfirm>();
-		Popups[10] = PanelPopups.transform.Find("PopupSecrets").gameObject.AddComponent<PopupSecrets>();
-		Popups[11] = PanelPopups.transform.Find("PopupMusicTracks").gameObject.AddComponent<PopupMusicTracks>();
-		Cmps[0] = PanelCmps.transform.Find("AnchorTop").Find("CmpSecretFound").gameObject.AddComponent<CmpSecretFound>();
-		Cmps[1] = PanelCmps.transform.Find("AnchorTop").Find("CmpBlueprintFound").gameObject.AddComponent<CmpHeaderBlueprintFound>();
-		Cmps[2] = PanelCmps.transform.Find("AnchorTop").Find("CmpConfetti").gameObject.AddComponent<CmpConfetti>();
-		Cmps[3] = PanelCmps.transform.Find("CmpTransition").gameObject.AddComponent<CmpTransition>();
-		Cmps[4] = PanelCmps.transform.Find("CmpTapInstructions").gameObject.AddComponent<CmpTapInstructions>();
-		Cmps[5] = PanelCmps.transform.Find("AnchorTop").Find("CmpTextNotif").gameObject.AddComponent<CmpTextNotif>();
-		Cmps[6] = PanelCmps.transform.Find("CmpStreakBonus").gameObject.AddComponent<CmpStreakBonus>();
-		Cmps[10] = PanelCmps.transform.Find("CmpTapGuide").gameObject.AddComponent<CmpTapGuide>();
-		Cmps[7] = PanelCmps.transform.Find("CmpDebug").gameObject.AddComponent<CmpDebug>();
-		Cmps[8] = PanelCmps.transform.Find("CmpTap").gameObject.AddComponent<CmpTap>();
-		Cmps[9] = PanelCmps.transform.Find("AnchorTopR").transform.Find("CmpNowPlaying").gameObject.AddComponent<CmpNowPlaying>();
+		// ScreenStart properties read the HUD and Start slots.
+		Screens[(int)eScreens.HUD] = PanelGame.transform.Find("ScreenHUD").gameObject.AddComponent<ScreenHUD>();
+		Screens[(int)eScreens.Start] = PanelGame.transform.Find("ScreenStart").gameObject.AddComponent<ScreenStart>();
+		Screens[(int)eScreens.Warning] = PanelGame.transform.Find("ScreenWarning").gameObject.AddComponent<ScreenWarning>();
+		Screens[(int)eScreens.Intro] = PanelGame.transform.Find("ScreenIntro").gameObject.AddComponent<ScreenIntro>();
+		Screens[(int)eScreens.Camera] = PanelGame.transform.Find("ScreenCamera").gameObject.AddComponent<ScreenCamera>();
+		Screens[(int)eScreens.Screenshot] = PanelGame.transform.Find("ScreenScreenshot").gameObject.AddComponent<ScreenScreenshot>();
+		SubScreens[(int)eSubscreen.Upgrade] = PanelGame.transform.Find("SubScreenUpgrades").gameObject.AddComponent<SubScreenUpgrades>();
+		SubScreens[(int)eSubscreen.Smiths] = PanelGame.transform.Find("SubScreenSmiths").gameObject.AddComponent<SubScreenSmiths>();
+		SubScreens[(int)eSubscreen.Forge] = PanelGame.transform.Find("SubScreenForge").gameObject.AddComponent<SubScreenForge>();
+		SubScreens[(int)eSubscreen.GameOver] = PanelGame.transform.Find("SubScreenNormalOver").gameObject.AddComponent<SubScreenNormalOver>();
+		SubScreens[(int)eSubscreen.ForgeOver] = PanelGame.transform.Find("SubScreenForgeOver").gameObject.AddComponent<SubScreenForgeOver>();
+		SubScreens[(int)eSubscreen.OutOfFuel] = PanelGame.transform.Find("SubScreenOutOfFuel").gameObject.AddComponent<SubScreenOutOfFuel>();
+		SubScreens[(int)eSubscreen.AwardSmith] = PanelGame.transform.Find("SubScreenAwardSmith").gameObject.AddComponent<SubScreenAwardSmith>();
+		SubScreens[(int)eSubscreen.Shop] = PanelGame.transform.Find("SubScreenShop").gameObject.AddComponent<SubScreenShop>();
+		SubScreens[(int)eSubscreen.Options] = PanelGame.transform.Find("SubScreenOptions").gameObject.AddComponent<SubScreenOptions>();
+		SubScreens[(int)eSubscreen.Relics] = PanelGame.transform.Find("SubScreenRelics").gameObject.AddComponent<SubScreenRelics>();
+		SubScreens[(int)eSubscreen.VideoAdOffer] = PanelGame.transform.Find("SubScreenVideoAdOffer").gameObject.AddComponent<SubScreenVideoAdOffer>();
+		SubScreens[(int)eSubscreen.MusicFound] = PanelGame.transform.Find("SubScreenMusicFound").gameObject.AddComponent<SubScreenMusicFound>();
+		SubScreens[(int)eSubscreen.GuideBook] = PanelGame.transform.Find("SubScreenGuideBook").gameObject.AddComponent<SubScreenGuideBook>();
+		SubScreens[(int)eSubscreen.Prestige] = PanelGame.transform.Find("SubScreenPrestige").gameObject.AddComponent<SubScreenPrestige>();
+		SubScreens[(int)eSubscreen.Rate] = PanelGame.transform.Find("SubScreenRate").gameObject.AddComponent<SubScreenRate>();
+		SubScreens[(int)eSubscreen.BlueprintsFound] = PanelGame.transform.Find("SubScreenBlueprintsFound").gameObject.AddComponent<SubScreenBlueprintsFound>();
+		SubScreens[(int)eSubscreen.Cheats] = PanelGame.transform.Find("SubScreenCheats").gameObject.AddComponent<SubScreenCheats>();
+		SubScreens[(int)eSubscreen.DailyTask] = PanelGame.transform.Find("SubScreenDailyTask").gameObject.AddComponent<SubScreenDailyTask>();
+		SubScreens[(int)eSubscreen.Starter] = PanelGame.transform.Find("SubScreenStarter").gameObject.AddComponent<SubScreenStarter>();
+		SubScreens[(int)eSubscreen.Franchise] = PanelGame.transform.Find("SubScreenFranchise").gameObject.AddComponent<SubScreenFranchise>();
+		SubScreens[(int)eSubscreen.PrivateJet] = PanelGame.transform.Find("SubScreenPrivateJet").gameObject.AddComponent<SubScreenPrivateJet>();
+		Popups[(int)ePopups.Dialog] = PanelPopups.transform.Find("PopupDialog").gameObject.AddComponent<PopupDialog>();
+		Popups[(int)ePopups.Confirmation] = PanelPopups.transform.Find("PopupConfirmation").gameObject.AddComponent<PopupConfirmation>();
+		Popups[(int)ePopups.WatchedAd] = PanelPopups.transform.Find("PopupWatchedAd").gameObject.AddComponent<PopupWatchedAd>();
+		Popups[(int)ePopups.Squire] = PanelPopups.transform.Find("PopupSquire").gameObject.AddComponent<PopupSquire>();
+		Popups[(int)ePopups.Reward] = PanelPopups.transform.Find("PopupReward").gameObject.AddComponent<PopupReward>();
+		Popups[(int)ePopups.Anniversary] = PanelPopups.transform.Find("PopupAnniversary").gameObject.AddComponent<PopupAnniversary>();
+		Popups[(int)ePopups.OpenChest] = PanelPopups.transform.Find("PopupOpenChest").gameObject.AddComponent<PopupOpenChest>();
+		Popups[(int)ePopups.NewVersion] = PanelPopups.transform.Find("PopupNewVersion").gameObject.AddComponent<PopupNewVersion>();
+		Popups[(int)ePopups.Message] = PanelPopups.transform.Find("PopupMessage").gameObject.AddComponent<PopupMessage>();
+		Popups[(int)ePopups.ChestConfirm] = PanelPopups.transform.Find("PopupChestConfirm").gameObject.AddComponent<PopupChestConfirm>();
+		Popups[(int)ePopups.Secrets] = PanelPopups.transform.Find("PopupSecrets").gameObject.AddComponent<PopupSecrets>();
+		Popups[(int)ePopups.MusicTracks] = PanelPopups.transform.Find("PopupMusicTracks").gameObject.AddComponent<PopupMusicTracks>();
+		Cmps[(int)eGameCmps.SecretFound] = PanelCmps.transform.Find("AnchorTop").Find("CmpSecretFound").gameObject.AddComponent<CmpSecretFound>();
+		Cmps[(int)eGameCmps.BlueprintFound] = PanelCmps.transform.Find("AnchorTop").Find("CmpBlueprintFound").gameObject.AddComponent<CmpHeaderBlueprintFound>();
+		Cmps[(int)eGameCmps.Confetti] = PanelCmps.transform.Find("AnchorTop").Find("CmpConfetti").gameObject.AddComponent<CmpConfetti>();
+		Cmps[(int)eGameCmps.Transition] = PanelCmps.transform.Find("CmpTransition").gameObject.AddComponent<CmpTransition>();
+		Cmps[(int)eGameCmps.TapInstructions] = PanelCmps.transform.Find("CmpTapInstructions").gameObject.AddComponent<CmpTapInstructions>();
+		Cmps[(int)eGameCmps.TextNotif] = PanelCmps.transform.Find("AnchorTop").Find("CmpTextNotif").gameObject.AddComponent<CmpTextNotif>();
+		Cmps[(int)eGameCmps.StreakBonus] = PanelCmps.transform.Find("CmpStreakBonus").gameObject.AddComponent<CmpStreakBonus>();
+		Cmps[(int)eGameCmps.TapGuide] = PanelCmps.transform.Find("CmpTapGuide").gameObject.AddComponent<CmpTapGuide>();
+		Cmps[(int)eGameCmps.Debug] = PanelCmps.transform.Find("CmpDebug").gameObject.AddComponent<CmpDebug>();
+		Cmps[(int)eGameCmps.Tap] = PanelCmps.transform.Find("CmpTap").gameObject.AddComponent<CmpTap>();
+		Cmps[(int)eGameCmps.NowPlaying] = PanelCmps.transform.Find("AnchorTopR").transform.Find("CmpNowPlaying").gameObject.AddComponent<CmpNowPlaying>();
 		// Slot 3 is left unset here.
 		spriteInputNames[0] = "buildaction_left";
 		spriteInputNames[1] = "buildaction_right";
@@ -231,10 +231,10 @@ public class UIManager : MonoBehaviour
 
 	public GamePopup SetPopup(ePopups popup, object[] parms = null, bool shouldQueue = true, Action callback = null)
 	{
-		// Cmps[8] is hidden whenever a popup, screen or sub-screen is set.
-		if (Cmps[8].isActiveAndEnabled)
+		// The tap prompt (CmpTap) is hidden whenever a popup, screen or sub-screen is set.
+		if (Cmps[(int)eGameCmps.Tap].isActiveAndEnabled)
 		{
-			Cmps[8].gameObject.SetActive(false);
+			Cmps[(int)eGameCmps.Tap].gameObject.SetActive(false);
 		}
 		if (activePopup != ePopups.None)
 		{
@@ -317,9 +317,9 @@ public class UIManager : MonoBehaviour
 
 	public void SetActiveScreen(eScreens screen)
 	{
-		if (Cmps[8].isActiveAndEnabled)
+		if (Cmps[(int)eGameCmps.Tap].isActiveAndEnabled)
 		{
-			Cmps[8].gameObject.SetActive(false);
+			Cmps[(int)eGameCmps.Tap].gameObject.SetActive(false);
 		}
 		// Every screen other than the target gets Exit, whether or not it was showing. Passing
 		// None exits all of them.
@@ -339,15 +339,14 @@ public class UIManager : MonoBehaviour
 
 	public static void RefreshShopItems()
 	{
-		SubScreenShop subScreenShop = Instance.SubScreens[8] as SubScreenShop;
-		subScreenShop.RefreshItems();
+		(Instance.SubScreens[(int)eSubscreen.Shop] as SubScreenShop).RefreshItems();
 	}
 
 	public GameSubScreen SetSubscreen(eSubscreen subscreen, Context ctx = null, Action callBackOnExit = null)
 	{
-		if (Cmps[8].isActiveAndEnabled)
+		if (Cmps[(int)eGameCmps.Tap].isActiveAndEnabled)
 		{
-			Cmps[8].gameObject.SetActive(false);
+			Cmps[(int)eGameCmps.Tap].gameObject.SetActive(false);
 		}
 		bool forcedTransition = false;
 		// Switching from one open sub-screen to a different one counts as a forced transition. The
@@ -452,8 +451,8 @@ public class UIManager : MonoBehaviour
 		// Transitioning stays true until the CmpTransition coroutine finishes. This only works
 		// when the method is started with StartCoroutine.
 		Transitioning = true;
-		Cmps[3].gameObject.SetActive(true);
-		yield return StartCoroutine((Cmps[3] as CmpTransition).Transition());
+		Cmps[(int)eGameCmps.Transition].gameObject.SetActive(true);
+		yield return StartCoroutine((Cmps[(int)eGameCmps.Transition] as CmpTransition).Transition());
 		Transitioning = false;
 	}
 }
