@@ -31,13 +31,13 @@ public class ScrollLabelNGUI : MonoBehaviour
 		timer += Time.deltaTime;
 		// Above 1 for the first 0.3 s, reaching 0 at holdTime and -1 at lifeTime; it sets alpha
 		// and, once below 1, the speed. At timer 0.4 it is 0.5.
-		float num = (holdTime - timer) / fadeTime;
-		curspeed = ((num < 1f) ? num : curspeed);
+		float fade = (holdTime - timer) / fadeTime;
+		curspeed = ((fade < 1f) ? fade : curspeed);
 		// A zero trajectory scrolls straight up; otherwise x moves at a constant rate.
 		float x = ((trajectory != default(Vector2)) ? (trajectory.x * Time.deltaTime) : 0f);
 		float y = ((trajectory != default(Vector2)) ? (curspeed * trajectory.y * Time.deltaTime) : (curspeed * Time.deltaTime));
-		base.transform.Translate(new Vector3(x, y));
-		label.color = new Color(label.color.r, label.color.g, label.color.b, num);
+		transform.Translate(new Vector3(x, y));
+		label.color = new Color(label.color.r, label.color.g, label.color.b, fade);
 		if (timer > lifeTime)
 		{
 			End();
@@ -49,7 +49,7 @@ public class ScrollLabelNGUI : MonoBehaviour
 		trajectory = _trajectory;
 		label.text = text;
 		label.color = ((col == default(Color)) ? Color.white : col);
-		base.transform.position = UIManager.Instance.WorldToNGUI(pos);
+		transform.position = UIManager.Instance.WorldToNGUI(pos);
 		lifeTime = holdTime + fadeTime;
 		curspeed = scrollSpeed;
 		Restart();

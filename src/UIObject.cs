@@ -34,7 +34,7 @@ public class UIObject : MonoBehaviour
 	{
 		nguiWidget = GetComponent<UIWidget>();
 		transformOverride = GetComponent<Transform>();
-		startingScale = base.transform.localScale;
+		startingScale = transform.localScale;
 		if (nguiWidget != null)
 		{
 			startingAlpha = nguiWidget.alpha;
@@ -53,7 +53,7 @@ public class UIObject : MonoBehaviour
 		{
 			return;
 		}
-		if ((bool)_widgetOverride && _widgetOverride != nguiWidget)
+		if (_widgetOverride && _widgetOverride != nguiWidget)
 		{
 			nguiWidget = _widgetOverride;
 			startingAlpha = nguiWidget.alpha;
@@ -92,17 +92,17 @@ public class UIObject : MonoBehaviour
 		fadeTimer += Time.deltaTime;
 		// Rising alpha starts from 0, not startingAlpha; the falling phase counts down from
 		// fadeAmount.
-		float num = ((fadeDir == -1) ? fadeAmount : 0f);
+		float baseAlpha = ((fadeDir == -1) ? fadeAmount : 0f);
 		// The 0.01 floor gives visible progress on the very first frame.
-		float num2 = Mathf.Clamp(fadeTimer / fadeTime, 0.01f, 1f);
-		nguiWidget.alpha = num + fadeAmount * num2 * (float)fadeDir;
+		float t = Mathf.Clamp(fadeTimer / fadeTime, 0.01f, 1f);
+		nguiWidget.alpha = baseAlpha + fadeAmount * t * fadeDir;
 	}
 
 	public void SetScaleEffect(float _time, float _amount, Transform _transformOverride = null)
 	{
 		scaleTime = _time;
 		scaleAmount = _amount;
-		if ((bool)_transformOverride)
+		if (_transformOverride)
 		{
 			transformOverride = _transformOverride;
 		}
@@ -137,11 +137,11 @@ public class UIObject : MonoBehaviour
 		}
 		scaleTimer += Time.deltaTime;
 		// With startingScale 1 and amount 0.5, scale rises 1 to 1.5, then falls back to 1.
-		float num = ((scaleDir == -1) ? scaleAmount : 0f);
+		float baseOffset = ((scaleDir == -1) ? scaleAmount : 0f);
 		float t = Mathf.Clamp(scaleTimer / scaleTime, 0.01f, 1f);
-		float num2 = startingScale.x + num + scaleAmount * t * (float)scaleDir;
-		float num3 = startingScale.y + num + scaleAmount * t * (float)scaleDir;
-		float num4 = startingScale.z + num + scaleAmount * t * (float)scaleDir;
-		transformOverride.localScale = new Vector3(num2, num3, num4);
+		float x = startingScale.x + baseOffset + scaleAmount * t * scaleDir;
+		float y = startingScale.y + baseOffset + scaleAmount * t * scaleDir;
+		float z = startingScale.z + baseOffset + scaleAmount * t * scaleDir;
+		transformOverride.localScale = new Vector3(x, y, z);
 	}
 }
