@@ -59,11 +59,11 @@ public class CmpHeaderBlueprintFound : GameCmp
 
 	private IEnumerator Sequence()
 	{
-		StartCoroutine(TinyUtils.Move(transform, new Vector3(0, 200, 0), new Vector3(0, 0, 0), .25f, AnimCurves.Instance.animCurves[0]));
+		StartCoroutine(TinyUtils.Move(transform, new Vector3(0, 200, 0), new Vector3(0, 0, 0), .25f, AnimCurves.Instance.animCurves[(int)eAnimCurves.ExpoOut]));
 		yield return new WaitForSeconds(.25f);
 
 		StartCoroutine(TinyUtils.Fade(sprite, 0, 1, .1f));
-		StartCoroutine(TinyUtils.Scale(sprite.transform, new Vector3(1.5f, 1.5f, 1.5f), new Vector3(1f, 1f, 1f), .25f, AnimCurves.Instance.animCurves[0]));
+		StartCoroutine(TinyUtils.Scale(sprite.transform, new Vector3(1.5f, 1.5f, 1.5f), new Vector3(1f, 1f, 1f), .25f, AnimCurves.Instance.animCurves[(int)eAnimCurves.ExpoOut]));
 		yield return new WaitForSeconds(.125f);
 
 		StartCoroutine(TinyUtils.Fade(labelTitle, 0, 1, .25f));

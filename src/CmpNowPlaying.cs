@@ -31,7 +31,7 @@ public class CmpNowPlaying : GameCmp
     {
         container.alpha = 1f;
         container.transform.localPosition = new Vector3(640f, -144f, 0f);
-        StartCoroutine(TinyUtils.Move(container.transform, new Vector3(640f, -144f, 0f), new Vector3(0f, -144f, 0f), 0.25f, AnimCurves.Instance.animCurves[0]));
+        StartCoroutine(TinyUtils.Move(container.transform, new Vector3(640f, -144f, 0f), new Vector3(0f, -144f, 0f), 0.25f, AnimCurves.Instance.animCurves[(int)eAnimCurves.ExpoOut]));
         // Fade starts after a 1.25 s delay, so the banner sits about a second after its 0.25 s
         // slide-in.
         StartCoroutine(TinyUtils.Fade(container, 1f, 0f, 0.25f, null, false, 1.25f));

@@ -38,12 +38,12 @@ public class CmpSecretFound : GameCmp
     {
         // Slides in from y 200 over 0.25s. Then the sound, confetti and egg fade start, and the
         // title fades in 0.125s later.
-        StartCoroutine(TinyUtils.Move(transform, new Vector3(0, 200, 0), new Vector3(0, 0, 0), 0.25f, AnimCurves.Instance.animCurves[0]));
+        StartCoroutine(TinyUtils.Move(transform, new Vector3(0, 200, 0), new Vector3(0, 0, 0), 0.25f, AnimCurves.Instance.animCurves[(int)eAnimCurves.ExpoOut]));
         yield return new WaitForSeconds(0.25f);
         SoundManager.Instance.Play2DSound(eSFX.SecretFound);
         UIManager.Instance.SetCmp(eGameCmps.Confetti);
         StartCoroutine(TinyUtils.Fade(spriteEgg, 0f, 1f, 0.1f));
-        StartCoroutine(TinyUtils.Scale(spriteEgg.transform, new Vector3(1.5f, 1.5f, 1.5f), new Vector3(1f, 1f, 1f), 0.25f, AnimCurves.Instance.animCurves[0]));
+        StartCoroutine(TinyUtils.Scale(spriteEgg.transform, new Vector3(1.5f, 1.5f, 1.5f), new Vector3(1f, 1f, 1f), 0.25f, AnimCurves.Instance.animCurves[(int)eAnimCurves.ExpoOut]));
         yield return new WaitForSeconds(0.125f);
         StartCoroutine(TinyUtils.Fade(labelTitle, 0f, 1f, 0.25f));
         // The popup holds about 1.25s, then fades out over 0.25s and deactivates itself without

@@ -54,18 +54,18 @@ public class CmpStreakBonus : GameCmp
 		spriteDim.transform.localScale = new Vector3(1, 0, 1);
 		yield return new WaitForSeconds(.1f);
 
-		StartCoroutine(TinyUtils.Scale(spriteDim.transform, new Vector3(1f, 0f, 1f), new Vector3(1f, 1f, 1f), .25f, AnimCurves.Instance.animCurves[0]));
+		StartCoroutine(TinyUtils.Scale(spriteDim.transform, new Vector3(1f, 0f, 1f), new Vector3(1f, 1f, 1f), .25f, AnimCurves.Instance.animCurves[(int)eAnimCurves.ExpoOut]));
 		yield return new WaitForSeconds(.15f);
 
 		// Target z of 1 differs from the start's 0; the reset above puts z back to 0.
-		StartCoroutine(TinyUtils.Move(labelTitle.transform, new Vector3(900, 15, 0), new Vector3(-253, 15, 1), .25f, AnimCurves.Instance.animCurves[0]));
+		StartCoroutine(TinyUtils.Move(labelTitle.transform, new Vector3(900, 15, 0), new Vector3(-253, 15, 1), .25f, AnimCurves.Instance.animCurves[(int)eAnimCurves.ExpoOut]));
 		yield return new WaitForSeconds(.1f);
 
 		fxFire.gameObject.SetActive(true);
 		fxFire.Play();
 
-		StartCoroutine(TinyUtils.Move(fxFire.transform, new Vector3(-900, 1, 0), new Vector3(-349, 1, 1), .25f, AnimCurves.Instance.animCurves[0]));
-		StartCoroutine(TinyUtils.Move(labelDesc.transform, new Vector3(900, -35, 0), new Vector3(-253, -35, 1), .25f, AnimCurves.Instance.animCurves[0]));
+		StartCoroutine(TinyUtils.Move(fxFire.transform, new Vector3(-900, 1, 0), new Vector3(-349, 1, 1), .25f, AnimCurves.Instance.animCurves[(int)eAnimCurves.ExpoOut]));
+		StartCoroutine(TinyUtils.Move(labelDesc.transform, new Vector3(900, -35, 0), new Vector3(-253, -35, 1), .25f, AnimCurves.Instance.animCurves[(int)eAnimCurves.ExpoOut]));
 
 		yield return new WaitForSeconds(1.75f);
 

@@ -235,7 +235,7 @@ public class CmpTapGuide : GameCmp
 
         yield return new WaitForSeconds(0.5f);
 
-        yield return StartCoroutine(TinyUtils.MoveInWorld(main.transform, startPosition, finalPosition, 0.15f, AnimCurves.Instance.animCurves[0]));
+        yield return StartCoroutine(TinyUtils.MoveInWorld(main.transform, startPosition, finalPosition, 0.15f, AnimCurves.Instance.animCurves[(int)eAnimCurves.ExpoOut]));
 
         yield return new WaitForSeconds(0.5f);
 
@@ -256,7 +256,7 @@ public class CmpTapGuide : GameCmp
                 cur += Time.deltaTime;
                 // Bubble width follows the curve up to 166 at t = 1, e.g. a curve value of 0.5
                 // gives 83, at a fixed height of 38.
-                int value = Mathf.RoundToInt(AnimCurves.Instance.animCurves[0].Evaluate(cur / time) * 166);
+                int value = Mathf.RoundToInt(AnimCurves.Instance.animCurves[(int)eAnimCurves.ExpoOut].Evaluate(cur / time) * 166);
                 spriteBubble.SetDimensions(value, 38);
                 yield return null;
             }
@@ -277,7 +277,7 @@ public class CmpTapGuide : GameCmp
             while (cur > 0f)
             {
                 cur -= Time.deltaTime;
-                int value = Mathf.RoundToInt(AnimCurves.Instance.animCurves[0].Evaluate(cur / time) * 166);
+                int value = Mathf.RoundToInt(AnimCurves.Instance.animCurves[(int)eAnimCurves.ExpoOut].Evaluate(cur / time) * 166);
                 spriteBubble.SetDimensions(value, 38);
                 yield return null;
             }
@@ -296,12 +296,12 @@ public class CmpTapGuide : GameCmp
             spriteBubble.alpha = 0f;
             spriteBubble.SetDimensions(10, 38);
             SoundManager.Instance.Play2DSound(eSFX.Swoosh, 0.75f, 1f, 0f, 0, 0f);
-            yield return StartCoroutine(TinyUtils.MoveInWorld(squireT, squireHiddenPos, UIManager.Instance.UIRoot.transform.position, 0.25f, AnimCurves.Instance.animCurves[0]));
+            yield return StartCoroutine(TinyUtils.MoveInWorld(squireT, squireHiddenPos, UIManager.Instance.UIRoot.transform.position, 0.25f, AnimCurves.Instance.animCurves[(int)eAnimCurves.ExpoOut]));
         }
         else if (dir == -1)
         {
             SoundManager.Instance.Play2DSound(eSFX.Swoosh, 0.75f, 1f, 0f, 0, 0f);
-            yield return StartCoroutine(TinyUtils.MoveInWorld(squireT, UIManager.Instance.UIRoot.transform.position, squireHiddenPos, 0.25f, AnimCurves.Instance.animCurves[0]));
+            yield return StartCoroutine(TinyUtils.MoveInWorld(squireT, UIManager.Instance.UIRoot.transform.position, squireHiddenPos, 0.25f, AnimCurves.Instance.animCurves[(int)eAnimCurves.ExpoOut]));
         }
     }
 
@@ -313,7 +313,7 @@ public class CmpTapGuide : GameCmp
         //Move Squire Back to Edge of the screen
         Vector3 bottomHiddenPos = new Vector3(squireHiddenPos.x, UIManager.minY + 0.5f);
         Vector3 finalSquirePos = new Vector3(UIManager.Instance.UIRoot.transform.position.x, UIManager.minY + 0.5f);
-        yield return StartCoroutine(TinyUtils.MoveInWorld(squireT, squireT.transform.position, bottomHiddenPos, 0.25f, AnimCurves.Instance.animCurves[0]));
+        yield return StartCoroutine(TinyUtils.MoveInWorld(squireT, squireT.transform.position, bottomHiddenPos, 0.25f, AnimCurves.Instance.animCurves[(int)eAnimCurves.ExpoOut]));
 
         Exit();
     }
@@ -383,7 +383,7 @@ public class CmpTapGuide : GameCmp
                     // active subscreen first.
                     SubScreenGuideBook subScreen = (UIManager.Instance.SubScreens[(int)eSubscreen.GuideBook]) as SubScreenGuideBook;
                     finalPosition = subScreen.buttonTabs[(int)SubScreenGuideBook.eGuideTabs.Achievements].transform.position;
-                    yield return StartCoroutine(TinyUtils.MoveInWorld(main.transform, startPosition, finalPosition, 0.15f, AnimCurves.Instance.animCurves[0]));
+                    yield return StartCoroutine(TinyUtils.MoveInWorld(main.transform, startPosition, finalPosition, 0.15f, AnimCurves.Instance.animCurves[(int)eAnimCurves.ExpoOut]));
                     CanClick(true);
                 }
                 else if (curStep == 3)
@@ -410,7 +410,7 @@ public class CmpTapGuide : GameCmp
                     //Move Squire From The Top
                     Vector3 bottomHiddenPos = new Vector3(squireHiddenPos.x, UIManager.minY + 0.5f);
                     Vector3 finalSquirePos = new Vector3(UIManager.Instance.UIRoot.transform.position.x, UIManager.minY + 0.5f);
-                    yield return StartCoroutine(TinyUtils.MoveInWorld(squireT, bottomHiddenPos, finalSquirePos, 0.25f, AnimCurves.Instance.animCurves[0]));
+                    yield return StartCoroutine(TinyUtils.MoveInWorld(squireT, bottomHiddenPos, finalSquirePos, 0.25f, AnimCurves.Instance.animCurves[(int)eAnimCurves.ExpoOut]));
 
                     //Text In
                     yield return StartCoroutine(SpriteBubbleCR(1));
@@ -433,7 +433,7 @@ public class CmpTapGuide : GameCmp
                     yield return new WaitForSeconds(1.0f);
                     main.transform.position = finalSquirePos;
                     finalPosition = scrolledDef.buttonCollect.transform.position;
-                    yield return StartCoroutine(TinyUtils.MoveInWorld(main.transform, finalSquirePos,finalPosition, 0.15f, AnimCurves.Instance.animCurves[0]));
+                    yield return StartCoroutine(TinyUtils.MoveInWorld(main.transform, finalSquirePos,finalPosition, 0.15f, AnimCurves.Instance.animCurves[(int)eAnimCurves.ExpoOut]));
 
                     CanClick(true);
                 }
@@ -472,7 +472,7 @@ public class CmpTapGuide : GameCmp
                     main.transform.position = startPosition;
                     SubScreenGuideBook subScreen = (UIManager.Instance.SubScreens[(int)eSubscreen.GuideBook]) as SubScreenGuideBook;
                     finalPosition = subScreen.buttonTabs[(int)SubScreenGuideBook.eGuideTabs.Bonuses].transform.position;
-                    yield return StartCoroutine(TinyUtils.MoveInWorld(main.transform, startPosition, finalPosition, 0.15f, AnimCurves.Instance.animCurves[0]));
+                    yield return StartCoroutine(TinyUtils.MoveInWorld(main.transform, startPosition, finalPosition, 0.15f, AnimCurves.Instance.animCurves[(int)eAnimCurves.ExpoOut]));
                     CanClick(true);
                 }
                 else if (curStep > steps)
@@ -541,7 +541,7 @@ public class CmpTapGuide : GameCmp
                     main.transform.position = squireT.position;
                     // Slightly below the smith's centre so the fingertip lands on the tile.
                     finalPosition = smithCmp.transform.position + Vector3.down * 0.10f;
-                    yield return StartCoroutine(TinyUtils.MoveInWorld(main.transform, startPosition, finalPosition, 0.15f, AnimCurves.Instance.animCurves[0]));
+                    yield return StartCoroutine(TinyUtils.MoveInWorld(main.transform, startPosition, finalPosition, 0.15f, AnimCurves.Instance.animCurves[(int)eAnimCurves.ExpoOut]));
                     CanClick(true);
                 }
                 else if (curStep > steps)
@@ -611,7 +611,7 @@ public class CmpTapGuide : GameCmp
                     //Move The Tap Indicator
                     main.transform.position = squireT.position;
                     finalPosition = SubScreenRelics.selectedRelicCmp.transform.position + Vector3.down * 0.10f;
-                    yield return StartCoroutine(TinyUtils.MoveInWorld(main.transform, startPosition, finalPosition, 0.15f, AnimCurves.Instance.animCurves[0]));
+                    yield return StartCoroutine(TinyUtils.MoveInWorld(main.transform, startPosition, finalPosition, 0.15f, AnimCurves.Instance.animCurves[(int)eAnimCurves.ExpoOut]));
                     CanClick(true);
                 }
                 else if (curStep > steps)

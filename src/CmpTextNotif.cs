@@ -55,7 +55,7 @@ public class CmpTextNotif : GameCmp
 		labelTitle.transform.localPosition = new Vector3(0, 0, 0);
 
 		StartCoroutine(TinyUtils.Fade(labelTitle, 0, 1, .25f));
-		StartCoroutine(TinyUtils.Scale(labelTitle.transform, new Vector3(1.25f, 1.25f, 1.25f), new Vector3(1f, 1f, 1f), .25f, AnimCurves.Instance.animCurves[6]));
+		StartCoroutine(TinyUtils.Scale(labelTitle.transform, new Vector3(1.25f, 1.25f, 1.25f), new Vector3(1f, 1f, 1f), .25f, AnimCurves.Instance.animCurves[(int)eAnimCurves.CurveSqrt]));
 
 		yield return new WaitForSeconds(.3f);
 
