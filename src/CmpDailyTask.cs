@@ -55,7 +55,7 @@ public class CmpDailyTask : MonoBehaviour
             labelDesc.text = def.desc;
             // The [value] token is swapped for the amount still needed, wrapped in an NGUI colour
             // tag and closed by [-].
-            labelDesc.text = def.CanCollect ? "Ready to Collect!" : labelDesc.text.Replace("[value]", "[" + C.UIColors[3] + "]" + def.GetNeeded() + "[-]");
+            labelDesc.text = def.CanCollect ? "Ready to Collect!" : labelDesc.text.Replace("[value]", "[" + C.UIColors[(int)eUIColors.textColor3] + "]" + def.GetNeeded() + "[-]");
             labelReward.text = "+" + def.GetRewardAmount();
             spriteIcon.spriteName = def.GetNeeded() > 0 ? "icon_dailytask_notdone" : "icon_button_done";
             // The currency sprite name is built from the reward type's enum name in lower case,

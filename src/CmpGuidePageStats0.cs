@@ -85,9 +85,8 @@ public class CmpGuidePageStats0 : CmpGuidePage
         labelRelics.text = RelicData.GetCounts()[0] + "/" + RelicData.GetCounts()[1];
 
         labelMusicTracks.text = MusicData.MusicFound + "/" + MusicData.TotalTracks;
-        // The secret total is fixed at 13 here, rather than derived from the length of
-        // secretsFound.
-        labelSecrets.text = TinyUtils.GetSum(SaveManager.ActivePlayer.secretsFound) + "/" + 13;
+        // The secret total is the number of eSecrets values, not the length of secretsFound.
+        labelSecrets.text = TinyUtils.GetSum(SaveManager.ActivePlayer.secretsFound) + "/" + (int)eSecrets.COUNT;
         labelFranchise.text = "x" + SaveManager.ActivePlayer.franchiseLevel;
 
         // The chest bar shows taps made so far: with 100 needed and a ticker of 30, the fill is

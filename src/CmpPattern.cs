@@ -44,7 +44,7 @@ public class CmpPattern : MonoBehaviour
         spriteIcon.color = pattern.GetLevel() > 0 ? Color.white : new Color(0.3f, 0.3f, 0.3f);
         spriteIcon.color = isSelected ? TinyUtils.HexToColor("D3FFF7FF") : spriteIcon.color;
         labelName.text = pattern.GetLevel() > 0 ? ("Lv. " + pattern.GetLevel()) : string.Empty;
-        labelName.color = pattern.IsMaxed ? TinyUtils.HexToColor(C.UIColors[7]) : Color.white;
+        labelName.color = pattern.IsMaxed ? TinyUtils.HexToColor(C.UIColors[(int)eUIColors.Orange]) : Color.white;
         spriteNotif.gameObject.SetActive(pattern.CanUpgrade);
 
         string patternSubtypeName = pattern.subType == eSubTypes.Item ? "misc" : pattern.subType.ToString().ToLower();

@@ -15,10 +15,10 @@ public class CmpSecretFound : GameCmp
     {
         base.Init(parms);
 
-        // parms[0] is the secret number as a string, shown in colour 7 as "#n".
+        // parms[0] is the secret number as a string, shown in the Orange colour as "#n".
         if (parms != null)
         {
-            labelTitle.text = "SECRET [" + C.UIColors[7] + "]#" + (parms[0] as string) + "[-]\nFOUND!";
+            labelTitle.text = "SECRET [" + C.UIColors[(int)eUIColors.Orange] + "]#" + (parms[0] as string) + "[-]\nFOUND!";
         }
         Reset();
     }

@@ -74,9 +74,9 @@ public class SoundManager : MonoBehaviour
         musicSource = GetComponent<AudioSource>();
         musicSource.ignoreListenerVolume = true;
 
-        // Nine tracks, loaded by eMusic name lowercased, so the enum's first nine values must each
-        // have a matching resource.
-        musicTracks = new AudioClip[9];
+        // One track per eMusic value, loaded by its name lowercased, so each value must have a
+        // matching resource.
+        musicTracks = new AudioClip[(int)eMusic.COUNT];
         for (int i = 0; i < musicTracks.Length; i++)
             musicTracks[i] = Resources.Load<AudioClip>("audio/music/music_" + ((eMusic)i).ToString().ToLower());
 
