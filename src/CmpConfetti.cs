@@ -43,7 +43,7 @@ public class CmpConfetti : GameCmp
 		for(int i = 0; i < spriteConfetti.Length; i++)
 		{
 			// Channels stay in 0.6-1 so every piece is a light pastel.
-			spriteConfetti[i].color = new Color(UnityEngine.Random.Range(0.6f, 1f), UnityEngine.Random.Range(0.6f, 1f), UnityEngine.Random.Range(0.6f, 1f));
+			spriteConfetti[i].color = new Color(Random.Range(0.6f, 1f), Random.Range(0.6f, 1f), Random.Range(0.6f, 1f));
 			spriteConfetti[i].transform.localPosition = new Vector3(0, 600, 0);
 		}
 
@@ -60,18 +60,18 @@ public class CmpConfetti : GameCmp
 		{
 			spriteConfetti[i].gameObject.SetActive(true);
 
-			float x = UnityEngine.Random.Range(-600, 600);
+			float x = Random.Range(-600, 600);
 			// Integer Range excludes the max, so drift is -25 to 24 units.
-			float destX = x + UnityEngine.Random.Range(-25, 25);
+			float destX = x + Random.Range(-25, 25);
 
-			float y = UnityEngine.Random.Range(50, 70);
-			float destY = UnityEngine.Random.Range(-500, -900);
+			float y = Random.Range(50, 70);
+			float destY = Random.Range(-500, -900);
 
-			float speed = UnityEngine.Random.Range(2f, 4f);
+			float speed = Random.Range(2f, 4f);
 
 			StartCoroutine(TinyUtils.Move(spriteConfetti[i].transform, new Vector3(x, y, 0), new Vector3(destX, destY, 0), speed, null, true));
 			// A 10-25 ms stagger per piece gives roughly 0.2-0.55 s before the last one falls.
-			yield return new WaitForSeconds(UnityEngine.Random.Range(0.01f, 0.025f));
+			yield return new WaitForSeconds(Random.Range(0.01f, 0.025f));
 		}
 
 		yield return new WaitForSeconds(5f);

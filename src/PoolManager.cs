@@ -24,7 +24,7 @@ public static class PoolManager
         {
             // New instances get no Restart-free path: Restart is sent to both new and reused
             // labels.
-            Instance = UnityEngine.Object.Instantiate<ScrollLabelNGUI>(Original);
+            Instance = Object.Instantiate(Original);
         }
         else
         {
