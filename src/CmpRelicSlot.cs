@@ -23,14 +23,13 @@ public class CmpRelicSlot: MonoBehaviour
     public CmpRelicSlot Init(eRelicSlots _slotType)
     {
         slotType = _slotType;
-        int slotT = (int)slotType;
+        int slotIndex = (int)slotType;
 
         int[] equipped = SaveManager.ActivePlayer.equippedRelics;
-        int rs = equipped.Length;
         // An entry of -1 means the slot is empty, and the icon is then cleared.
-        if (equipped[slotT] != -1)
+        if (equipped[slotIndex] != -1)
         {
-            relic = RelicData.GetDefByID(equipped[slotT]);
+            relic = RelicData.GetDefByID(equipped[slotIndex]);
         }
         else
             relic = null;

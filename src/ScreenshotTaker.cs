@@ -36,11 +36,11 @@ public class ScreenshotTaker : MonoBehaviour
 
 	public static void TakeScreenshot(Action<Texture2D> ShotTakenCallback)
 	{
-		Camera uICamera = UIManager.UICamera;
-		ScreenshotTaker screenshotTaker = uICamera.gameObject.GetComponent<ScreenshotTaker>();
+		Camera uiCamera = UIManager.UICamera;
+		ScreenshotTaker screenshotTaker = uiCamera.gameObject.GetComponent<ScreenshotTaker>();
 		if (!screenshotTaker)
 		{
-			screenshotTaker = uICamera.gameObject.AddComponent<ScreenshotTaker>();
+			screenshotTaker = uiCamera.gameObject.AddComponent<ScreenshotTaker>();
 		}
 		screenshotTaker.TakeScreenshot_Internal(ShotTakenCallback);
 	}

@@ -127,10 +127,10 @@ public static class SocialShare
 
             // SocialNetwork must already be lowercase, because only the resolved names are
             // lowercased here.
-            bool resolvedActivityIsFacebook = actName.ToLower().Contains(SocialNetwork);
-            bool resolvedActivityPackageIsFacebook = packageName.ToLower().Contains(SocialNetwork);
+            bool resolvedActivityMatches = actName.ToLower().Contains(SocialNetwork);
+            bool resolvedActivityPackageMatches = packageName.ToLower().Contains(SocialNetwork);
 
-            if (resolvedActivityIsFacebook || resolvedActivityPackageIsFacebook)
+            if (resolvedActivityMatches || resolvedActivityPackageMatches)
             {
                 AndroidJavaObject uriObject = uriClass.CallStatic<AndroidJavaObject>("parse", "file://" + ScreenshotPath);
                 
