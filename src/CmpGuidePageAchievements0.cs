@@ -8,7 +8,7 @@ public class CmpGuidePageAchievements0 : CmpGuidePage
     /// fills its own grid.
     /// </summary>
     public static CmpGuidePageAchievements0 Instance;
-    public static CmpAchievement ScrolledToDef;
+    public static CmpAchievement ScrolledToItem;
     private UIScrollView scrollview;
     private UIGrid grid;
     private UILabel labelComplete;
@@ -36,17 +36,17 @@ public class CmpGuidePageAchievements0 : CmpGuidePage
     // scroll to a cmpachievement that you can collect on init.
     public static void GetAFinishedAchievementAndScrollToIt()
     {
-        ScrolledToDef = null;
+        ScrolledToItem = null;
         for (int i = 0; i < gridItems.Count; i++)
         {
             if (gridItems[i].achieveDef.CanCollect)
             {
-                ScrolledToDef = gridItems[i];
+                ScrolledToItem = gridItems[i];
                 break;
             }
         }
-        if (ScrolledToDef != null)
-            ScrolledToDef.centerChild.OnClick();
+        if (ScrolledToItem != null)
+            ScrolledToItem.centerChild.OnClick();
     }
 
     public void RefreshItems()

@@ -420,10 +420,10 @@ public class CmpTapGuide : GameCmp
                     
                     //Find The Completed The Top Achievement - Scroll To This
                     CmpGuidePageAchievements0.GetAFinishedAchievementAndScrollToIt();
-                    CmpAchievement scrolledDef = CmpGuidePageAchievements0.ScrolledToDef;
+                    CmpAchievement scrolledItem = CmpGuidePageAchievements0.ScrolledToItem;
                     // If no finished achievement was found, there is nothing to point at, so the
                     // guide ends.
-                    if (scrolledDef == null)
+                    if (scrolledItem == null)
                     {
                         Exit();
                         yield break;
@@ -432,7 +432,7 @@ public class CmpTapGuide : GameCmp
                     //Point At The Scrolled CmpAchievement's CmpAchievementCollect Element
                     yield return new WaitForSeconds(1.0f);
                     main.transform.position = finalSquirePos;
-                    finalPosition = scrolledDef.buttonCollect.transform.position;
+                    finalPosition = scrolledItem.buttonCollect.transform.position;
                     yield return StartCoroutine(TinyUtils.MoveInWorld(main.transform, finalSquirePos,finalPosition, 0.15f, AnimCurves.Instance.animCurves[(int)eAnimCurves.ExpoOut]));
 
                     CanClick(true);
@@ -440,7 +440,7 @@ public class CmpTapGuide : GameCmp
                 else if (curStep > steps)
                 {
                     //Collect the Achievement
-                    CmpGuidePageAchievements0.ScrolledToDef.buttonCollect.ClickCallback();
+                    CmpGuidePageAchievements0.ScrolledToItem.buttonCollect.ClickCallback();
 
                     //Squire Moves Back
                     StartCoroutine(AchievementEndCR());
