@@ -16,7 +16,7 @@ public class Jukebox : ClickObject {
     public override void OnClick(Vector3 pos) {
         if (State == eActiveState.Active) {
             // Stopping a new iterator instance does not cancel a running Switch. Re-entry is
-            // blocked only because Switch calls SetTempo, which can set the state to Blocked.
+            // blocked only because Switch calls SetTempo, which can set the state to Inactive.
             StopCoroutine(Switch());
             StartCoroutine(Switch());
             SaveManager.ActivePlayer.CheckSecret(eSecrets.JukeboxHero);
@@ -25,7 +25,7 @@ public class Jukebox : ClickObject {
     }
 
     void SetTempo() {
-        // While music is disabled the jukebox stays Blocked and ignores clicks.
+        // While music is disabled the jukebox stays Inactive and ignores clicks.
         State = SaveManager.GetSetting(eSettings.DisableMusic) == 1 ? eActiveState.Inactive : eActiveState.Active;
         anim.switchRate = SoundManager.Instance.CurMusicDef.animTempo;
         animNotes.switchRate = SoundManager.Instance.CurMusicDef.animTempo;
