@@ -142,8 +142,8 @@ public class CmpTransition : GameCmp
 		{
 			for (int x = 0; x < numCol; ++x) 
 			{	
-				var go = new GridCell { X = x, Y = y, Sprite = Create (x * CellSize, -y * CellSize) };
-				cells[x + y * numCol] = go;
+				var cell = new GridCell { X = x, Y = y, Sprite = Create (x * CellSize, -y * CellSize) };
+				cells[x + y * numCol] = cell;
 			}
 		}
 
@@ -179,28 +179,28 @@ public class CmpTransition : GameCmp
 				}
 
 				// Top
-				int bX = x;
-				int bY = y - 1;
-				if(bY < 0)
+				int tX = x;
+				int tY = y - 1;
+				if(tY < 0)
 				{
 					gridCell.Top = null;
 				}
 				else
 				{
-					gridCell.Top = cells[bX + bY * numCol];
+					gridCell.Top = cells[tX + tY * numCol];
 				}
 
 
 				// Down
-				int tX = x;
-				int tY = y + 1;
-				if(tY >= numRow)
+				int bX = x;
+				int bY = y + 1;
+				if(bY >= numRow)
 				{
 					gridCell.Bottom = null;
 				}
 				else
 				{
-					gridCell.Bottom = cells[tX + tY * numCol];
+					gridCell.Bottom = cells[bX + bY * numCol];
 				}
 			}
 		}
