@@ -30,7 +30,7 @@ public class CmpUpgrade : MonoBehaviour
     {
         this.upgrade = UpgradeData.GetDefByID(_id);
         this.subScreen = _subscreen;
-        // Secret upgrades get no icon, and 442 and 446 hide their level and notice as well.
+        // Secret upgrades get no icon, and SetSelected hides their level and notice as well.
         this.spriteIcon.spriteName = this.upgrade.upgrade == eUpgrades.Secret ? string.Empty : "upgradeIcon_" + this.upgrade.upgrade.ToString().ToLower();
         this.SetSelected(false);
     }
