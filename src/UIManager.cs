@@ -35,13 +35,13 @@ public class UIManager : MonoBehaviour
 	[NonSerialized]
 	public ePopups activePopup = ePopups.None;
 	[NonSerialized]
-	public GameScreen[] Screens = new GameScreen[6];
+	public GameScreen[] Screens = new GameScreen[(int)eScreens.COUNT];
 	[NonSerialized]
-	public GameSubScreen[] SubScreens = new GameSubScreen[21];
+	public GameSubScreen[] SubScreens = new GameSubScreen[(int)eSubscreen.COUNT];
 	[NonSerialized]
-	public GamePopup[] Popups = new GamePopup[12];
+	public GamePopup[] Popups = new GamePopup[(int)ePopups.COUNT];
 	[NonSerialized]
-	public GameCmp[] Cmps = new GameCmp[11];
+	public GameCmp[] Cmps = new GameCmp[(int)eGameCmps.COUNT];
 	public List<ePopups> PopupQueue = new List<ePopups>();
 	public List<object[]> PopupParms = new List<object[]>();
 	[NonSerialized]
@@ -62,7 +62,7 @@ public class UIManager : MonoBehaviour
 	{
 		get
 		{
-			return Screens[1] as ScreenHUD;
+			return Screens[(int)eScreens.HUD] as ScreenHUD;
 		}
 	}
 
@@ -70,7 +70,7 @@ public class UIManager : MonoBehaviour
 	{
 		get
 		{
-			return Screens[0] as ScreenStart;
+			return Screens[(int)eScreens.Start] as ScreenStart;
 		}
 	}
 
@@ -82,7 +82,7 @@ public class UIManager : MonoBehaviour
 		}
 		else if (Instance != this)
 		{
-			UnityEngine.Object.Destroy(base.gameObject);
+			Destroy(gameObject);
 			return;
 		}
 		UIRoot = GameObject.Find("UI Root").GetComponent<UIRoot>();
@@ -102,57 +102,57 @@ public class UIManager : MonoBehaviour
 		PanelPopups.gameObject.SetActive(true);
 		// Each component goes into the slot equal to its enum value, because lookups elsewhere
 		// index these arrays with casts such as Screens[(int)screen]. The ScreenHUD and
-		// ScreenStart properties depend on slots 1 and 0.
-		Screens[1] = PanelGame.transform.Find("ScreenHUD").gameObject.AddComponent<ScreenHUD>();
-		Screens[0] = PanelGame.transform.Find("ScreenStart").gameObject.AddComponent<ScreenStart>();
-		Screens[2] = PanelGame.transform.Find("ScreenWarning").gameObject.AddComponent<ScreenWarning>();
-		Screens[3] = PanelGame.transform.Find("ScreenIntro").gameObject.AddComponent<ScreenIntro>();
-		Screens[4] = PanelGame.transform.Find("ScreenCamera").gameObject.AddComponent<ScreenCamera>();
-		Screens[5] = PanelGame.transform.Find("ScreenScreenshot").gameObject.AddComponent<ScreenScreenshot>();
-		SubScreens[1] = PanelGame.transform.Find("SubScreenUpgrades").gameObject.AddComponent<SubScreenUpgrades>();
-		SubScreens[0] = PanelGame.transform.Find("SubScreenSmiths").gameObject.AddComponent<SubScreenSmiths>();
-		SubScreens[2] = PanelGame.transform.Find("SubScreenForge").gameObject.AddComponent<SubScreenForge>();
-		SubScreens[3] = PanelGame.transform.Find("SubScreenNormalOver").gameObject.AddComponent<SubScreenNormalOver>();
-		SubScreens[4] = PanelGame.transform.Find("SubScreenForgeOver").gameObject.AddComponent<SubScreenForgeOver>();
-		SubScreens[5] = PanelGame.transform.Find("SubScreenOutOfFuel").gameObject.AddComponent<SubScreenOutOfFuel>();
-		SubScreens[6] = PanelGame.transform.Find("SubScreenAwardSmith").gameObject.AddComponent<SubScreenAwardSmith>();
-		SubScreens[8] = PanelGame.transform.Find("SubScreenShop").gameObject.AddComponent<SubScreenShop>();
-		SubScreens[9] = PanelGame.transform.Find("SubScreenOptions").gameObject.AddComponent<SubScreenOptions>();
-		SubScreens[7] = PanelGame.transform.Find("SubScreenRelics").gameObject.AddComponent<SubScreenRelics>();
-		SubScreens[11] = PanelGame.transform.Find("SubScreenVideoAdOffer").gameObject.AddComponent<SubScreenVideoAdOffer>();
-		SubScreens[10] = PanelGame.transform.Find("SubScreenMusicFound").gameObject.AddComponent<SubScreenMusicFound>();
-		SubScreens[12] = PanelGame.transform.Find("SubScreenGuideBook").gameObject.AddComponent<SubScreenGuideBook>();
-		SubScreens[13] = PanelGame.transform.Find("SubScreenPrestige").gameObject.AddComponent<SubScreenPrestige>();
-		SubScreens[14] = PanelGame.transform.Find("SubScreenRate").gameObject.AddComponent<SubScreenRate>();
-		SubScreens[15] = PanelGame.transform.Find("SubScreenBlueprintsFound").gameObject.AddComponent<SubScreenBlueprintsFound>();
-		SubScreens[16] = PanelGame.transform.Find("SubScreenCheats").gameObject.AddComponent<SubScreenCheats>();
-		SubScreens[17] = PanelGame.transform.Find("SubScreenDailyTask").gameObject.AddComponent<SubScreenDailyTask>();
-		SubScreens[18] = PanelGame.transform.Find("SubScreenStarter").gameObject.AddComponent<SubScreenStarter>();
-		SubScreens[19] = PanelGame.transform.Find("SubScreenFranchise").gameObject.AddComponent<SubScreenFranchise>();
-		SubScreens[20] = PanelGame.transform.Find("SubScreenPrivateJet").gameObject.AddComponent<SubScreenPrivateJet>();
-		Popups[1] = PanelPopups.transform.Find("PopupDialog").gameObject.AddComponent<PopupDialog>();
-		Popups[0] = PanelPopups.transform.Find("PopupConfirmation").gameObject.AddComponent<PopupConfirmation>();
-		Popups[2] = PanelPopups.transform.Find("PopupWatchedAd").gameObject.AddComponent<PopupWatchedAd>();
-		Popups[3] = PanelPopups.transform.Find("PopupSquire").gameObject.AddComponent<PopupSquire>();
-		Popups[4] = PanelPopups.transform.Find("PopupReward").gameObject.AddComponent<PopupReward>();
-		Popups[5] = PanelPopups.transform.Find("PopupAnniversary").gameObject.AddComponent<PopupAnniversary>();
-		Popups[6] = PanelPopups.transform.Find("PopupOpenChest").gameObject.AddComponent<PopupOpenChest>();
-		Popups[7] = PanelPopups.transform.Find("PopupNewVersion").gameObject.AddComponent<PopupNewVersion>();
-		Popups[8] = PanelPopups.transform.Find("PopupMessage").gameObject.AddComponent<PopupMessage>();
-		Popups[9] = PanelPopups.transform.Find("PopupChestConfirm").gameObject.AddComponent<PopupChestConfirm>();
-		Popups[10] = PanelPopups.transform.Find("PopupSecrets").gameObject.AddComponent<PopupSecrets>();
-		Popups[11] = PanelPopups.transform.Find("PopupMusicTracks").gameObject.AddComponent<PopupMusicTracks>();
-		Cmps[0] = PanelCmps.transform.Find("AnchorTop").Find("CmpSecretFound").gameObject.AddComponent<CmpSecretFound>();
-		Cmps[1] = PanelCmps.transform.Find("AnchorTop").Find("CmpBlueprintFound").gameObject.AddComponent<CmpHeaderBlueprintFound>();
-		Cmps[2] = PanelCmps.transform.Find("AnchorTop").Find("CmpConfetti").gameObject.AddComponent<CmpConfetti>();
-		Cmps[3] = PanelCmps.transform.Find("CmpTransition").gameObject.AddComponent<CmpTransition>();
-		Cmps[4] = PanelCmps.transform.Find("CmpTapInstructions").gameObject.AddComponent<CmpTapInstructions>();
-		Cmps[5] = PanelCmps.transform.Find("AnchorTop").Find("CmpTextNotif").gameObject.AddComponent<CmpTextNotif>();
-		Cmps[6] = PanelCmps.transform.Find("CmpStreakBonus").gameObject.AddComponent<CmpStreakBonus>();
-		Cmps[10] = PanelCmps.transform.Find("CmpTapGuide").gameObject.AddComponent<CmpTapGuide>();
-		Cmps[7] = PanelCmps.transform.Find("CmpDebug").gameObject.AddComponent<CmpDebug>();
-		Cmps[8] = PanelCmps.transform.Find("CmpTap").gameObject.AddComponent<CmpTap>();
-		Cmps[9] = PanelCmps.transform.Find("AnchorTopR").transform.Find("CmpNowPlaying").gameObject.AddComponent<CmpNowPlaying>();
+		// ScreenStart properties read the HUD and Start slots.
+		Screens[(int)eScreens.HUD] = PanelGame.transform.Find("ScreenHUD").gameObject.AddComponent<ScreenHUD>();
+		Screens[(int)eScreens.Start] = PanelGame.transform.Find("ScreenStart").gameObject.AddComponent<ScreenStart>();
+		Screens[(int)eScreens.Warning] = PanelGame.transform.Find("ScreenWarning").gameObject.AddComponent<ScreenWarning>();
+		Screens[(int)eScreens.Intro] = PanelGame.transform.Find("ScreenIntro").gameObject.AddComponent<ScreenIntro>();
+		Screens[(int)eScreens.Camera] = PanelGame.transform.Find("ScreenCamera").gameObject.AddComponent<ScreenCamera>();
+		Screens[(int)eScreens.Screenshot] = PanelGame.transform.Find("ScreenScreenshot").gameObject.AddComponent<ScreenScreenshot>();
+		SubScreens[(int)eSubscreen.Upgrade] = PanelGame.transform.Find("SubScreenUpgrades").gameObject.AddComponent<SubScreenUpgrades>();
+		SubScreens[(int)eSubscreen.Smiths] = PanelGame.transform.Find("SubScreenSmiths").gameObject.AddComponent<SubScreenSmiths>();
+		SubScreens[(int)eSubscreen.Forge] = PanelGame.transform.Find("SubScreenForge").gameObject.AddComponent<SubScreenForge>();
+		SubScreens[(int)eSubscreen.GameOver] = PanelGame.transform.Find("SubScreenNormalOver").gameObject.AddComponent<SubScreenNormalOver>();
+		SubScreens[(int)eSubscreen.ForgeOver] = PanelGame.transform.Find("SubScreenForgeOver").gameObject.AddComponent<SubScreenForgeOver>();
+		SubScreens[(int)eSubscreen.OutOfFuel] = PanelGame.transform.Find("SubScreenOutOfFuel").gameObject.AddComponent<SubScreenOutOfFuel>();
+		SubScreens[(int)eSubscreen.AwardSmith] = PanelGame.transform.Find("SubScreenAwardSmith").gameObject.AddComponent<SubScreenAwardSmith>();
+		SubScreens[(int)eSubscreen.Shop] = PanelGame.transform.Find("SubScreenShop").gameObject.AddComponent<SubScreenShop>();
+		SubScreens[(int)eSubscreen.Options] = PanelGame.transform.Find("SubScreenOptions").gameObject.AddComponent<SubScreenOptions>();
+		SubScreens[(int)eSubscreen.Relics] = PanelGame.transform.Find("SubScreenRelics").gameObject.AddComponent<SubScreenRelics>();
+		SubScreens[(int)eSubscreen.VideoAdOffer] = PanelGame.transform.Find("SubScreenVideoAdOffer").gameObject.AddComponent<SubScreenVideoAdOffer>();
+		SubScreens[(int)eSubscreen.MusicFound] = PanelGame.transform.Find("SubScreenMusicFound").gameObject.AddComponent<SubScreenMusicFound>();
+		SubScreens[(int)eSubscreen.GuideBook] = PanelGame.transform.Find("SubScreenGuideBook").gameObject.AddComponent<SubScreenGuideBook>();
+		SubScreens[(int)eSubscreen.Prestige] = PanelGame.transform.Find("SubScreenPrestige").gameObject.AddComponent<SubScreenPrestige>();
+		SubScreens[(int)eSubscreen.Rate] = PanelGame.transform.Find("SubScreenRate").gameObject.AddComponent<SubScreenRate>();
+		SubScreens[(int)eSubscreen.BlueprintsFound] = PanelGame.transform.Find("SubScreenBlueprintsFound").gameObject.AddComponent<SubScreenBlueprintsFound>();
+		SubScreens[(int)eSubscreen.Cheats] = PanelGame.transform.Find("SubScreenCheats").gameObject.AddComponent<SubScreenCheats>();
+		SubScreens[(int)eSubscreen.DailyTask] = PanelGame.transform.Find("SubScreenDailyTask").gameObject.AddComponent<SubScreenDailyTask>();
+		SubScreens[(int)eSubscreen.Starter] = PanelGame.transform.Find("SubScreenStarter").gameObject.AddComponent<SubScreenStarter>();
+		SubScreens[(int)eSubscreen.Franchise] = PanelGame.transform.Find("SubScreenFranchise").gameObject.AddComponent<SubScreenFranchise>();
+		SubScreens[(int)eSubscreen.PrivateJet] = PanelGame.transform.Find("SubScreenPrivateJet").gameObject.AddComponent<SubScreenPrivateJet>();
+		Popups[(int)ePopups.Dialog] = PanelPopups.transform.Find("PopupDialog").gameObject.AddComponent<PopupDialog>();
+		Popups[(int)ePopups.Confirmation] = PanelPopups.transform.Find("PopupConfirmation").gameObject.AddComponent<PopupConfirmation>();
+		Popups[(int)ePopups.WatchedAd] = PanelPopups.transform.Find("PopupWatchedAd").gameObject.AddComponent<PopupWatchedAd>();
+		Popups[(int)ePopups.Squire] = PanelPopups.transform.Find("PopupSquire").gameObject.AddComponent<PopupSquire>();
+		Popups[(int)ePopups.Reward] = PanelPopups.transform.Find("PopupReward").gameObject.AddComponent<PopupReward>();
+		Popups[(int)ePopups.Anniversary] = PanelPopups.transform.Find("PopupAnniversary").gameObject.AddComponent<PopupAnniversary>();
+		Popups[(int)ePopups.OpenChest] = PanelPopups.transform.Find("PopupOpenChest").gameObject.AddComponent<PopupOpenChest>();
+		Popups[(int)ePopups.NewVersion] = PanelPopups.transform.Find("PopupNewVersion").gameObject.AddComponent<PopupNewVersion>();
+		Popups[(int)ePopups.Message] = PanelPopups.transform.Find("PopupMessage").gameObject.AddComponent<PopupMessage>();
+		Popups[(int)ePopups.ChestConfirm] = PanelPopups.transform.Find("PopupChestConfirm").gameObject.AddComponent<PopupChestConfirm>();
+		Popups[(int)ePopups.Secrets] = PanelPopups.transform.Find("PopupSecrets").gameObject.AddComponent<PopupSecrets>();
+		Popups[(int)ePopups.MusicTracks] = PanelPopups.transform.Find("PopupMusicTracks").gameObject.AddComponent<PopupMusicTracks>();
+		Cmps[(int)eGameCmps.SecretFound] = PanelCmps.transform.Find("AnchorTop").Find("CmpSecretFound").gameObject.AddComponent<CmpSecretFound>();
+		Cmps[(int)eGameCmps.BlueprintFound] = PanelCmps.transform.Find("AnchorTop").Find("CmpBlueprintFound").gameObject.AddComponent<CmpHeaderBlueprintFound>();
+		Cmps[(int)eGameCmps.Confetti] = PanelCmps.transform.Find("AnchorTop").Find("CmpConfetti").gameObject.AddComponent<CmpConfetti>();
+		Cmps[(int)eGameCmps.Transition] = PanelCmps.transform.Find("CmpTransition").gameObject.AddComponent<CmpTransition>();
+		Cmps[(int)eGameCmps.TapInstructions] = PanelCmps.transform.Find("CmpTapInstructions").gameObject.AddComponent<CmpTapInstructions>();
+		Cmps[(int)eGameCmps.TextNotif] = PanelCmps.transform.Find("AnchorTop").Find("CmpTextNotif").gameObject.AddComponent<CmpTextNotif>();
+		Cmps[(int)eGameCmps.StreakBonus] = PanelCmps.transform.Find("CmpStreakBonus").gameObject.AddComponent<CmpStreakBonus>();
+		Cmps[(int)eGameCmps.TapGuide] = PanelCmps.transform.Find("CmpTapGuide").gameObject.AddComponent<CmpTapGuide>();
+		Cmps[(int)eGameCmps.Debug] = PanelCmps.transform.Find("CmpDebug").gameObject.AddComponent<CmpDebug>();
+		Cmps[(int)eGameCmps.Tap] = PanelCmps.transform.Find("CmpTap").gameObject.AddComponent<CmpTap>();
+		Cmps[(int)eGameCmps.NowPlaying] = PanelCmps.transform.Find("AnchorTopR").transform.Find("CmpNowPlaying").gameObject.AddComponent<CmpNowPlaying>();
 		// Slot 3 is left unset here.
 		spriteInputNames[0] = "buildaction_left";
 		spriteInputNames[1] = "buildaction_right";
@@ -210,20 +210,17 @@ public class UIManager : MonoBehaviour
 		{
 			return;
 		}
-		UIPopupRequest uIPopupRequest = StaticPopupQueue.Dequeue();
-		ePopups type = uIPopupRequest.Type;
-		object[] parms = uIPopupRequest.Params;
-		SetPopup(type, parms, true, null);
+		UIPopupRequest request = StaticPopupQueue.Dequeue();
+		SetPopup(request.Type, request.Params, true, null);
 	}
 
 	public static void PushStaticPopupRequest(ePopups PopupType, object[] PopupParams)
 	{
-		UIPopupRequest item = new UIPopupRequest
+		StaticPopupQueue.Enqueue(new UIPopupRequest
 		{
 			Type = PopupType,
 			Params = PopupParams
-		};
-		StaticPopupQueue.Enqueue(item);
+		});
 	}
 
 	public void Init(eScreens startScreen)
@@ -234,10 +231,10 @@ public class UIManager : MonoBehaviour
 
 	public GamePopup SetPopup(ePopups popup, object[] parms = null, bool shouldQueue = true, Action callback = null)
 	{
-		// Cmps[8] is hidden whenever a popup, screen or sub-screen is set.
-		if (Cmps[8].isActiveAndEnabled)
+		// The tap prompt (CmpTap) is hidden whenever a popup, screen or sub-screen is set.
+		if (Cmps[(int)eGameCmps.Tap].isActiveAndEnabled)
 		{
-			Cmps[8].gameObject.SetActive(false);
+			Cmps[(int)eGameCmps.Tap].gameObject.SetActive(false);
 		}
 		if (activePopup != ePopups.None)
 		{
@@ -264,14 +261,14 @@ public class UIManager : MonoBehaviour
 					// The stored parameters are a copy of what the popup kept after Init, so later
 					// changes to its Parms do not alter the saved entry. Null parameters are
 					// stored as an empty array.
-					object[] array = Popups[(int)popup].Parms;
-					int num = (array != null) ? array.Length : 0;
-					object[] array2 = new object[num];
-					if (array != null)
+					object[] keptParms = Popups[(int)popup].Parms;
+					int count = (keptParms != null) ? keptParms.Length : 0;
+					object[] parmsCopy = new object[count];
+					if (keptParms != null)
 					{
-						Array.Copy(array, array2, num);
+						Array.Copy(keptParms, parmsCopy, count);
 					}
-					PopupParms.Add(array2);
+					PopupParms.Add(parmsCopy);
 				}
 			}
 		}
@@ -320,9 +317,9 @@ public class UIManager : MonoBehaviour
 
 	public void SetActiveScreen(eScreens screen)
 	{
-		if (Cmps[8].isActiveAndEnabled)
+		if (Cmps[(int)eGameCmps.Tap].isActiveAndEnabled)
 		{
-			Cmps[8].gameObject.SetActive(false);
+			Cmps[(int)eGameCmps.Tap].gameObject.SetActive(false);
 		}
 		// Every screen other than the target gets Exit, whether or not it was showing. Passing
 		// None exits all of them.
@@ -342,23 +339,22 @@ public class UIManager : MonoBehaviour
 
 	public static void RefreshShopItems()
 	{
-		SubScreenShop subScreenShop = Instance.SubScreens[8] as SubScreenShop;
-		subScreenShop.RefreshItems();
+		(Instance.SubScreens[(int)eSubscreen.Shop] as SubScreenShop).RefreshItems();
 	}
 
 	public GameSubScreen SetSubscreen(eSubscreen subscreen, Context ctx = null, Action callBackOnExit = null)
 	{
-		if (Cmps[8].isActiveAndEnabled)
+		if (Cmps[(int)eGameCmps.Tap].isActiveAndEnabled)
 		{
-			Cmps[8].gameObject.SetActive(false);
+			Cmps[(int)eGameCmps.Tap].gameObject.SetActive(false);
 		}
-		bool flag = false;
+		bool forcedTransition = false;
 		// Switching from one open sub-screen to a different one counts as a forced transition. The
 		// old sub-screen is flagged wasForceOpen before it exits, and the new one is flagged below
 		// with the same value.
 		if (activeSubscreen != eSubscreen.None && SubScreens[(int)activeSubscreen] != null && activeSubscreen != subscreen)
 		{
-			flag = true;
+			forcedTransition = true;
 			InSubScreenForcedTransition = true;
 			SubScreens[(int)activeSubscreen].wasForceOpen = true;
 			SubScreens[(int)activeSubscreen].Exit();
@@ -370,7 +366,7 @@ public class UIManager : MonoBehaviour
 		activeSubscreen = subscreen;
 		if (activeSubscreen != eSubscreen.None)
 		{
-			SubScreens[(int)activeSubscreen].wasForceOpen = flag;
+			SubScreens[(int)activeSubscreen].wasForceOpen = forcedTransition;
 		}
 		GameSubScreen gameSubScreen = (activeSubscreen == eSubscreen.None) ? null : SubScreens[(int)activeSubscreen];
 		// The start screen refreshes on every sub-screen change, including closing to None.
@@ -398,11 +394,11 @@ public class UIManager : MonoBehaviour
 	{
         // This reads wasForceOpen before activeSubscreen is cleared, since afterwards the index is
         // gone.
-        bool a = activeSubscreen == eSubscreen.None ? false : SubScreens[(int)activeSubscreen].wasForceOpen;
+        bool wasForceOpen = activeSubscreen == eSubscreen.None ? false : SubScreens[(int)activeSubscreen].wasForceOpen;
 		activeSubscreen = eSubscreen.None;
 		// The alert check runs only when closing a sub-screen that was not reached through a
 		// forced switch, and only on the Start screen. Saving happens on every close.
-		if (activeScreen == eScreens.Start && !a)
+		if (activeScreen == eScreens.Start && !wasForceOpen)
 		{
 			GameManager.Instance.CheckAlert();
 		}
@@ -422,23 +418,22 @@ public class UIManager : MonoBehaviour
 
 	public void CreateLabel(string text, Vector3 worldPos, float time = -1f, Color col = default(Color), Vector3 endPos = default(Vector3), AnimationCurve animCurve = null)
 	{
-		GameObject original = (GameObject)Resources.Load("ui/CmpLabel");
-		GameObject gameObject = (GameObject)(object)UnityEngine.Object.Instantiate(original, worldPos, Quaternion.identity);
-		UIWidget component = gameObject.GetComponent<UIWidget>();
-		UILabel componentInChildren = component.GetComponentInChildren<UILabel>();
-		componentInChildren.text = text;
+		GameObject prefab = (GameObject)Resources.Load("ui/CmpLabel");
+		GameObject labelObject = Instantiate(prefab, worldPos, Quaternion.identity);
+		UIWidget widget = labelObject.GetComponent<UIWidget>();
+		UILabel label = widget.GetComponentInChildren<UILabel>();
+		label.text = text;
 		// default(Color) is transparent black, so passing no colour gives white text.
-		componentInChildren.color = ((col == default(Color)) ? Color.white : col);
+		label.color = ((col == default(Color)) ? Color.white : col);
 		// The label is instantiated at worldPos and then moved into UI-camera space, so it appears
 		// over that world point.
-		Vector3 position = WorldToNGUI(worldPos);
-		component.transform.position = position;
+		widget.transform.position = WorldToNGUI(worldPos);
 		// A time of -1 keeps the label on screen. Otherwise the fade lasts 0.25 s and ends at
 		// time. For example, with time = 2, it fades from 1.75 s to 2 s.
 		if (time != -1f)
 		{
-			StartCoroutine(TinyUtils.Fade(component, 1f, 0f, 0.25f, null, false, time - 0.25f));
-			UnityEngine.Object.Destroy(component.gameObject, time);
+			StartCoroutine(TinyUtils.Fade(widget, 1f, 0f, 0.25f, null, false, time - 0.25f));
+			Destroy(widget.gameObject, time);
 		}
 	}
 
@@ -456,8 +451,8 @@ public class UIManager : MonoBehaviour
 		// Transitioning stays true until the CmpTransition coroutine finishes. This only works
 		// when the method is started with StartCoroutine.
 		Transitioning = true;
-		Cmps[3].gameObject.SetActive(true);
-		yield return StartCoroutine((Cmps[3] as CmpTransition).Transition());
+		Cmps[(int)eGameCmps.Transition].gameObject.SetActive(true);
+		yield return StartCoroutine((Cmps[(int)eGameCmps.Transition] as CmpTransition).Transition());
 		Transitioning = false;
 	}
 }
