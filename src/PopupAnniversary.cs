@@ -23,7 +23,6 @@ public class PopupAnniversary : GamePopup
 
 	System.Action RewardCallback;
 
-	public PopupAnniversary() {}
 	public override void Awake ()
 	{
 		base.Awake ();

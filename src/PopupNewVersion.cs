@@ -9,7 +9,6 @@ public class PopupNewVersion : GamePopup
 	UILabel labelDesc;
 	UIWidget container;
 
-	public PopupNewVersion() {}
 	public override void Awake ()
 	{
 		base.Awake ();

@@ -58,7 +58,6 @@ public class PopupOpenChest : GamePopup
 	/// </summary>
 	int[] details = new int[]{};
 
-	public PopupOpenChest() {}
 	public override void Awake ()
 	{
 		base.Awake ();

@@ -50,11 +50,6 @@ public class ScreenIntro : GameScreen
     private int tapCount = 0;
     private bool sequenceFinished = false;
 
-    public ScreenIntro()
-    {
-        
-    }
-
     public override void Awake()
     {
         base.Awake();

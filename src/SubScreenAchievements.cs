@@ -12,11 +12,6 @@ public class SubScreenAchievements : GameSubScreen
 
  private List<CmpAchievement> gridItems = new List<CmpAchievement>();
 
- public SubScreenAchievements() : base()
- {
-
- }
-
  public override void Awake()
  {
   base.Awake();

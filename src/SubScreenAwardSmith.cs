@@ -47,10 +47,6 @@ public class SubScreenAwardSmith : GameSubScreen
  private ButtonNGUI buttonRerollGem;
  private bool goMarket;
 
- public SubScreenAwardSmith()
- {
- }
-
  /// <summary>
  /// All child lookups use fixed hierarchy names; renaming a child in the prefab makes Find return
  /// null and the GetComponent call throw.

@@ -23,11 +23,6 @@ public class SubScreenShop : GameSubScreen
  private string[] subTitles = new string[6];
  private float salesUpdateTimer = 0;
 
- public SubScreenShop() : base()
- {
-
- }
-
  public override void Awake()
  {
   base.Awake();
