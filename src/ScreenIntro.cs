@@ -59,7 +59,6 @@ public class ScreenIntro : GameScreen
 
         for (int i = 0; i < containerSpeech.Length; ++i)
         {
-            string speechName = "containerSpeech" + ((eIntroChar)i).ToString();
             containerSpeech[i] = transform.Find("containerSpeech" + ((eIntroChar)i).ToString()).GetComponent<UIWidget>();
             labelSpeech[i] = containerSpeech[i].GetComponentInChildren<UILabel>();
             effect[i] = labelSpeech[i].GetComponent<TypewriterEffect>();

@@ -457,7 +457,7 @@ public class ScreenStart : GameScreen
 
 		//New Blueprint
 		if (UIManager.Instance.activeSubscreen == eSubscreen.None && GameManager.Instance.blueprintsFound.Count > 0 && UIManager.Instance.activeSubscreen != eSubscreen.BlueprintsFound) {
-			var temp = UIManager.Instance.SetSubscreen(eSubscreen.BlueprintsFound);
+			UIManager.Instance.SetSubscreen(eSubscreen.BlueprintsFound);
 			canStart = true;
 			yield break;
 		}
@@ -486,7 +486,7 @@ public class ScreenStart : GameScreen
 		//Anniversary
 		int annVal = AnniversaryData.GetIsAnniversaryReady();
 		if (UIManager.Instance.activeSubscreen == eSubscreen.None && annVal != -1) {
-			GamePopup popup = UIManager.Instance.SetPopup(ePopups.Anniversary, new object[] { annVal }, false);
+			UIManager.Instance.SetPopup(ePopups.Anniversary, new object[] { annVal }, false);
 			canStart = true;
 			yield break;
 		}
@@ -494,7 +494,7 @@ public class ScreenStart : GameScreen
 		//Jukebox
 		if (SaveManager.ActivePlayer.eventsSeen[(int)eEvents.RecievedJukebox] == 0 && SaveManager.ActivePlayer.day >= 7 && SaveManager.ActivePlayer.keyItemStatus[(int)eKeyItems.Jukebox] == 0) {
 			UIManager.Instance.SetCmp(eGameCmps.Confetti, null);
-			GamePopup popup = UIManager.Instance.SetPopup(ePopups.Anniversary, new object[] { 1 }, false);
+			UIManager.Instance.SetPopup(ePopups.Anniversary, new object[] { 1 }, false);
 			canStart = true;
 			SaveManager.ActivePlayer.CheckEvent(eEvents.RecievedJukebox);
 			SaveManager.ActivePlayer.keyItemStatus[(int)eKeyItems.Jukebox] = (int)eKeyStatus.Collected;
@@ -505,7 +505,7 @@ public class ScreenStart : GameScreen
 		if (UIManager.Instance.activeSubscreen == eSubscreen.None && UIManager.Instance.activePopup == ePopups.None && ServerManager.CheckConnectionCached() && !SaveManager.ActivePlayer.ratedUs && SaveManager.ActivePlayer.rateUsCounter == 0 && GameManager.Instance.CurGameMode != GameMode.Forge) {
 			// Rearms the counter so the prompt waits for the next countdown.
 			SaveManager.ActivePlayer.rateUsCounter = C.Settings.RateUsCounter;
-			var temp = UIManager.Instance.SetSubscreen(eSubscreen.Rate);
+			UIManager.Instance.SetSubscreen(eSubscreen.Rate);
 			canStart = true;
 			yield break;
 		}

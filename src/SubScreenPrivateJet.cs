@@ -169,8 +169,7 @@ public class SubScreenPrivateJet : GameSubScreen {
                 // Reads the static relic field directly, which is the same object as
                 // SelectedRelic.
                 spriteIcon.spriteName = relic.IsUnlocked ? "relicIcon_" + SelectedRelic.id : "relicIcon_mystery";
-                string rType = "icon_relicType_" + relic.slotType.ToString().ToLower();
-                spriteRelicType.spriteName = rType;
+                spriteRelicType.spriteName = "icon_relicType_" + relic.slotType.ToString().ToLower();
                 buttonBuy.gameObject.SetActive(!SelectedRelic.IsMaxed && SelectedRelic.IsUnlocked);
                 buttonEquip.gameObject.SetActive(SelectedRelic.GetLevel() > 0);
                 buttonEquip.SetButtonColor(SelectedRelic.IsEquipped ? C.UIColors[8] : C.UIColors[6]);

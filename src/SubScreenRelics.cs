@@ -91,8 +91,7 @@ public class SubScreenRelics : GameSubScreen
             GameObject go = containerSlots.transform.Find("CmpSlot" + i.ToString()).gameObject;
 
             cmpRelicSlots[i] = go.AddComponent<CmpRelicSlot>();
-            eRelicSlots slot = (eRelicSlots)i;
-            cmpRelicSlots[i].Init(slot);
+            cmpRelicSlots[i].Init((eRelicSlots)i);
         }
 
 
@@ -206,9 +205,7 @@ public class SubScreenRelics : GameSubScreen
 
             spriteGoldIcon.SetActive<UISprite> (SelectedRelic.attrib == eAttributes.None ? false : true);
             spriteIcon.spriteName = relic.IsUnlocked ? "relicIcon_" + SelectedRelic.id : "relicIcon_mystery";
-            string id =  "icon_relicType_" + relic.slotType.ToString ().ToLower ();
-
-            spriteRelicType.spriteName = id;
+            spriteRelicType.spriteName = "icon_relicType_" + relic.slotType.ToString ().ToLower ();
             buttonBuy.gameObject.SetActive (!SelectedRelic.IsMaxed && SelectedRelic.IsUnlocked);
             buttonEquip.gameObject.SetActive (SelectedRelic.GetLevel () > 0);
             buttonEquip.SetButtonColor (SelectedRelic.IsEquipped ? C.UIColors [(int)eUIColors.Header] : C.UIColors [(int)eUIColors.Button]);

@@ -227,8 +227,7 @@ public class SubScreenSmiths : GameSubScreen
         labelCount.text = colorAlert + SmithyData.GetCounts()[0].ToString() + "/";
         labelCountTotal.text = "[" + C.UIColors[7] + "]" + SmithyData.GetCounts()[1].ToString();
 
-        string chestId = ((int)SelectedSmith.rarity >= 2) ? "patternIcon_14" : "patternIcon_11";
-        spriteChest.spriteName = chestId;
+        spriteChest.spriteName = ((int)SelectedSmith.rarity >= 2) ? "patternIcon_14" : "patternIcon_11";
         spriteChest.gameObject.SetActive(SelectedSmith.unlockType == eUnlockType.Normal);
         labelOr.text = (C.Settings.CanBuySmiths) ? "or" : string.Empty;
         // Normal unlocks show the buy button only when the settings allow buying smiths; Buy

@@ -225,8 +225,7 @@ public class SubScreenUpgrades : GameSubScreen
         int prestigeUpgradesRequired = GameManager.Instance.GetPrestigeUpgradesRequired();
         // A required count of zero or less means trade-in is available, so the sell button and
         // value replace the requirement text.
-        string text2 = (prestigeUpgradesRequired <= 0) ? ("Trade in your Smithery and all your Gold and Iron for " + GameManager.Instance.GetPrestigeAmount().ToString() + " Plat?") : "When you upgrade enough you can trade in your Smithery, Gold and Iron for super rare Plat.";
-        this.labelSellDesc.text = text2;
+        this.labelSellDesc.text = (prestigeUpgradesRequired <= 0) ? ("Trade in your Smithery and all your Gold and Iron for " + GameManager.Instance.GetPrestigeAmount().ToString() + " Plat?") : "When you upgrade enough you can trade in your Smithery, Gold and Iron for super rare Plat.";
         this.labelSellReq.text = "Requires\n" + prestigeUpgradesRequired.ToString() + " More\nUpgrades";
         this.labelSellReq.gameObject.SetActive(prestigeUpgradesRequired > 0);
         this.buttonSell.gameObject.SetActive(prestigeUpgradesRequired <= 0);
