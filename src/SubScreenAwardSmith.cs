@@ -172,7 +172,7 @@ public class SubScreenAwardSmith : GameSubScreen
   character.gameObject.GetComponentInChildren<SortOnLayer>().enabled = false;
 
   // Prepare position!
-  containerInfo.bottomAnchor.absolute = (int)-10f;
+  containerInfo.bottomAnchor.absolute = -10;
   containerReroll.transform.localPosition = new Vector3(0, -600, 0);
   animCapsuleShake.transform.localPosition = new Vector3(-600, 226, 0);
   labelTitle.transform.localPosition = new Vector3(-240, 50, 0);
@@ -349,7 +349,7 @@ public class SubScreenAwardSmith : GameSubScreen
    while(i < time)
    {
     i += Time.deltaTime;
-    int pos = Mathf.RoundToInt((float)finalPos * AnimCurves.Instance.animCurves[0].Evaluate(i / time));
+    int pos = Mathf.RoundToInt(finalPos * AnimCurves.Instance.animCurves[0].Evaluate(i / time));
     containerInfo.bottomAnchor.absolute = pos;
     yield return null;
    }

@@ -133,7 +133,7 @@ public class SubScreenMusicFound : GameSubScreen {
             labelCostGem.text = costGem.ToString();
             labelCostGold.text = costGold.ToString();
 
-            labelName.text = C.MusicTrackNames[trackId].ToString().ToUpper();
+            labelName.text = C.MusicTrackNames[trackId].ToUpper();
             // The total shown is always 8, whatever the id.
             labelNumber.text = "#" + trackId.ToString() + "/" + 8.ToString();
 

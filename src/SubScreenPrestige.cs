@@ -159,7 +159,7 @@ public class SubScreenPrestige : GameSubScreen {
 
         // Duration is amount/20 seconds clamped to 0.5-2, e.g. 30 gives 1 (integer division) and
         // 100 gives 2.
-        float maxTime = Mathf.Clamp((int)(Mathf.RoundToInt(amount) / 20), 0.5f, 2.0f);
+        float maxTime = Mathf.Clamp(Mathf.RoundToInt(amount) / 20, 0.5f, 2.0f);
 
         while (cur < 1.0f) {
             cur += (Time.deltaTime / maxTime) * timeMultiple;
