@@ -134,7 +134,7 @@ public class ScreenIntro : GameScreen
 
     private void Reset()
     {
-        BG_Intro.gameObject.SetActive(true);
+        BG_Intro.SetActive(true);
 
         spritePhone.gameObject.SetActive(false);
 
@@ -158,12 +158,12 @@ public class ScreenIntro : GameScreen
         CharGirl.transform.localPosition = new Vector3(13, -2, 0);
         CharSquire.transform.localPosition = new Vector3(0, 8, 0);
 
-        CharBoy.gameObject.SetActive(true);
-        CharGirl.gameObject.SetActive(true);
-        CharSquire.gameObject.SetActive(false);
+        CharBoy.SetActive(true);
+        CharGirl.SetActive(true);
+        CharSquire.SetActive(false);
 
-        Rope.gameObject.SetActive(false);
-        Book.gameObject.SetActive(false);
+        Rope.SetActive(false);
+        Book.SetActive(false);
 
         spriteDust.gameObject.SetActive(false);
     }
@@ -238,9 +238,9 @@ public class ScreenIntro : GameScreen
 
     private IEnumerator Squire()
     {
-        CharSquire.gameObject.SetActive(true);
+        CharSquire.SetActive(true);
 
-        Rope.gameObject.SetActive(true);
+        Rope.SetActive(true);
         AnimSquire.Play("intro_squire_rappel");
 
         StartCoroutine(TinyUtils.Move(Rope.transform, new Vector3(0, 7, 0), new Vector3(0f, -1, 0), 0.75f));
@@ -306,7 +306,7 @@ public class ScreenIntro : GameScreen
         yield return new WaitForSeconds(2f);
         Speech(eIntroChar.Ceiling);
 
-        Book.gameObject.SetActive(true);
+        Book.SetActive(true);
         StartCoroutine(TinyUtils.Move(Book.transform, new Vector3(0, 7, 0), new Vector3(0, -.6f, 0), .75f, animCurve:AnimCurves.Instance.animCurves[6]));
 
         yield return new WaitForSeconds(0.75f);
@@ -452,7 +452,7 @@ public class ScreenIntro : GameScreen
         GameManager.Instance.Controller.Characters[0].transform.localPosition = new Vector3(-4.1f, -2, 0);
         GameManager.Instance.Controller.Characters[1].transform.localPosition = new Vector3(4.1f, -2, 0);
 
-        BG_Intro.gameObject.SetActive(false);
+        BG_Intro.SetActive(false);
 
         UIManager.Instance.SetActiveScreen(eScreens.Start);
     }

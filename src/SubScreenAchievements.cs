@@ -53,7 +53,7 @@ public class SubScreenAchievements : GameSubScreen
   {
    for(int i = 0; i < items.Length; i++)
    {
-    GameObject item = NGUITools.AddChild(grid.transform.gameObject, Resources.Load("ui/CmpAchievement") as GameObject);
+    GameObject item = NGUITools.AddChild(grid.gameObject, Resources.Load("ui/CmpAchievement") as GameObject);
     item.GetComponent<CmpAchievement>().Init(items[i]);
     item.transform.localScale = new Vector3(1, 1, 1);
     gridItems.Add(item.GetComponent<CmpAchievement>());

@@ -165,7 +165,7 @@ public class SubScreenAwardSmith : GameSubScreen
   animCapsuleShake.gameObject.SetActive(false);
   character.gameObject.SetActive(false);
   containerTitle.gameObject.SetActive(false);
-  spriteBadge.gameObject.SetActive(false);
+  spriteBadge.SetActive(false);
   animElectricOrb[0].gameObject.SetActive(false);
   animElectricOrb[1].gameObject.SetActive(false);
   animBadge.gameObject.SetActive(false);
@@ -295,7 +295,7 @@ public class SubScreenAwardSmith : GameSubScreen
    i = 0;
    time = .1f;
    scaleMax = 200f;
-   spriteBadge.gameObject.SetActive(true);
+   spriteBadge.SetActive(true);
 
    while(i < time)
    {

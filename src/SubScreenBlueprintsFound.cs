@@ -89,7 +89,7 @@ public class SubScreenBlueprintsFound : GameSubScreen {
             BuildPatternDef def = list[i];
             if (!def.disabled) {
 
-                GameObject obj = NGUITools.AddChild(grid.transform.gameObject, Resources.Load("UI/CmpBlueprintFound") as GameObject);
+                GameObject obj = NGUITools.AddChild(grid.gameObject, Resources.Load("UI/CmpBlueprintFound") as GameObject);
                 obj.GetComponent<CmpBlueprintFound>().Init(def);
                 cmpList.Add(obj.GetComponent<UIWidget>());
             }

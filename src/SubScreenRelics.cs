@@ -270,7 +270,7 @@ public class SubScreenRelics : GameSubScreen
 
             if(relicDef.slotType == SelectedSlot)
             {
-                GameObject relicCmpGO = NGUITools.AddChild (grid.transform.gameObject, Resources.Load ("UI/CmpRelic") as GameObject);
+                GameObject relicCmpGO = NGUITools.AddChild (grid.gameObject, Resources.Load ("UI/CmpRelic") as GameObject);
                 relicCmpGO.GetComponent<CmpRelic> ().Init (relicDef.id, this);
                 cmpRelics.Add (relicCmpGO.GetComponent<CmpRelic> ());
             }

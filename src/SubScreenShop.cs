@@ -60,7 +60,7 @@ public class SubScreenShop : GameSubScreen
     // Only load if available:
     if(cat != eStoreItemCategory.Special && StoreItemData.IsCategoryAvailable(cat))
     {
-     GameObject item = NGUITools.AddChild(gridSelect.transform.gameObject, Resources.Load("ui/CmpStoreItemType") as GameObject);
+     GameObject item = NGUITools.AddChild(gridSelect.gameObject, Resources.Load("ui/CmpStoreItemType") as GameObject);
      item.GetComponent<CmpStoreItemType>().Init(cat);
      item.transform.localScale = new Vector3(1, 1, 1);
 
@@ -185,7 +185,7 @@ public class SubScreenShop : GameSubScreen
   {
    for(int i = 0; i < items.Count; i++)
    {
-    GameObject item = NGUITools.AddChild(gridContents.transform.gameObject, Resources.Load("ui/CmpStoreItem") as GameObject);
+    GameObject item = NGUITools.AddChild(gridContents.gameObject, Resources.Load("ui/CmpStoreItem") as GameObject);
     item.GetComponent<CmpStoreItem>().Init(items[i]);
     item.transform.localScale = new Vector3(1, 1, 1);
     gridItems.Add(item.GetComponent<CmpStoreItem>());

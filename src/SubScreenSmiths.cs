@@ -118,7 +118,7 @@ public class SubScreenSmiths : GameSubScreen
             SmithyDef def = SmithyData.SmithListAll[i];
             if (!def.IsDisabled)
             {
-                GameObject smith = NGUITools.AddChild(grid.transform.gameObject, Resources.Load("UI/CmpSmith") as GameObject);
+                GameObject smith = NGUITools.AddChild(grid.gameObject, Resources.Load("UI/CmpSmith") as GameObject);
                 smith.GetComponent<CmpSmith>().Init(def.id, this);
                 cmpSmiths.Add(smith.GetComponent<CmpSmith>());
             }

@@ -255,7 +255,7 @@ public class SubScreenUpgrades : GameSubScreen
                 UpgradeDef upgradeDef = UpgradeData.Data[i];
                 if (!upgradeDef.disabled)
                 {
-                    GameObject gameObject = NGUITools.AddChild(this.grid.transform.gameObject, Resources.Load("UI/CmpUpgrade") as GameObject);
+                    GameObject gameObject = NGUITools.AddChild(this.grid.gameObject, Resources.Load("UI/CmpUpgrade") as GameObject);
                     gameObject.GetComponent<CmpUpgrade>().Init(upgradeDef.ID, this);
                     this.cmpUpgrades.Add(gameObject.GetComponent<CmpUpgrade>());
                 }
