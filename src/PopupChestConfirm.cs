@@ -74,21 +74,21 @@ public class PopupChestConfirm : GamePopup
         Def = StoreItemData.GetDefByID((int)parms[0]);
 
 	    // Stays all zeros for any other item type, which hides every reward row below.
-	    int[] t = new int[8];
+	    int[] details = new int[8];
         string desc = string.Empty;
 
         switch (Def.itemType)
         {
             case eStoreItemTypes.BlueprintCrate:
-                t = C.Settings.bpCrateDetails;
+                details = C.Settings.bpCrateDetails;
                 desc = "(Up to [" + C.RarityColors[2] + "]Rare[-] quality)";
                 break;
             case eStoreItemTypes.SquireChest:
-                t = C.Settings.squireChestDetails;
+                details = C.Settings.squireChestDetails;
                 desc = "(Can be any Rarity quality)";
                 break;
             case eStoreItemTypes.KingChest:
-                t = C.Settings.kingChestDetails;
+                details = C.Settings.kingChestDetails;
                 desc = "([" + C.RarityColors[2] + "]Rare+[-] with at least [" + C.RarityColors[5] + "]1x Legendary[-] Guaranteed)";
                 break;
         }
@@ -99,13 +99,13 @@ public class PopupChestConfirm : GamePopup
 
         spriteIcon.spriteName = "storeItemIcon_" + Def.id;
         labelName.text = Def.name.ToUpper();
-        // Details layout: t[0]-t[1] gold range, t[2]-t[3] iron range, t[4] blueprints, t[6] smith
-        // orbs, t[7] mythical orbs; t[5] is not read here.
-        labelGold.text = t[0] + " - " + t[1];
-        labelIron.text = t[2] + " - " + t[3];
-        labelBlueprints.text = "x" + t[4];
-        labelOrbs.text = "x" + t[6];
-        labelSmythical.text = "x" + t[7];
+        // Layout of details: [0]-[1] gold range, [2]-[3] iron range, [4] blueprints, [6] smith
+        // orbs, [7] mythical orbs; [5] is not read here.
+        labelGold.text = details[0] + " - " + details[1];
+        labelIron.text = details[2] + " - " + details[3];
+        labelBlueprints.text = "x" + details[4];
+        labelOrbs.text = "x" + details[6];
+        labelSmythical.text = "x" + details[7];
         labelBlueprintDesc.text = desc;
         labelCost.text = Def.GetCost().ToString();
 
@@ -113,11 +113,11 @@ public class PopupChestConfirm : GamePopup
 
         // A row shows only when its lower bound or count is above zero, so a zero minimum hides a
         // gold or iron range even if its maximum is positive.
-        containerGold.gameObject.SetActive(t[0] > 0);
-        containerIron.gameObject.SetActive(t[2] > 0);
-        containerBlueprints.gameObject.SetActive(t[4] > 0);
-        containerSmithOrbs.gameObject.SetActive(t[6] > 0);
-        containerMythicalOrbs.gameObject.SetActive(t[7] > 0);
+        containerGold.gameObject.SetActive(details[0] > 0);
+        containerIron.gameObject.SetActive(details[2] > 0);
+        containerBlueprints.gameObject.SetActive(details[4] > 0);
+        containerSmithOrbs.gameObject.SetActive(details[6] > 0);
+        containerMythicalOrbs.gameObject.SetActive(details[7] > 0);
         
 	    StartCoroutine(Sequence());
     }

@@ -19,7 +19,7 @@ public class SubScreenBlueprintsFound : GameSubScreen {
 
     UILabel labelQuantity;
 
-    List<BuildPatternDef> list = new List<BuildPatternDef>();
+    List<BuildPatternDef> blueprints = new List<BuildPatternDef>();
     List<UIWidget> cmpList = new List<UIWidget>();
 
     //Methods
@@ -38,15 +38,15 @@ public class SubScreenBlueprintsFound : GameSubScreen {
     }
     public override void Init(Context ctx = null) {
         base.Init(ctx);
-        list = GameManager.Instance.blueprintsFound;
-        for (int i = 0; i < list.Count; i++) {
-            Debug.Log("Blueprint Name: " + list[i].name + " - Blueprint ID: " + list[i].ID);
+        blueprints = GameManager.Instance.blueprintsFound;
+        for (int i = 0; i < blueprints.Count; i++) {
+            Debug.Log("Blueprint Name: " + blueprints[i].name + " - Blueprint ID: " + blueprints[i].ID);
         }
         // New blueprints come first, then higher rarity; the sort makes a copy, so the shared list
         // keeps its order.
-        list = list.OrderByDescending(o => o.IsNewBlueprint).ThenByDescending(o => (int)o.rarity).ToList();
+        blueprints = blueprints.OrderByDescending(o => o.IsNewBlueprint).ThenByDescending(o => (int)o.rarity).ToList();
         // Disabled blueprints are left out of the count, as PopulateCR never shows them.
-        labelQuantity.text = "x" + list.Count(o => !o.disabled);
+        labelQuantity.text = "x" + blueprints.Count(o => !o.disabled);
 
         Reset();
         StartCoroutine(Sequence());
@@ -85,13 +85,13 @@ public class SubScreenBlueprintsFound : GameSubScreen {
         //Load
         scrollView.ResetPosition();
 
-        for (int i = 0; i < list.Count; i++) {
-            BuildPatternDef def = list[i];
+        for (int i = 0; i < blueprints.Count; i++) {
+            BuildPatternDef def = blueprints[i];
             if (!def.disabled) {
 
-                GameObject obj = NGUITools.AddChild(grid.gameObject, Resources.Load("UI/CmpBlueprintFound") as GameObject);
-                obj.GetComponent<CmpBlueprintFound>().Init(def);
-                cmpList.Add(obj.GetComponent<UIWidget>());
+                GameObject card = NGUITools.AddChild(grid.gameObject, Resources.Load("UI/CmpBlueprintFound") as GameObject);
+                card.GetComponent<CmpBlueprintFound>().Init(def);
+                cmpList.Add(card.GetComponent<UIWidget>());
             }
         }
         // Reposition is called after every card is added, so the grid lays out the full set at

@@ -132,24 +132,24 @@ public class SubScreenShop : GameSubScreen
   // A sales amount of 0.25 becomes "25% More Gems".
   string amountStr = (Mathf.RoundToInt(amount * 100f) + "% More Gems");
   string timeStr = ServerManager.GetSalesTimeLeft();
-  string tempString;
+  string subTitle;
 
   if(StoreItemData.CategoryHasSale(curCategory))
   {
-   tempString = "SALE! [" + C.UIColors[7] + "]" + amountStr + "[-] for [" + C.UIColors[6] + "]" + timeStr + "[-]";
+   subTitle = "SALE! [" + C.UIColors[7] + "]" + amountStr + "[-] for [" + C.UIColors[6] + "]" + timeStr + "[-]";
   }
   else
   {
-   tempString = subTitles[(int)curCategory];
+   subTitle = subTitles[(int)curCategory];
 
    // Once stats[12] is above zero, the IAP subtitle is replaced by a different line.
    if(SaveManager.ActivePlayer.stats[12] > 0f && curCategory == eStoreItemCategory.IAP)
-    tempString = "It's dangerous to go alone...";
+    subTitle = "It's dangerous to go alone...";
   }
 
   if(labelSubTitle)
   {
-   labelSubTitle.text = tempString;
+   labelSubTitle.text = subTitle;
   }
  }
 

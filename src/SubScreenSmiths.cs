@@ -118,9 +118,9 @@ public class SubScreenSmiths : GameSubScreen
             SmithyDef def = SmithyData.SmithListAll[i];
             if (!def.IsDisabled)
             {
-                GameObject smith = NGUITools.AddChild(grid.gameObject, Resources.Load("UI/CmpSmith") as GameObject);
-                smith.GetComponent<CmpSmith>().Init(def.id, this);
-                cmpSmiths.Add(smith.GetComponent<CmpSmith>());
+                GameObject entry = NGUITools.AddChild(grid.gameObject, Resources.Load("UI/CmpSmith") as GameObject);
+                entry.GetComponent<CmpSmith>().Init(def.id, this);
+                cmpSmiths.Add(entry.GetComponent<CmpSmith>());
             }
         }
         grid.Reposition();

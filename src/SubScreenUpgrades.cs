@@ -124,11 +124,11 @@ public class SubScreenUpgrades : GameSubScreen
         }
         set
         {
-            UpgradeDef upgradeDef = this.upgrade;
+            UpgradeDef previous = this.upgrade;
             this.upgrade = value;
             // Assigning the same upgrade again does not refresh; callers that change state without
             // changing the selection call UpdateInfo directly.
-            if (upgradeDef != this.upgrade)
+            if (previous != this.upgrade)
             {
                 this.UpdateInfo();
             }
@@ -196,8 +196,8 @@ public class SubScreenUpgrades : GameSubScreen
         this.labelDesc.text = this.SelectedUpgrade.desc;
         this.labelDesc.text = this.labelDesc.text.Replace("[value]", this.SelectedUpgrade.GetAttribValue().ToString());
         // The owned count turns to highlight colour only when every upgrade is owned, e.g. 12/12.
-        string text = (UpgradeData.GetCounts()[0] != UpgradeData.GetCounts()[1]) ? string.Empty : ("[" + C.UIColors[7] + "]");
-        this.labelCount.text = text + UpgradeData.GetCounts()[0].ToString() + "/";
+        string colorStart = (UpgradeData.GetCounts()[0] != UpgradeData.GetCounts()[1]) ? string.Empty : ("[" + C.UIColors[7] + "]");
+        this.labelCount.text = colorStart + UpgradeData.GetCounts()[0].ToString() + "/";
         this.labelCountTotal.text = "[" + C.UIColors[7] + "]" + UpgradeData.GetCounts()[1].ToString();
         this.spriteFill.gameObject.SetActive(!this.SelectedUpgrade.GetReadyToEnhance() && this.SelectedUpgrade.GetLevel() > 0);
         // Fraction of steps toward the next level, e.g. status 3/4 gives 0.75; a maxed upgrade is
@@ -255,9 +255,9 @@ public class SubScreenUpgrades : GameSubScreen
                 UpgradeDef upgradeDef = UpgradeData.Data[i];
                 if (!upgradeDef.disabled)
                 {
-                    GameObject gameObject = NGUITools.AddChild(this.grid.gameObject, Resources.Load("UI/CmpUpgrade") as GameObject);
-                    gameObject.GetComponent<CmpUpgrade>().Init(upgradeDef.ID, this);
-                    this.cmpUpgrades.Add(gameObject.GetComponent<CmpUpgrade>());
+                    GameObject entry = NGUITools.AddChild(this.grid.gameObject, Resources.Load("UI/CmpUpgrade") as GameObject);
+                    entry.GetComponent<CmpUpgrade>().Init(upgradeDef.ID, this);
+                    this.cmpUpgrades.Add(entry.GetComponent<CmpUpgrade>());
                 }
             }
         }
