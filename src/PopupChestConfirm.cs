@@ -81,7 +81,7 @@ public class PopupChestConfirm : GamePopup
         {
             case eStoreItemTypes.BlueprintCrate:
                 details = C.Settings.bpCrateDetails;
-                desc = "(Up to [" + C.RarityColors[2] + "]Rare[-] quality)";
+                desc = "(Up to [" + C.RarityColors[(int)eRarity.Rare] + "]Rare[-] quality)";
                 break;
             case eStoreItemTypes.SquireChest:
                 details = C.Settings.squireChestDetails;
@@ -89,7 +89,7 @@ public class PopupChestConfirm : GamePopup
                 break;
             case eStoreItemTypes.KingChest:
                 details = C.Settings.kingChestDetails;
-                desc = "([" + C.RarityColors[2] + "]Rare+[-] with at least [" + C.RarityColors[5] + "]1x Legendary[-] Guaranteed)";
+                desc = "([" + C.RarityColors[(int)eRarity.Rare] + "]Rare+[-] with at least [" + C.RarityColors[(int)eRarity.Legendary] + "]1x Legendary[-] Guaranteed)";
                 break;
         }
 

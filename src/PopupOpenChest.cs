@@ -258,8 +258,8 @@ public class PopupOpenChest : GamePopup
 		labelName.text = itemType == eStoreItemTypes.StarterPackage ? "CARE PACKAGE" : labelName.text;
 
 		labelName.color = Color.white;
-		labelName.color = itemType == eStoreItemTypes.KingChest ? TinyUtils.HexToColor(C.UIColors[5]) : labelName.color;
-		labelName.color = itemType == eStoreItemTypes.SquireChest ? TinyUtils.HexToColor(C.UIColors[7]) : labelName.color;
+		labelName.color = itemType == eStoreItemTypes.KingChest ? TinyUtils.HexToColor(C.UIColors[(int)eUIColors.textColor5]) : labelName.color;
+		labelName.color = itemType == eStoreItemTypes.SquireChest ? TinyUtils.HexToColor(C.UIColors[(int)eUIColors.Orange]) : labelName.color;
 
 		labelCost.text = buyCost.ToString();
 

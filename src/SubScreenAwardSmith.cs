@@ -200,7 +200,7 @@ public class SubScreenAwardSmith : GameSubScreen
   animRays.SetColor(tempString);
   spriteBadgeIcon.gameObject.SetActive(isMythical);
 
-  tempString = isMythical ? C.UIColors[2] : C.UIColors[5];
+  tempString = isMythical ? C.UIColors[(int)eUIColors.textColor2] : C.UIColors[(int)eUIColors.textColor5];
   labelTitle.text = "[" + tempString + "]" + smith.name.ToUpper() + "[-] ";
 
   quadBG.material = Resources.Load<Material>("materials/" + matName);

@@ -198,11 +198,11 @@ public class SubScreenForge : GameSubScreen
 
         // Gain is next-level reward minus current, e.g. 120 next and 100 now shows "120 (+20)".
         int gain = SelectedPattern.GetRewardAmount(true) - SelectedPattern.GetRewardAmount(false);
-        labelNextValue.text = SelectedPattern.GetRewardAmount(true) + " [" + C.UIColors[6] + "](+" + gain + ")";
+        labelNextValue.text = SelectedPattern.GetRewardAmount(true) + " [" + C.UIColors[(int)eUIColors.Button] + "](+" + gain + ")";
 
         int gainHits = SelectedPattern.GetPowerNeeded(true) - SelectedPattern.GetPowerNeeded(false);
         // Shows the next level's hits needed followed by the increase it adds.
-        labelHitsReqNext.text = "[" + C.UIColors[7] + "]" + SelectedPattern.GetPowerNeeded(true) + "[-] [" + C.UIColors[6] + "](+" + gainHits + ")";
+        labelHitsReqNext.text = "[" + C.UIColors[(int)eUIColors.Orange] + "]" + SelectedPattern.GetPowerNeeded(true) + "[-] [" + C.UIColors[(int)eUIColors.Button] + "](+" + gainHits + ")";
 
         labelCost.text = SelectedPattern.GetForgeCost().ToString();
         // Cost colour is checked against the same resource that Forge checks.
@@ -230,8 +230,8 @@ public class SubScreenForge : GameSubScreen
         // leaves 2.
         int diff = SelectedPattern.GetUpgradeProgress()[1] - SelectedPattern.GetUpgradeProgress()[0];
         labelUpgradeText.text = SelectedPattern.CanUpgrade 
-            ? "Upgrade to [" + C.UIColors[6] + "]Level " + (SelectedPattern.GetLevel() + 1) + "[-]:" 
-            : "Build [" + C.UIColors[2] + "]" + diff + "[-] more times to upgrade to [" + C.UIColors[6] + "] Level " + (SelectedPattern.GetLevel() + 1);
+            ? "Upgrade to [" + C.UIColors[(int)eUIColors.Button] + "]Level " + (SelectedPattern.GetLevel() + 1) + "[-]:" 
+            : "Build [" + C.UIColors[(int)eUIColors.textColor2] + "]" + diff + "[-] more times to upgrade to [" + C.UIColors[(int)eUIColors.Button] + "] Level " + (SelectedPattern.GetLevel() + 1);
 
         string colorStart = SelectedPattern.CanUpgrade ? "[5DFF5B]" : string.Empty;
         labelUpgradeProgress.text = colorStart + SelectedPattern.GetUpgradeProgress()[0] + "[-]/" + SelectedPattern.GetUpgradeProgress()[1];
@@ -247,9 +247,9 @@ public class SubScreenForge : GameSubScreen
         spriteUpgradeFill.transform.Find("spriteBarBG").GetComponentInChildren<UISprite>().color = SelectedPattern.CanUpgrade ? TinyUtils.HexToColor("0B4352FF") : TinyUtils.HexToColor("520B0BFF");
 
         // The count is tinted only once every pattern has been found.
-        string colorStartCount = BuildPatterns.GetCounts()[0] == BuildPatterns.GetCounts()[1] ? "[" + C.UIColors[7] + "]" : string.Empty;
+        string colorStartCount = BuildPatterns.GetCounts()[0] == BuildPatterns.GetCounts()[1] ? "[" + C.UIColors[(int)eUIColors.Orange] + "]" : string.Empty;
         labelCount.text = colorStartCount + BuildPatterns.GetCounts()[0] + "/";
-        labelCountTotal.text = "[" + C.UIColors[7] + "]" + BuildPatterns.GetCounts()[1];
+        labelCountTotal.text = "[" + C.UIColors[(int)eUIColors.Orange] + "]" + BuildPatterns.GetCounts()[1];
 
         string type = SelectedPattern.subType == eSubTypes.Item ? "misc" : SelectedPattern.subType.ToString().ToLower();
         // Unfound patterns without blueprints show a generic mystery icon per subtype; Item uses

@@ -333,8 +333,8 @@ public class SubScreenOptions : GameSubScreen
 	
 	private void SetButton(ButtonNGUI button, int value)
 	{
-		// A setting of 0 (feature enabled) uses colour 6; any other value uses colour 2.
-		string color = value == 0 ? C.UIColors[6] : C.UIColors[2];
+		// A setting of 0 (feature enabled) uses the Button colour; any other value uses textColor2.
+		string color = value == 0 ? C.UIColors[(int)eUIColors.Button] : C.UIColors[(int)eUIColors.textColor2];
 		
 		button.SetButtonColor(color);
 	}

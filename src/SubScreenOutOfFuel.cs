@@ -142,7 +142,7 @@ public class SubScreenOutOfFuel : GameSubScreen
         bonusAmount = Random.Range(ranges[0] * dayScale, ranges[1] * dayScale);
 
         labelBonus.text = "+" + bonusAmount.ToString() + " " + bonusResource.ToString();
-        labelAmount.text = "Adds [" + C.UIColors[6] + "]" + GameManager.Instance.GetAttribValue(eAttributes.RefuelAmount) + "[-]s of Fuel";
+        labelAmount.text = "Adds [" + C.UIColors[(int)eUIColors.Button] + "]" + GameManager.Instance.GetAttribValue(eAttributes.RefuelAmount) + "[-]s of Fuel";
         spriteBonusIcon.spriteName = "icon_" + bonusResource.ToString().ToLower();
 
         // choseAd is cleared on every Init; while it is set the countdown cannot end the run.

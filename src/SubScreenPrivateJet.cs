@@ -172,7 +172,7 @@ public class SubScreenPrivateJet : GameSubScreen {
                 spriteRelicType.spriteName = "icon_relicType_" + relic.slotType.ToString().ToLower();
                 buttonBuy.gameObject.SetActive(!SelectedRelic.IsMaxed && SelectedRelic.IsUnlocked);
                 buttonEquip.gameObject.SetActive(SelectedRelic.GetLevel() > 0);
-                buttonEquip.SetButtonColor(SelectedRelic.IsEquipped ? C.UIColors[8] : C.UIColors[6]);
+                buttonEquip.SetButtonColor(SelectedRelic.IsEquipped ? C.UIColors[(int)eUIColors.Header] : C.UIColors[(int)eUIColors.Button]);
                 labelRequires.gameObject.SetActive(!SelectedRelic.IsUnlocked);
                 labelMaxLevel.gameObject.SetActive(SelectedRelic.IsMaxed && SelectedRelic.MaxLevel > 1);
                 // The start screen is refreshed too because spending resources or changing the

@@ -136,7 +136,7 @@ public class SubScreenShop : GameSubScreen
 
   if(StoreItemData.CategoryHasSale(curCategory))
   {
-   subTitle = "SALE! [" + C.UIColors[7] + "]" + amountStr + "[-] for [" + C.UIColors[6] + "]" + timeStr + "[-]";
+   subTitle = "SALE! [" + C.UIColors[(int)eUIColors.Orange] + "]" + amountStr + "[-] for [" + C.UIColors[(int)eUIColors.Button] + "]" + timeStr + "[-]";
   }
   else
   {

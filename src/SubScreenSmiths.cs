@@ -189,7 +189,7 @@ public class SubScreenSmiths : GameSubScreen
         // Rarity 2 and above counts as mythical; it shows the badge, colours the name and later
         // picks the other chest pattern.
         labelName.transform.Find("spriteMythical").gameObject.SetActive(((int)SelectedSmith.rarity >= 2));
-        labelName.color = ((int)SelectedSmith.rarity >= 2) ? TinyUtils.HexToColor(C.UIColors[7]) : Color.white;
+        labelName.color = ((int)SelectedSmith.rarity >= 2) ? TinyUtils.HexToColor(C.UIColors[(int)eUIColors.Orange]) : Color.white;
         labelLevel.text = "#" + SelectedSmith.Num.ToString();
         labelDesc.text = SelectedSmith.desc;
         labelSpecial.text = (SelectedSmith.GetLevel() > 0) ? SelectedSmith.special : "???";
@@ -223,9 +223,9 @@ public class SubScreenSmiths : GameSubScreen
 
         // Counts are [owned, total]; once every smith is owned the owned count gets the highlight
         // colour too. Example: 12/40 is plain, 40/40 is highlighted.
-        string colorAlert = (SmithyData.GetCounts()[0] == SmithyData.GetCounts()[1]) ? "[" + C.UIColors[7] + "]" : string.Empty;
+        string colorAlert = (SmithyData.GetCounts()[0] == SmithyData.GetCounts()[1]) ? "[" + C.UIColors[(int)eUIColors.Orange] + "]" : string.Empty;
         labelCount.text = colorAlert + SmithyData.GetCounts()[0].ToString() + "/";
-        labelCountTotal.text = "[" + C.UIColors[7] + "]" + SmithyData.GetCounts()[1].ToString();
+        labelCountTotal.text = "[" + C.UIColors[(int)eUIColors.Orange] + "]" + SmithyData.GetCounts()[1].ToString();
 
         spriteChest.spriteName = ((int)SelectedSmith.rarity >= 2) ? "patternIcon_14" : "patternIcon_11";
         spriteChest.gameObject.SetActive(SelectedSmith.unlockType == eUnlockType.Normal);

@@ -196,9 +196,9 @@ public class SubScreenUpgrades : GameSubScreen
         this.labelDesc.text = this.SelectedUpgrade.desc;
         this.labelDesc.text = this.labelDesc.text.Replace("[value]", this.SelectedUpgrade.GetAttribValue().ToString());
         // The owned count turns to highlight colour only when every upgrade is owned, e.g. 12/12.
-        string colorStart = (UpgradeData.GetCounts()[0] != UpgradeData.GetCounts()[1]) ? string.Empty : ("[" + C.UIColors[7] + "]");
+        string colorStart = (UpgradeData.GetCounts()[0] != UpgradeData.GetCounts()[1]) ? string.Empty : ("[" + C.UIColors[(int)eUIColors.Orange] + "]");
         this.labelCount.text = colorStart + UpgradeData.GetCounts()[0].ToString() + "/";
-        this.labelCountTotal.text = "[" + C.UIColors[7] + "]" + UpgradeData.GetCounts()[1].ToString();
+        this.labelCountTotal.text = "[" + C.UIColors[(int)eUIColors.Orange] + "]" + UpgradeData.GetCounts()[1].ToString();
         this.spriteFill.gameObject.SetActive(!this.SelectedUpgrade.GetReadyToEnhance() && this.SelectedUpgrade.GetLevel() > 0);
         // Fraction of steps toward the next level, e.g. status 3/4 gives 0.75; a maxed upgrade is
         // forced to full.
