@@ -129,23 +129,23 @@ public class ScreenStart : GameScreen
 		containerStarter = anchorTopRight.transform.Find("containerStarter").GetComponent<UIWidget>();
 		containerFranchise = anchorTopRight.transform.Find("containerFranchise").GetComponent<UIWidget>();
 
-		buttonsMain[0] = containerSmiths.transform.Find(                   "buttonSmiths").GetComponent<ButtonNGUI>();
-		buttonsMain[1] = containerUpgrade.transform.Find(                   "buttonUpgrade").GetComponent<ButtonNGUI>();
-		buttonsMain[2] = containerForge.transform.Find(                  "buttonForge").GetComponent<ButtonNGUI>();
-		buttonsMain[3] = containerRelics.transform.Find(                   "buttonRelics").GetComponent<ButtonNGUI>();
-		buttonsMain[4] = containerShop.transform.Find(                   "buttonShop").GetComponent<ButtonNGUI>();
-		buttonsMain[5] = containerSideButtons.transform.Find(               "buttonOptions").GetComponent<ButtonNGUI>();
-		buttonsMain[8] = containerCamera.GetComponentInChildren<ButtonNGUI>();
-		buttonsMain[9] = containerGuideBook.GetComponentInChildren<ButtonNGUI>();
-		buttonsMain[10] = containerDaily.GetComponentInChildren<ButtonNGUI>();
-		buttonsMain[11] = containerStarter.GetComponentInChildren<ButtonNGUI>();
-		buttonsMain[12] = containerFranchise.GetComponentInChildren<ButtonNGUI>();
-        buttonsMain[13] = containerPrivateJet.GetComponentInChildren<ButtonNGUI>();
+		buttonsMain[(int)eButtonsMain.Smiths] = containerSmiths.transform.Find(                   "buttonSmiths").GetComponent<ButtonNGUI>();
+		buttonsMain[(int)eButtonsMain.Upgrade] = containerUpgrade.transform.Find(                   "buttonUpgrade").GetComponent<ButtonNGUI>();
+		buttonsMain[(int)eButtonsMain.Forge] = containerForge.transform.Find(                  "buttonForge").GetComponent<ButtonNGUI>();
+		buttonsMain[(int)eButtonsMain.Relics] = containerRelics.transform.Find(                   "buttonRelics").GetComponent<ButtonNGUI>();
+		buttonsMain[(int)eButtonsMain.Shop] = containerShop.transform.Find(                   "buttonShop").GetComponent<ButtonNGUI>();
+		buttonsMain[(int)eButtonsMain.Options] = containerSideButtons.transform.Find(               "buttonOptions").GetComponent<ButtonNGUI>();
+		buttonsMain[(int)eButtonsMain.Camera] = containerCamera.GetComponentInChildren<ButtonNGUI>();
+		buttonsMain[(int)eButtonsMain.Guide] = containerGuideBook.GetComponentInChildren<ButtonNGUI>();
+		buttonsMain[(int)eButtonsMain.Daily] = containerDaily.GetComponentInChildren<ButtonNGUI>();
+		buttonsMain[(int)eButtonsMain.Starter] = containerStarter.GetComponentInChildren<ButtonNGUI>();
+		buttonsMain[(int)eButtonsMain.Franchise] = containerFranchise.GetComponentInChildren<ButtonNGUI>();
+        buttonsMain[(int)eButtonsMain.PrivateJet] = containerPrivateJet.GetComponentInChildren<ButtonNGUI>();
         // Each lock sprite is looked up under its main button, so the prefab must keep
         // "spriteLock" as a direct child of those buttons.
-        buttonsLock[0]  = buttonsMain[1].transform.Find(                "spriteLock").GetComponent<ButtonNGUI>();
-		buttonsLock[1]  = buttonsMain[2].transform.Find(                "spriteLock").GetComponent<ButtonNGUI>();
-		buttonsLock[2]  = buttonsMain[3].transform.Find(                "spriteLock").GetComponent<ButtonNGUI>();
+        buttonsLock[0]  = buttonsMain[(int)eButtonsMain.Upgrade].transform.Find(                "spriteLock").GetComponent<ButtonNGUI>();
+		buttonsLock[1]  = buttonsMain[(int)eButtonsMain.Forge].transform.Find(                "spriteLock").GetComponent<ButtonNGUI>();
+		buttonsLock[2]  = buttonsMain[(int)eButtonsMain.Relics].transform.Find(                "spriteLock").GetComponent<ButtonNGUI>();
 		labelGold       = containerCurrency.transform.Find(     "labelGold" ).GetComponent<UILabel>();
 		labelGems       = containerCurrency.transform.Find(     "labelGems" ).GetComponent<UILabel>();
 		labelIron       = containerCurrency.transform.Find(     "labelIron").GetComponent<UILabel>();

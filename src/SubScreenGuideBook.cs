@@ -73,11 +73,11 @@ public class SubScreenGuideBook : GameSubScreen {
         containerBook = container.transform.Find("containerBook").GetComponent<UIWidget>();
         containerTabButtons = container.transform.Find("containerTabs").GetComponent<UIWidget>();
 
-        containerPages[0] = container.transform.Find("containerTips").GetComponent<UIWidget>();
-        containerPages[1] = container.transform.Find("containerStats").GetComponent<UIWidget>();
-        containerPages[2] = container.transform.Find("containerAchievements").GetComponent<UIWidget>();
-        containerPages[3] = container.transform.Find("containerKeyItems").GetComponent<UIWidget>();
-        containerPages[4] = container.transform.Find("containerBonuses").GetComponent<UIWidget>();
+        containerPages[(int)eGuideTabs.Tips] = container.transform.Find("containerTips").GetComponent<UIWidget>();
+        containerPages[(int)eGuideTabs.Stats] = container.transform.Find("containerStats").GetComponent<UIWidget>();
+        containerPages[(int)eGuideTabs.Achievements] = container.transform.Find("containerAchievements").GetComponent<UIWidget>();
+        containerPages[(int)eGuideTabs.KeyItems] = container.transform.Find("containerKeyItems").GetComponent<UIWidget>();
+        containerPages[(int)eGuideTabs.Bonuses] = container.transform.Find("containerBonuses").GetComponent<UIWidget>();
 
         labelPage = containerBook.transform.Find("labelPage").GetComponent<UILabel>();
         buttonPageL = containerBook.transform.Find("buttonL").GetComponent<ButtonNGUI>();
@@ -91,20 +91,20 @@ public class SubScreenGuideBook : GameSubScreen {
         }
 
 
-        buttonTabs[0].ClickCallback = ButtonTab0;
-        buttonTabs[1].ClickCallback = ButtonTab1;
-        buttonTabs[2].ClickCallback = ButtonTab2;
-        buttonTabs[3].ClickCallback = ButtonTab3;
-        buttonTabs[4].ClickCallback = ButtonTab4;
+        buttonTabs[(int)eGuideTabs.Tips].ClickCallback = ButtonTab0;
+        buttonTabs[(int)eGuideTabs.Stats].ClickCallback = ButtonTab1;
+        buttonTabs[(int)eGuideTabs.Achievements].ClickCallback = ButtonTab2;
+        buttonTabs[(int)eGuideTabs.KeyItems].ClickCallback = ButtonTab3;
+        buttonTabs[(int)eGuideTabs.Bonuses].ClickCallback = ButtonTab4;
 
 
-        containerPages[0].transform.Find("containerPage0").gameObject.AddComponent<CmpGuidePageTips0>();
+        containerPages[(int)eGuideTabs.Tips].transform.Find("containerPage0").gameObject.AddComponent<CmpGuidePageTips0>();
         // Page 99 is a hidden Tips page reached only through ButtonR.
-        containerPages[0].transform.Find("containerPage99").gameObject.AddComponent<CmpGuidePageTips99>();
-        containerPages[1].transform.Find("containerPage0").gameObject.AddComponent<CmpGuidePageStats0>();
-        containerPages[2].transform.Find("containerPage0").gameObject.AddComponent<CmpGuidePageAchievements0>();
-        containerPages[3].transform.Find("containerPage0").gameObject.AddComponent<CmpGuidePageKeyItems0>();
-        containerPages[4].transform.Find("containerPage0").gameObject.AddComponent<CmpGuidePageBonuses0>();
+        containerPages[(int)eGuideTabs.Tips].transform.Find("containerPage99").gameObject.AddComponent<CmpGuidePageTips99>();
+        containerPages[(int)eGuideTabs.Stats].transform.Find("containerPage0").gameObject.AddComponent<CmpGuidePageStats0>();
+        containerPages[(int)eGuideTabs.Achievements].transform.Find("containerPage0").gameObject.AddComponent<CmpGuidePageAchievements0>();
+        containerPages[(int)eGuideTabs.KeyItems].transform.Find("containerPage0").gameObject.AddComponent<CmpGuidePageKeyItems0>();
+        containerPages[(int)eGuideTabs.Bonuses].transform.Find("containerPage0").gameObject.AddComponent<CmpGuidePageBonuses0>();
     }
 
 
@@ -187,26 +187,26 @@ public class SubScreenGuideBook : GameSubScreen {
 
     public void CheckTabButtonNotifs() {
 
-        buttonTabs[1].GetComponentInChildren<TweenAlpha>().enabled = (SaveManager.ActivePlayer.buttonNotif[0] == 0);
+        buttonTabs[(int)eGuideTabs.Stats].GetComponentInChildren<TweenAlpha>().enabled = (SaveManager.ActivePlayer.buttonNotif[0] == 0);
         if (SaveManager.ActivePlayer.buttonNotif[0] == 1) {
-            buttonTabs[1].GetComponentInChildren<TweenAlpha>().value = 1.0f;
+            buttonTabs[(int)eGuideTabs.Stats].GetComponentInChildren<TweenAlpha>().value = 1.0f;
         }
 
         // Achievements keeps flashing while any reward can be collected, even once seen.
-        buttonTabs[2].GetComponentInChildren<TweenAlpha>().enabled = (SaveManager.ActivePlayer.buttonNotif[1] == 0 || AchievementData.ReadyToCollect() > 0);
+        buttonTabs[(int)eGuideTabs.Achievements].GetComponentInChildren<TweenAlpha>().enabled = (SaveManager.ActivePlayer.buttonNotif[1] == 0 || AchievementData.ReadyToCollect() > 0);
         if (SaveManager.ActivePlayer.buttonNotif[1] == 1) {
-            buttonTabs[2].GetComponentInChildren<TweenAlpha>().value = 1.0f;
+            buttonTabs[(int)eGuideTabs.Achievements].GetComponentInChildren<TweenAlpha>().value = 1.0f;
         }
 
-        buttonTabs[3].GetComponentInChildren<TweenAlpha>().enabled = (SaveManager.ActivePlayer.buttonNotif[2] == 0);
+        buttonTabs[(int)eGuideTabs.KeyItems].GetComponentInChildren<TweenAlpha>().enabled = (SaveManager.ActivePlayer.buttonNotif[2] == 0);
         if (SaveManager.ActivePlayer.buttonNotif[2] == 1) {
-            buttonTabs[3].GetComponentInChildren<TweenAlpha>().value = 1.0f;
+            buttonTabs[(int)eGuideTabs.KeyItems].GetComponentInChildren<TweenAlpha>().value = 1.0f;
         }
 
         
-        buttonTabs[4].GetComponentInChildren<TweenAlpha>().enabled = (SaveManager.ActivePlayer.buttonNotif[3] == 0);
+        buttonTabs[(int)eGuideTabs.Bonuses].GetComponentInChildren<TweenAlpha>().enabled = (SaveManager.ActivePlayer.buttonNotif[3] == 0);
         if (SaveManager.ActivePlayer.buttonNotif[3] == 1) {
-            buttonTabs[4].GetComponentInChildren<TweenAlpha>().value = 1.0f;
+            buttonTabs[(int)eGuideTabs.Bonuses].GetComponentInChildren<TweenAlpha>().value = 1.0f;
         }
     }
 

@@ -43,7 +43,7 @@ public class SubScreenRelics : GameSubScreen
     /// <summary>
     /// One slot tab per child "CmpSlot0".."CmpSlot5"; index i maps to (eRelicSlots)i.
     /// </summary>
-    CmpRelicSlot[]              cmpRelicSlots = new CmpRelicSlot[6];
+    CmpRelicSlot[]              cmpRelicSlots = new CmpRelicSlot[(int)eRelicSlots.COUNT];
 
     public static CmpRelic      selectedRelicCmp;
     public eRelicSlots          selectedSlot; 
@@ -157,7 +157,7 @@ public class SubScreenRelics : GameSubScreen
         containerMain.alpha = 1;
 
         // The sixth slot tab is hidden every time the screen opens.
-        cmpRelicSlots[5].gameObject.SetActive(false);
+        cmpRelicSlots[(int)eRelicSlots.Background].gameObject.SetActive(false);
 
         // The event check has an empty body, so only its side effect inside CheckEvent, if any,
         // takes place.
