@@ -35,8 +35,8 @@ public class PopupMusicTracks : GamePopup
         string sName = string.Empty;
         string sStatus = string.Empty;
 
-        // MusicData.Data and musicFound must each hold at least 9 entries.
-        for (int i = 0; i < 9; i++)
+        // MusicData.Data and musicFound must each hold at least eMusic.COUNT entries.
+        for (int i = 0; i < (int)eMusic.COUNT; i++)
         {
             MusicDef d = MusicData.Data[i];
 
@@ -51,8 +51,7 @@ public class PopupMusicTracks : GamePopup
         labelName.text = sName;
         labelStatus.text = sStatus;
 
-        // The count comes from MusicData, not from this loop, so it can differ from the list if
-        // the 9 here and TotalTracks differ.
+        // The count comes from MusicData, not from this loop.
         labelFound.text = "Found " + MusicData.MusicFound.ToString() + "/" + MusicData.TotalTracks.ToString();
 
         StartCoroutine(Sequence());

@@ -36,9 +36,9 @@ public class PopupSecrets : GamePopup
         string sName = string.Empty;
         string sStatus = string.Empty;
 
-        // The count of 13 is used both here and in the "Found" total; secretsFound must hold at
-        // least 13 entries.
-        for (int i = 0; i < 13; i++)
+        // eSecrets.COUNT is used both here and in the "Found" total; secretsFound must hold at
+        // least that many entries.
+        for (int i = 0; i < (int)eSecrets.COUNT; i++)
         {
             // Only a value of exactly 1 counts as found; the name comes from the eSecrets enum
             // member at that index.
@@ -56,7 +56,7 @@ public class PopupSecrets : GamePopup
 
         // The total sums every entry, so values other than 0 or 1, or entries past 13, would skew
         // it against the list.
-        labelFound.text = "Found " + TinyUtils.GetSum(SaveManager.ActivePlayer.secretsFound) + "/" + 13;
+        labelFound.text = "Found " + TinyUtils.GetSum(SaveManager.ActivePlayer.secretsFound) + "/" + (int)eSecrets.COUNT;
 
         StartCoroutine(Sequence());
     }

@@ -18,9 +18,9 @@ public class SubScreenShop : GameSubScreen
  private List<CmpStoreItemType> gridItemTypes = new List<CmpStoreItemType>();
  private eStoreItemCategory curCategory;
  /// <summary>
- /// Indexed by the category enum, so it assumes the six categories map to 0 through 5.
+ /// Indexed by the category enum, one entry per category.
  /// </summary>
- private string[] subTitles = new string[6];
+ private string[] subTitles = new string[(int)eStoreItemCategory.COUNT];
  private float salesUpdateTimer = 0;
 
  public override void Awake()
@@ -53,7 +53,7 @@ public class SubScreenShop : GameSubScreen
   // Tabs are built once; later Inits reuse them. Special is never given a tab.
   if(gridItemTypes.Count == 0)
   {
-   for(int i = 0; i < 6; i++)
+   for(int i = 0; i < (int)eStoreItemCategory.COUNT; i++)
    {
     eStoreItemCategory cat = (eStoreItemCategory)i;
     
