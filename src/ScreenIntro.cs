@@ -75,7 +75,7 @@ public class ScreenIntro : GameScreen
         buttonSkip = containerSkip.GetComponentInChildren<ButtonNGUI>();
         buttonSkip.ClickCallback = ButtonSkip;
 
-        BG_Intro = GameManager.Instance.Backgrounds[2].gameObject;
+        BG_Intro = GameManager.Instance.Backgrounds[(int)eBackgrounds.Intro].gameObject;
 
         CharBoy = BG_Intro.transform.Find("intro_boy").gameObject;
         AnimBoy = CharBoy.GetComponentInChildren<Animator>();

@@ -263,7 +263,7 @@ public class ScreenStart : GameScreen
 
 	void ButtonLockRelics()
 	{
-		UIManager.Instance.SetPopup(ePopups.Squire, new object[] { "Relics unlock after you find the " + KeyItemData.GetDefByID(6).name + "." });
+		UIManager.Instance.SetPopup(ePopups.Squire, new object[] { "Relics unlock after you find the " + KeyItemData.GetDefByID((int)eKeyItems.Relics).name + "." });
 	}
 
 	void ButtonStart()
@@ -398,8 +398,8 @@ public class ScreenStart : GameScreen
 		SetNotif(eButtonsMain.Relics, RelicData.HasUnseenRelics() && SaveManager.ActivePlayer.lockStatus[(int)eLocks.MainMenuRelics] != (int)eLockStatus.Locked);
 		SetNotif(eButtonsMain.Guide, AchievementData.ReadyToCollect() > 0);
 		SetNotif(eButtonsMain.Camera, SaveManager.GetStat(eStats.PhotosTaken) == 0);
-		// The badge stays on until buttonNotif[4] is non-zero.
-		SetNotif(eButtonsMain.Daily, DailyTaskData.ReadyToCollect() > 0 || SaveManager.ActivePlayer.buttonNotif[4] == 0);
+		// The badge stays on until the StartFaxMachine notif flag is non-zero.
+		SetNotif(eButtonsMain.Daily, DailyTaskData.ReadyToCollect() > 0 || SaveManager.ActivePlayer.buttonNotif[(int)eButtonNotifs.StartFaxMachine] == 0);
 		SetNotif(eButtonsMain.Starter, true);
 		// Badge within 5 days either side of franchiseDay. For example, franchiseDay 20 lights it
 		// on days 15 to 25.

@@ -114,8 +114,8 @@ public class SubScreenCheats : GameSubScreen
 	{
 		if (!C.isDebug) return;
 		
-		// The value 25 goes to attribute slot 20 before every smithy is unlocked at level 1.
-		GameManager.Instance.attribs[20] = 25;
+		// SmithSpecialChance is set to 25 before every smithy is unlocked at level 1.
+		GameManager.Instance.attribs[(int)eAttributes.SmithSpecialChance] = 25;
 		
 		Player player = SaveManager.ActivePlayer;
 		for (int i = 0; i < player.smithyLevels.Count; i++)

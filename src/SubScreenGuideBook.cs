@@ -118,8 +118,8 @@ public class SubScreenGuideBook : GameSubScreen {
     void ButtonTab1() {
         if (curTab != eGuideTabs.Stats) {
 
-            // buttonNotif[n] marks tab n+1 as seen and stops its flashing; Tips has no flag.
-            SaveManager.ActivePlayer.buttonNotif[0] = 1;
+            // Each tab's buttonNotif flag marks it as seen and stops its flashing; Tips has no flag.
+            SaveManager.ActivePlayer.buttonNotif[(int)eButtonNotifs.GuideBookStats] = 1;
 
             SetTab(SubScreenGuideBook.eGuideTabs.Stats);
         }
@@ -128,7 +128,7 @@ public class SubScreenGuideBook : GameSubScreen {
     void ButtonTab2() {
         if (curTab != eGuideTabs.Achievements) {
 
-            SaveManager.ActivePlayer.buttonNotif[1] = 1;
+            SaveManager.ActivePlayer.buttonNotif[(int)eButtonNotifs.GuideBookAchievements] = 1;
 
             SetTab(SubScreenGuideBook.eGuideTabs.Achievements);
         }
@@ -137,7 +137,7 @@ public class SubScreenGuideBook : GameSubScreen {
     void ButtonTab3() {
         if (curTab != eGuideTabs.KeyItems) {
 
-            SaveManager.ActivePlayer.buttonNotif[2] = 1;
+            SaveManager.ActivePlayer.buttonNotif[(int)eButtonNotifs.GuideBookKeyItems] = 1;
 
             SetTab(SubScreenGuideBook.eGuideTabs.KeyItems);
         }
@@ -146,7 +146,7 @@ public class SubScreenGuideBook : GameSubScreen {
     void ButtonTab4() {
         if (curTab != eGuideTabs.Bonuses) {
 
-            SaveManager.ActivePlayer.buttonNotif[3] = 1;
+            SaveManager.ActivePlayer.buttonNotif[(int)eButtonNotifs.GuideBookBonuses] = 1;
 
             SetTab(SubScreenGuideBook.eGuideTabs.Bonuses);
         }
@@ -187,25 +187,25 @@ public class SubScreenGuideBook : GameSubScreen {
 
     public void CheckTabButtonNotifs() {
 
-        buttonTabs[(int)eGuideTabs.Stats].GetComponentInChildren<TweenAlpha>().enabled = (SaveManager.ActivePlayer.buttonNotif[0] == 0);
-        if (SaveManager.ActivePlayer.buttonNotif[0] == 1) {
+        buttonTabs[(int)eGuideTabs.Stats].GetComponentInChildren<TweenAlpha>().enabled = (SaveManager.ActivePlayer.buttonNotif[(int)eButtonNotifs.GuideBookStats] == 0);
+        if (SaveManager.ActivePlayer.buttonNotif[(int)eButtonNotifs.GuideBookStats] == 1) {
             buttonTabs[(int)eGuideTabs.Stats].GetComponentInChildren<TweenAlpha>().value = 1.0f;
         }
 
         // Achievements keeps flashing while any reward can be collected, even once seen.
-        buttonTabs[(int)eGuideTabs.Achievements].GetComponentInChildren<TweenAlpha>().enabled = (SaveManager.ActivePlayer.buttonNotif[1] == 0 || AchievementData.ReadyToCollect() > 0);
-        if (SaveManager.ActivePlayer.buttonNotif[1] == 1) {
+        buttonTabs[(int)eGuideTabs.Achievements].GetComponentInChildren<TweenAlpha>().enabled = (SaveManager.ActivePlayer.buttonNotif[(int)eButtonNotifs.GuideBookAchievements] == 0 || AchievementData.ReadyToCollect() > 0);
+        if (SaveManager.ActivePlayer.buttonNotif[(int)eButtonNotifs.GuideBookAchievements] == 1) {
             buttonTabs[(int)eGuideTabs.Achievements].GetComponentInChildren<TweenAlpha>().value = 1.0f;
         }
 
-        buttonTabs[(int)eGuideTabs.KeyItems].GetComponentInChildren<TweenAlpha>().enabled = (SaveManager.ActivePlayer.buttonNotif[2] == 0);
-        if (SaveManager.ActivePlayer.buttonNotif[2] == 1) {
+        buttonTabs[(int)eGuideTabs.KeyItems].GetComponentInChildren<TweenAlpha>().enabled = (SaveManager.ActivePlayer.buttonNotif[(int)eButtonNotifs.GuideBookKeyItems] == 0);
+        if (SaveManager.ActivePlayer.buttonNotif[(int)eButtonNotifs.GuideBookKeyItems] == 1) {
             buttonTabs[(int)eGuideTabs.KeyItems].GetComponentInChildren<TweenAlpha>().value = 1.0f;
         }
 
         
-        buttonTabs[(int)eGuideTabs.Bonuses].GetComponentInChildren<TweenAlpha>().enabled = (SaveManager.ActivePlayer.buttonNotif[3] == 0);
-        if (SaveManager.ActivePlayer.buttonNotif[3] == 1) {
+        buttonTabs[(int)eGuideTabs.Bonuses].GetComponentInChildren<TweenAlpha>().enabled = (SaveManager.ActivePlayer.buttonNotif[(int)eButtonNotifs.GuideBookBonuses] == 0);
+        if (SaveManager.ActivePlayer.buttonNotif[(int)eButtonNotifs.GuideBookBonuses] == 1) {
             buttonTabs[(int)eGuideTabs.Bonuses].GetComponentInChildren<TweenAlpha>().value = 1.0f;
         }
     }

@@ -312,7 +312,7 @@ public class SubScreenOptions : GameSubScreen
 	
 	private void ButtonLeaderboard()
 	{
-		UnityServices.ShowLeaderboard(0);
+		UnityServices.ShowLeaderboard((int)eLeaderboard.TopSmiths);
 	}
 	
 	private void ButtonMoreGames()

@@ -188,7 +188,7 @@ public class SubScreenPrivateJet : GameSubScreen {
             if (GameManager.Instance.HasResources(SelectedRelic.GetCostType(), SelectedRelic.GetCost()) && !SelectedRelic.IsMaxed ) {
                 GameManager.Instance.AddRelicLevel(SelectedRelic.id);
                 // Buying also equips the relic right away, so the new level is visible at once.
-                SaveManager.ActivePlayer.equippedRelics[5] = SelectedRelic.id;
+                SaveManager.ActivePlayer.equippedRelics[(int)eRelicSlots.Background] = SelectedRelic.id;
                 fxUpgrade.gameObject.SetActive(true);
                 fxUpgrade.Play();
                 // The two scale coroutines make a pulse: grow to 1.1 over 0.1s, then shrink back
@@ -215,9 +215,9 @@ public class SubScreenPrivateJet : GameSubScreen {
             // Unequipping never leaves the slot empty; it falls back to the first background in id
             // order.
             if (SelectedRelic.IsEquipped) {
-                SaveManager.ActivePlayer.equippedRelics[5] = bgDefs[0].id;
+                SaveManager.ActivePlayer.equippedRelics[(int)eRelicSlots.Background] = bgDefs[0].id;
             } else {
-                SaveManager.ActivePlayer.equippedRelics[5] = SelectedRelic.id;
+                SaveManager.ActivePlayer.equippedRelics[(int)eRelicSlots.Background] = SelectedRelic.id;
                 SoundManager.Instance.Play2DSound(SelectedRelic.onEquipSound);
             }
             GameManager.Instance.SetCurrentSmitheryBG();
