@@ -115,14 +115,14 @@ public class PopupAnniversary : GamePopup
 		{
 			yield return new WaitForSeconds(0.25f);
 
-			StartCoroutine(TinyUtils.Move(containerTitle.transform, new Vector3(0f, 600f, 0f), new Vector3(0f, 62f, 0f), 0.25f, AnimCurves.Instance.animCurves[0], false, 0f));
+			StartCoroutine(TinyUtils.Move(containerTitle.transform, new Vector3(0f, 600f, 0f), new Vector3(0f, 62f, 0f), 0.25f, AnimCurves.Instance.animCurves[(int)eAnimCurves.ExpoOut], false, 0f));
 		}
 
 		yield return new WaitForSeconds(0.15f);
 
 		SoundManager.Instance.Play2DSound(eSFX.Swoosh, 0.75f);
 
-		StartCoroutine(TinyUtils.Move(spriteSquire.transform, new Vector3(-820f, -42f, 0f), new Vector3(-279f, -42f, 0f), 0.25f, AnimCurves.Instance.animCurves[0], false, 0.05f));
+		StartCoroutine(TinyUtils.Move(spriteSquire.transform, new Vector3(-820f, -42f, 0f), new Vector3(-279f, -42f, 0f), 0.25f, AnimCurves.Instance.animCurves[(int)eAnimCurves.ExpoOut], false, 0.05f));
 
 		yield return new WaitForSeconds(0.25f);
 		if(Def.doFanFare)
@@ -141,7 +141,7 @@ public class PopupAnniversary : GamePopup
 		{
 			cur += Time.deltaTime * timeMultiple;
 			
-			float w = 126f * AnimCurves.Instance.animCurves[0].Evaluate(cur/time);
+			float w = 126f * AnimCurves.Instance.animCurves[(int)eAnimCurves.ExpoOut].Evaluate(cur/time);
 			spriteBubble.SetDimensions(Mathf.RoundToInt(w), 44);
 			
 			yield return null;

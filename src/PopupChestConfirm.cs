@@ -137,32 +137,32 @@ public class PopupChestConfirm : GamePopup
         // The blueprint row sits lower for a crate than for a chest.
         containerBlueprints.transform.localPosition = Def.itemType == eStoreItemTypes.BlueprintCrate ? new Vector3(92f, 34f, 0f) : new Vector3(92f, 104f, 0f);
 
-        StartCoroutine(TinyUtils.Move(container.transform, new Vector3(0f, -800f, 0f), new Vector3(0f, 0f, 0f), 0.25f, AnimCurves.Instance.animCurves[0]));
+        StartCoroutine(TinyUtils.Move(container.transform, new Vector3(0f, -800f, 0f), new Vector3(0f, 0f, 0f), 0.25f, AnimCurves.Instance.animCurves[(int)eAnimCurves.ExpoOut]));
         StartCoroutine(TinyUtils.Fade(container, 0f, 1f, 0.25f));
         // Rows begin fading 0.2 s in, before the 0.25 s panel slide ends, then follow each other
         // 0.125 s apart.
         yield return new WaitForSeconds(0.2f);
         StartCoroutine(TinyUtils.Fade(containerBlueprints, 0f, 1f, 0.125f));
-        StartCoroutine(TinyUtils.Scale(containerBlueprints.transform, new Vector3(1.25f,1.25f,1.25f), new Vector3(1.0f, 1.0f, 1.0f), 0.25f, AnimCurves.Instance.animCurves[6]));
+        StartCoroutine(TinyUtils.Scale(containerBlueprints.transform, new Vector3(1.25f,1.25f,1.25f), new Vector3(1.0f, 1.0f, 1.0f), 0.25f, AnimCurves.Instance.animCurves[(int)eAnimCurves.CurveSqrt]));
         yield return new WaitForSeconds(0.125f);
         StartCoroutine(TinyUtils.Fade(containerSmithOrbs, 0f, 1f, 0.125f));
-        StartCoroutine(TinyUtils.Scale(containerSmithOrbs.transform, new Vector3(1.25f, 1.25f, 1.25f), new Vector3(1.0f, 1.0f, 1.0f), 0.25f, AnimCurves.Instance.animCurves[6]));
+        StartCoroutine(TinyUtils.Scale(containerSmithOrbs.transform, new Vector3(1.25f, 1.25f, 1.25f), new Vector3(1.0f, 1.0f, 1.0f), 0.25f, AnimCurves.Instance.animCurves[(int)eAnimCurves.CurveSqrt]));
         yield return new WaitForSeconds(0.125f);
         StartCoroutine(TinyUtils.Fade(containerMythicalOrbs, 0f, 1f, 0.125f));
-        StartCoroutine(TinyUtils.Scale(containerMythicalOrbs.transform, new Vector3(1.25f, 1.25f, 1.25f), new Vector3(1.0f, 1.0f, 1.0f), 0.25f, AnimCurves.Instance.animCurves[6]));
+        StartCoroutine(TinyUtils.Scale(containerMythicalOrbs.transform, new Vector3(1.25f, 1.25f, 1.25f), new Vector3(1.0f, 1.0f, 1.0f), 0.25f, AnimCurves.Instance.animCurves[(int)eAnimCurves.CurveSqrt]));
         yield return new WaitForSeconds(0.125f);
         StartCoroutine(TinyUtils.Fade(containerGold, 0f, 1f, 0.125f));
-        StartCoroutine(TinyUtils.Scale(containerGold.transform, new Vector3(1.25f, 1.25f, 1.25f), new Vector3(1.0f, 1.0f, 1.0f), 0.25f, AnimCurves.Instance.animCurves[6]));
+        StartCoroutine(TinyUtils.Scale(containerGold.transform, new Vector3(1.25f, 1.25f, 1.25f), new Vector3(1.0f, 1.0f, 1.0f), 0.25f, AnimCurves.Instance.animCurves[(int)eAnimCurves.CurveSqrt]));
         yield return new WaitForSeconds(0.125f);
         StartCoroutine(TinyUtils.Fade(containerIron, 0f, 1f, 0.125f));
-        StartCoroutine(TinyUtils.Scale(containerIron.transform, new Vector3(1.25f, 1.25f, 1.25f), new Vector3(1.0f, 1.0f, 1.0f), 0.25f, AnimCurves.Instance.animCurves[6]));
+        StartCoroutine(TinyUtils.Scale(containerIron.transform, new Vector3(1.25f, 1.25f, 1.25f), new Vector3(1.0f, 1.0f, 1.0f), 0.25f, AnimCurves.Instance.animCurves[(int)eAnimCurves.CurveSqrt]));
         
         yield return new WaitForSeconds(0.25f);
     }
 
     IEnumerator SequenceEnd()
     {
-        StartCoroutine(TinyUtils.Move(container.transform, new Vector3(0f, 0f, 0f), new Vector3(0f, -800f, 0f), 0.25f, AnimCurves.Instance.animCurves[0]));
+        StartCoroutine(TinyUtils.Move(container.transform, new Vector3(0f, 0f, 0f), new Vector3(0f, -800f, 0f), 0.25f, AnimCurves.Instance.animCurves[(int)eAnimCurves.ExpoOut]));
         StartCoroutine(TinyUtils.Fade(container, 1f, 0f, 0.25f));
         
         // Waits the full slide duration so Exit does not cut the animation short.

@@ -52,9 +52,9 @@ public class PopupMessage : GamePopup
 	IEnumerator Sequence()
 	{
 		Reset ();
-        StartCoroutine(TinyUtils.Move(containerTitan.transform, new Vector3(-250f, 0f, 0f), Vector3.zero, 0.25f, AnimCurves.Instance.animCurves[0]));
+        StartCoroutine(TinyUtils.Move(containerTitan.transform, new Vector3(-250f, 0f, 0f), Vector3.zero, 0.25f, AnimCurves.Instance.animCurves[(int)eAnimCurves.ExpoOut]));
         yield return new WaitForSeconds(0.125f);
-        StartCoroutine(TinyUtils.Move(container.transform, new Vector3(1200f, 0f, 0f), Vector3.zero, 0.25f, AnimCurves.Instance.animCurves[0]));
+        StartCoroutine(TinyUtils.Move(container.transform, new Vector3(1200f, 0f, 0f), Vector3.zero, 0.25f, AnimCurves.Instance.animCurves[(int)eAnimCurves.ExpoOut]));
         yield return new WaitForSeconds(0.250f);
 	}
 	

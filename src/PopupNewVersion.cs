@@ -46,7 +46,7 @@ public class PopupNewVersion : GamePopup
 	{
 		Reset();
 
-		StartCoroutine(TinyUtils.Move(container.transform, new Vector3(0f, -800f, 0), new Vector3(0f, 0f), 0.25f, AnimCurves.Instance.animCurves[0]));
+		StartCoroutine(TinyUtils.Move(container.transform, new Vector3(0f, -800f, 0), new Vector3(0f, 0f), 0.25f, AnimCurves.Instance.animCurves[(int)eAnimCurves.ExpoOut]));
 
 		yield return new WaitForSeconds(0.25f);
 

@@ -320,7 +320,7 @@ public class PopupOpenChest : GamePopup
 
 		StartCoroutine(TinyUtils.Fade(labelName, 0f, 1f, 0.1f));
 		StartCoroutine(TinyUtils.Fade(labelName, 1f, 0f, 0.1f, null, false, 0.6f));
-		StartCoroutine(TinyUtils.Scale(labelName.transform, new Vector3(1.3f, 1.3f, 1.3f), new Vector3(1f, 1f, 1f), 0.25f, AnimCurves.Instance.animCurves[6]));
+		StartCoroutine(TinyUtils.Scale(labelName.transform, new Vector3(1.3f, 1.3f, 1.3f), new Vector3(1f, 1f, 1f), 0.25f, AnimCurves.Instance.animCurves[(int)eAnimCurves.CurveSqrt]));
 
 		yield return new WaitForSeconds(0.4f);
 
@@ -334,8 +334,8 @@ public class PopupOpenChest : GamePopup
 
 		yield return new WaitForSeconds(0.15f);
 
-		StartCoroutine(TinyUtils.Scale(spriteChest.transform, new Vector3(410.5f, 410.5f, 410.5f), new Vector3(525f, 525f, 525f), 0.15f, AnimCurves.Instance.animCurves[0]));
-		StartCoroutine(TinyUtils.Scale(spriteChest.transform, new Vector3(525f, 525f, 525f), new Vector3(410.5f, 410.5f, 410.5f), 0.15f, AnimCurves.Instance.animCurves[0], false, 0.15f));
+		StartCoroutine(TinyUtils.Scale(spriteChest.transform, new Vector3(410.5f, 410.5f, 410.5f), new Vector3(525f, 525f, 525f), 0.15f, AnimCurves.Instance.animCurves[(int)eAnimCurves.ExpoOut]));
+		StartCoroutine(TinyUtils.Scale(spriteChest.transform, new Vector3(525f, 525f, 525f), new Vector3(410.5f, 410.5f, 410.5f), 0.15f, AnimCurves.Instance.animCurves[(int)eAnimCurves.ExpoOut], false, 0.15f));
 
 		// The chest sits at -600 while hidden and jumps to the centre only once the appear effect
 		// plays.
@@ -343,7 +343,7 @@ public class PopupOpenChest : GamePopup
 
 		yield return new WaitForSeconds(0.5f);
 
-		StartCoroutine(TinyUtils.Move(containerChest.transform, new Vector3(0f, 0f, 0f), new Vector3(-225f, 0f, 0f), 0.25f, AnimCurves.Instance.animCurves[0]));
+		StartCoroutine(TinyUtils.Move(containerChest.transform, new Vector3(0f, 0f, 0f), new Vector3(-225f, 0f, 0f), 0.25f, AnimCurves.Instance.animCurves[(int)eAnimCurves.ExpoOut]));
 
 		yield return new WaitForSeconds(0.25f);
 
@@ -365,7 +365,7 @@ public class PopupOpenChest : GamePopup
 
 		yield return new WaitForSeconds(0.1f);
 
-		StartCoroutine(TinyUtils.Scale(spriteRays.transform, new Vector3(1f, 1f, 1f), new Vector3(4f, 4f, 4f), 0.15f, AnimCurves.Instance.animCurves[0]));
+		StartCoroutine(TinyUtils.Scale(spriteRays.transform, new Vector3(1f, 1f, 1f), new Vector3(4f, 4f, 4f), 0.15f, AnimCurves.Instance.animCurves[(int)eAnimCurves.ExpoOut]));
 		StartCoroutine(TinyUtils.Fade(spriteRays, 0f, 1f, 0.25f));
 
 		yield return new WaitForSeconds(0.25f);
@@ -374,7 +374,7 @@ public class PopupOpenChest : GamePopup
 
 		yield return new WaitForSeconds(0.15f);
 
-		StartCoroutine(TinyUtils.Move(containerDesc.transform, new Vector3(700f, 286f, 0f), new Vector3(-70f, 286f, 0f), 0.15f, AnimCurves.Instance.animCurves[0]));
+		StartCoroutine(TinyUtils.Move(containerDesc.transform, new Vector3(700f, 286f, 0f), new Vector3(-70f, 286f, 0f), 0.15f, AnimCurves.Instance.animCurves[(int)eAnimCurves.ExpoOut]));
 
 		yield return new WaitForSeconds(0.2f);
 
@@ -384,7 +384,7 @@ public class PopupOpenChest : GamePopup
 			SoundManager.Instance.Play2DSound(eSFX.Coins, 1f, 1f);
 			
 			StartCoroutine(TinyUtils.Fade(containerGold, 0f, 1f, 0.25f));
-			StartCoroutine(TinyUtils.Move(containerGold.transform, new Vector3(-330f, 188f, 0f), new Vector3(-230f, 188f, 0f), 0.25f, AnimCurves.Instance.animCurves[0]));
+			StartCoroutine(TinyUtils.Move(containerGold.transform, new Vector3(-330f, 188f, 0f), new Vector3(-230f, 188f, 0f), 0.25f, AnimCurves.Instance.animCurves[(int)eAnimCurves.ExpoOut]));
 			
 			// Every third whole value pulses the label; a value of 0 shows blank.
 			StartCoroutine(TinyUtils.IncrementNumber(0f, gold, delegate(float x) { int val = Mathf.RoundToInt(x); labelGold.text = val > 0 ? val.ToString() : string.Empty; if(Mathf.RoundToInt(x)%3 == 0) oLabelGold.SetScaleEffect(0.1f, 0.25f); }, 1f));
@@ -397,7 +397,7 @@ public class PopupOpenChest : GamePopup
 			SoundManager.Instance.Play2DSound(eSFX.IronAwarded, 1f, 1f);
 			
 			StartCoroutine(TinyUtils.Fade(containerIron, 0f, 1f, 0.25f));
-			StartCoroutine(TinyUtils.Move(containerIron.transform, new Vector3(-330f, 98f, 0f), new Vector3(-230f, 98f, 0f), 0.25f, AnimCurves.Instance.animCurves[0]));
+			StartCoroutine(TinyUtils.Move(containerIron.transform, new Vector3(-330f, 98f, 0f), new Vector3(-230f, 98f, 0f), 0.25f, AnimCurves.Instance.animCurves[(int)eAnimCurves.ExpoOut]));
 			
 			StartCoroutine(TinyUtils.IncrementNumber(0f, iron, delegate(float x) { int val = Mathf.RoundToInt(x); labelIron.text = val > 0 ? val.ToString() : string.Empty; if(Mathf.RoundToInt(x)%3 == 0) oLabelIron.SetScaleEffect(0.1f, 0.25f); }, 1f));
 		}
@@ -409,7 +409,7 @@ public class PopupOpenChest : GamePopup
 			yield return new WaitForSeconds(0.1f);
 			
 			StartCoroutine(TinyUtils.Fade(containerBlueprints, 0f, 1f, 0.25f));
-			StartCoroutine(TinyUtils.Move(containerBlueprints.transform, new Vector3(-330f, 10f, 0f), new Vector3(-230f, 10f, 0f), 0.25f, AnimCurves.Instance.animCurves[0]));
+			StartCoroutine(TinyUtils.Move(containerBlueprints.transform, new Vector3(-330f, 10f, 0f), new Vector3(-230f, 10f, 0f), 0.25f, AnimCurves.Instance.animCurves[(int)eAnimCurves.ExpoOut]));
 			
 			// Any whole number mod 1 is 0, so every counted step pulses the label.
 			StartCoroutine(TinyUtils.IncrementNumber(0f, blueprints, delegate(float x) { int val = Mathf.RoundToInt(x); labelBlueprints.text = val > 0 ? "x" + val.ToString() : string.Empty; if(Mathf.RoundToInt(x)%1 == 0) oLabelBlueprints.SetScaleEffect(0.1f, 0.25f); }, 1f));
@@ -422,7 +422,7 @@ public class PopupOpenChest : GamePopup
 			yield return new WaitForSeconds(0.1f);
 			
 			StartCoroutine(TinyUtils.Fade(containerOrbs, 0f, 1f, 0.25f));
-			StartCoroutine(TinyUtils.Move(containerOrbs.transform, new Vector3(-330f, -86f, 0f), new Vector3(-230f, -86f, 0f), 0.25f, AnimCurves.Instance.animCurves[0]));
+			StartCoroutine(TinyUtils.Move(containerOrbs.transform, new Vector3(-330f, -86f, 0f), new Vector3(-230f, -86f, 0f), 0.25f, AnimCurves.Instance.animCurves[(int)eAnimCurves.ExpoOut]));
 			
 			StartCoroutine(TinyUtils.IncrementNumber(0f, orbs, delegate(float x) { int val = Mathf.RoundToInt(x); labelOrbs.text = val > 0 ? "x" + val.ToString() : string.Empty; if(Mathf.RoundToInt(x)%1 == 0) oLabelOrbs.SetScaleEffect(0.1f, 0.25f); }, 1f));
 		}
@@ -434,18 +434,18 @@ public class PopupOpenChest : GamePopup
 			yield return new WaitForSeconds(0.1f);
 			
 			StartCoroutine(TinyUtils.Fade(containerSmythical, 0f, 1f, 0.25f));
-			StartCoroutine(TinyUtils.Move(containerSmythical.transform, new Vector3(-330f, -191f, 0f), new Vector3(-230f, -191f, 0f), 0.25f, AnimCurves.Instance.animCurves[0]));
+			StartCoroutine(TinyUtils.Move(containerSmythical.transform, new Vector3(-330f, -191f, 0f), new Vector3(-230f, -191f, 0f), 0.25f, AnimCurves.Instance.animCurves[(int)eAnimCurves.ExpoOut]));
 			
 			StartCoroutine(TinyUtils.IncrementNumber(0f, smythical, delegate(float x) { int val = Mathf.RoundToInt(x); labelSmythical.text = val > 0 ? "x" + val.ToString() : string.Empty; if(Mathf.RoundToInt(x)%1 == 0) oLabelSmythical.SetScaleEffect(0.1f, 0.25f); }, 1f));
 		}
 
 		yield return new WaitForSeconds(0.5f);
 
-		StartCoroutine(TinyUtils.Move(containerButton.transform, new Vector3(0f, -250f, 0f), new Vector3(0f, 0f, 0f), 0.25f, AnimCurves.Instance.animCurves[0]));
+		StartCoroutine(TinyUtils.Move(containerButton.transform, new Vector3(0f, -250f, 0f), new Vector3(0f, 0f, 0f), 0.25f, AnimCurves.Instance.animCurves[(int)eAnimCurves.ExpoOut]));
 
 		yield return new WaitForSeconds(0.25f);
 		
-		StartCoroutine(TinyUtils.Move(containerButtonBuy.transform, new Vector3(0f, -250f, 0f), new Vector3(0f, 0f, 0f), 0.25f, AnimCurves.Instance.animCurves[0]));
+		StartCoroutine(TinyUtils.Move(containerButtonBuy.transform, new Vector3(0f, -250f, 0f), new Vector3(0f, 0f, 0f), 0.25f, AnimCurves.Instance.animCurves[(int)eAnimCurves.ExpoOut]));
 
 		yield return null;
 	}

@@ -65,7 +65,7 @@ public class PopupSecrets : GamePopup
     {
         container.transform.localPosition = new Vector3(0f, -800f, 0f);
 
-        StartCoroutine(TinyUtils.Move(container.transform, new Vector3(0f, -800f, 0f), new Vector3(0f, 0f, 0f), 0.25f, AnimCurves.Instance.animCurves[0]));
+        StartCoroutine(TinyUtils.Move(container.transform, new Vector3(0f, -800f, 0f), new Vector3(0f, 0f, 0f), 0.25f, AnimCurves.Instance.animCurves[(int)eAnimCurves.ExpoOut]));
         yield return new WaitForSeconds(0.25f);
     }
 

@@ -72,13 +72,13 @@ public class ScreenCamera : GameScreen
 
         yield return new WaitForSeconds(0.25f);
 
-        StartCoroutine(TinyUtils.Move(containerPhoto.transform, new Vector3(-1100f, 80f, 0f), new Vector3(0f, 80f, 0f), 0.25f, AnimCurves.Instance.animCurves[0]));
+        StartCoroutine(TinyUtils.Move(containerPhoto.transform, new Vector3(-1100f, 80f, 0f), new Vector3(0f, 80f, 0f), 0.25f, AnimCurves.Instance.animCurves[(int)eAnimCurves.ExpoOut]));
 
         // The share bar and cancel button each follow 0.15 s after the previous step, overlapping
         // its 0.25 s animation.
         yield return new WaitForSeconds(0.15f);
 
-        StartCoroutine(TinyUtils.Move(containerShare.transform, new Vector3(0f, -300f, 0f), new Vector3(0f, 0f, 0f), 0.25f, AnimCurves.Instance.animCurves[0]));
+        StartCoroutine(TinyUtils.Move(containerShare.transform, new Vector3(0f, -300f, 0f), new Vector3(0f, 0f, 0f), 0.25f, AnimCurves.Instance.animCurves[(int)eAnimCurves.ExpoOut]));
 
         yield return new WaitForSeconds(0.15f);
 

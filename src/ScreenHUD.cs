@@ -201,7 +201,7 @@ public class ScreenHUD : GameScreen
 		{
 			containerBoosts.gameObject.SetActive(true);
 			containerBoosts.alpha = 1;
-			StartCoroutine(TinyUtils.Scale(containerBoosts.transform, new Vector3(0.8f, 0.8f, 0.8f), Vector3.one, 0.15f, AnimCurves.Instance.animCurves[0]));
+			StartCoroutine(TinyUtils.Scale(containerBoosts.transform, new Vector3(0.8f, 0.8f, 0.8f), Vector3.one, 0.15f, AnimCurves.Instance.animCurves[(int)eAnimCurves.ExpoOut]));
 		}
 		return any;
 	}
@@ -241,7 +241,7 @@ public class ScreenHUD : GameScreen
 	{
 		containerBoosts.gameObject.SetActive(false);
 		containerTap.gameObject.SetActive(false);
-		StartCoroutine(TinyUtils.Scale(containerTime.transform, new Vector3(1.25f, 1.25f, 1.25f), Vector3.one, 0.2f, AnimCurves.Instance.animCurves[0]));
+		StartCoroutine(TinyUtils.Scale(containerTime.transform, new Vector3(1.25f, 1.25f, 1.25f), Vector3.one, 0.2f, AnimCurves.Instance.animCurves[(int)eAnimCurves.ExpoOut]));
 	}
 
 	public void SetStun(bool isOn)
@@ -249,7 +249,7 @@ public class ScreenHUD : GameScreen
 		StunActive = isOn;
 		containerStun.gameObject.SetActive(isOn);
 		if (isOn)
-			StartCoroutine(TinyUtils.Scale(containerStun.transform, new Vector3(1.5f, 1.5f, 1.5f), Vector3.one, 0.15f, AnimCurves.Instance.animCurves[0]));
+			StartCoroutine(TinyUtils.Scale(containerStun.transform, new Vector3(1.5f, 1.5f, 1.5f), Vector3.one, 0.15f, AnimCurves.Instance.animCurves[(int)eAnimCurves.ExpoOut]));
 	}
 
 	/// <summary>
@@ -260,7 +260,7 @@ public class ScreenHUD : GameScreen
 		if (correct)
 			StartCoroutine(TinyUtils.Scale(spritesInput[0].transform, new Vector3(1.3f, 1.3f, 1.3f), Vector3.one, 0.1f));
 		else
-			StartCoroutine(TinyUtils.Move(containerInput.transform, new Vector3(-15, 0, 0), Vector3.zero, 0.15f, AnimCurves.Instance.animCurves[0]));
+			StartCoroutine(TinyUtils.Move(containerInput.transform, new Vector3(-15, 0, 0), Vector3.zero, 0.15f, AnimCurves.Instance.animCurves[(int)eAnimCurves.ExpoOut]));
 	}
 
 	public void ToggleInputContainer(bool isOn)
@@ -286,7 +286,7 @@ public class ScreenHUD : GameScreen
 
 	public void DoItemCompleted()
 	{
-		StartCoroutine(TinyUtils.Scale(containerItem.transform, new Vector3(1.2f, 1.2f, 1.2f), Vector3.one, 0.15f, AnimCurves.Instance.animCurves[0]));
+		StartCoroutine(TinyUtils.Scale(containerItem.transform, new Vector3(1.2f, 1.2f, 1.2f), Vector3.one, 0.15f, AnimCurves.Instance.animCurves[(int)eAnimCurves.ExpoOut]));
 	}
 
 	/// <summary>
@@ -306,6 +306,6 @@ public class ScreenHUD : GameScreen
 	public void SetStreakLost()
 	{
 		StartCoroutine(TinyUtils.Fade(spriteStreakLost, 1, 0, 0.5f));
-		StartCoroutine(TinyUtils.Move(labelStreak.transform, new Vector3(20, 0, 0), Vector3.zero, 0.2f, AnimCurves.Instance.animCurves[0]));
+		StartCoroutine(TinyUtils.Move(labelStreak.transform, new Vector3(20, 0, 0), Vector3.zero, 0.2f, AnimCurves.Instance.animCurves[(int)eAnimCurves.ExpoOut]));
 	}
 }

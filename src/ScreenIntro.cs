@@ -252,7 +252,7 @@ public class ScreenIntro : GameScreen
         yield return new WaitForSeconds(1f);
 
 
-        StartCoroutine(TinyUtils.Move(CharSquire.transform, new Vector3(-0.8f, 7, 0), new Vector3(-0.8f, -1, 0), 1f, AnimCurves.Instance.animCurves[6]));
+        StartCoroutine(TinyUtils.Move(CharSquire.transform, new Vector3(-0.8f, 7, 0), new Vector3(-0.8f, -1, 0), 1f, AnimCurves.Instance.animCurves[(int)eAnimCurves.CurveSqrt]));
         SoundManager.Instance.Play2DSound(eSFX.Squire_Falls);
 
         yield return new WaitForSeconds(1f);
@@ -307,7 +307,7 @@ public class ScreenIntro : GameScreen
         Speech(eIntroChar.Ceiling);
 
         Book.SetActive(true);
-        StartCoroutine(TinyUtils.Move(Book.transform, new Vector3(0, 7, 0), new Vector3(0, -.6f, 0), .75f, animCurve:AnimCurves.Instance.animCurves[6]));
+        StartCoroutine(TinyUtils.Move(Book.transform, new Vector3(0, 7, 0), new Vector3(0, -.6f, 0), .75f, animCurve:AnimCurves.Instance.animCurves[(int)eAnimCurves.CurveSqrt]));
 
         yield return new WaitForSeconds(0.75f);
         GameManager.Instance.CreateFX(eFX.AnvilHit, new Vector2(0, -0.75f));
@@ -358,7 +358,7 @@ public class ScreenIntro : GameScreen
     private IEnumerator Messages()
     {
         containerMessage.alpha = 1f;
-        StartCoroutine(TinyUtils.Move(containerMessage.transform, new Vector3(0, -900, 0), new Vector3(0, 0, 0), .25f, AnimCurves.Instance.animCurves[0]));
+        StartCoroutine(TinyUtils.Move(containerMessage.transform, new Vector3(0, -900, 0), new Vector3(0, 0, 0), .25f, AnimCurves.Instance.animCurves[(int)eAnimCurves.ExpoOut]));
 
         yield return new WaitForSeconds(1f);
         StartCoroutine(TinyUtils.Fade(containerJeb, 0f, 1f, 0.1f));
@@ -394,7 +394,7 @@ public class ScreenIntro : GameScreen
         containerKidsMessage.alpha = 1f;
 
         yield return new WaitForSeconds(4f);
-        StartCoroutine(TinyUtils.Move(containerMessage.transform, new Vector3(0, 0, 0), new Vector3(0, -900, 0), .25f, AnimCurves.Instance.animCurves[0]));
+        StartCoroutine(TinyUtils.Move(containerMessage.transform, new Vector3(0, 0, 0), new Vector3(0, -900, 0), .25f, AnimCurves.Instance.animCurves[(int)eAnimCurves.ExpoOut]));
 
         yield return new WaitForSeconds(0.5f);
         yield return null;

@@ -300,9 +300,9 @@ public class SubScreenAwardSmith : GameSubScreen
    while(i < time)
    {
     i += Time.deltaTime;
-    // The badge scale is 210 plus up to 200 from curve 0, so it ends near 410 if the curve ends at
-    // 1.
-    float scale = 210f + scaleMax * AnimCurves.Instance.animCurves[0].Evaluate(i / time);
+    // The badge scale is 210 plus up to 200 from the ExpoOut curve, so it ends near 410 if the
+    // curve ends at 1.
+    float scale = 210f + scaleMax * AnimCurves.Instance.animCurves[(int)eAnimCurves.ExpoOut].Evaluate(i / time);
     spriteBadge.transform.localScale = new Vector3(scale, scale, scale);
     yield return null;
    }
@@ -314,7 +314,7 @@ public class SubScreenAwardSmith : GameSubScreen
   if(!wasOwned)
   {
    animNew.gameObject.SetActive(true);
-   StartCoroutine(TinyUtils.Scale(animNew.transform, new Vector3(600f, 600f, 600f), new Vector3(410.5f, 410.5f, 410.5f), .15f, AnimCurves.Instance.animCurves[6], false));
+   StartCoroutine(TinyUtils.Scale(animNew.transform, new Vector3(600f, 600f, 600f), new Vector3(410.5f, 410.5f, 410.5f), .15f, AnimCurves.Instance.animCurves[(int)eAnimCurves.CurveSqrt], false));
   }
 
 
@@ -349,7 +349,7 @@ public class SubScreenAwardSmith : GameSubScreen
    while(i < time)
    {
     i += Time.deltaTime;
-    int pos = Mathf.RoundToInt(finalPos * AnimCurves.Instance.animCurves[0].Evaluate(i / time));
+    int pos = Mathf.RoundToInt(finalPos * AnimCurves.Instance.animCurves[(int)eAnimCurves.ExpoOut].Evaluate(i / time));
     containerInfo.bottomAnchor.absolute = pos;
     yield return null;
    }
@@ -360,7 +360,7 @@ public class SubScreenAwardSmith : GameSubScreen
    // Mythical repeats leave the re-roll panel off-screen at y -600, so no re-roll is offered for
    // them.
    if(!isMythical)
-    StartCoroutine(TinyUtils.Move(containerReroll.transform, new Vector3(0f, -600f, 0), new Vector3(0f, 0, 0), .25f, AnimCurves.Instance.animCurves[0]));
+    StartCoroutine(TinyUtils.Move(containerReroll.transform, new Vector3(0f, -600f, 0), new Vector3(0f, 0, 0), .25f, AnimCurves.Instance.animCurves[(int)eAnimCurves.ExpoOut]));
   }
 
 

@@ -61,7 +61,7 @@ public class SubScreenBlueprintsFound : GameSubScreen {
         containerSkip.alpha = 0;
     }
     IEnumerator Sequence() {
-        StartCoroutine(TinyUtils.Move(containerInfo.transform, new Vector3(-1200, 0, 0), new Vector3(0, 0, 0), 0.4f, AnimCurves.Instance.animCurves[0]));
+        StartCoroutine(TinyUtils.Move(containerInfo.transform, new Vector3(-1200, 0, 0), new Vector3(0, 0, 0), 0.4f, AnimCurves.Instance.animCurves[(int)eAnimCurves.ExpoOut]));
 
         StartCoroutine(PopulateCR());
 

@@ -78,7 +78,7 @@ public class SubScreenCheats : GameSubScreen
 			new Vector3(3.0f, 3.0f, 3.0f), 
 			new Vector3(1.0f, 1.0f, 1.0f), 
 			0.5f, 
-			AnimCurves.Instance.animCurves[6], 
+			AnimCurves.Instance.animCurves[(int)eAnimCurves.CurveSqrt], 
 			false));
 		
 		// Matches the 0.5 second scale duration, so the secret check starts only after the panel

@@ -158,8 +158,8 @@ public class SubScreenForge : GameSubScreen
     private IEnumerator UpdateUICR()
     {
         containerBuy.transform.localPosition = new Vector3(0, 9);
-        yield return StartCoroutine(updateUIStep = TinyUtils.Scale(spriteIcon.transform, new Vector3(5.25f, 5.25f, 5.25f), new Vector3(6f, 6f, 6f), 0.1f, AnimCurves.Instance.animCurves[0]));
-        yield return StartCoroutine(updateUIStep = TinyUtils.Move(containerBuy.transform, new Vector3(0, 9f, 0), new Vector3(0f, -141f, 0), 0.15f, AnimCurves.Instance.animCurves[0]));
+        yield return StartCoroutine(updateUIStep = TinyUtils.Scale(spriteIcon.transform, new Vector3(5.25f, 5.25f, 5.25f), new Vector3(6f, 6f, 6f), 0.1f, AnimCurves.Instance.animCurves[(int)eAnimCurves.ExpoOut]));
+        yield return StartCoroutine(updateUIStep = TinyUtils.Move(containerBuy.transform, new Vector3(0, 9f, 0), new Vector3(0f, -141f, 0), 0.15f, AnimCurves.Instance.animCurves[(int)eAnimCurves.ExpoOut]));
      
     }
 

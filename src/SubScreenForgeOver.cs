@@ -142,7 +142,7 @@ public class SubScreenForgeOver : GameSubScreen
                     new Vector3(0, 600, 0),
                     new Vector3(0, 220, 0),
                     0.25f,
-                    AnimCurves.Instance.animCurves[0]));
+                    AnimCurves.Instance.animCurves[(int)eAnimCurves.ExpoOut]));
         }
         else
         {
@@ -153,7 +153,7 @@ public class SubScreenForgeOver : GameSubScreen
                     new Vector3(0, 600, 0),
                     new Vector3(0, 220, 0),
                     0.25f,
-                    AnimCurves.Instance.animCurves[0]));
+                    AnimCurves.Instance.animCurves[(int)eAnimCurves.ExpoOut]));
         }
 
         StartCoroutine(TinyUtils.Fade(spriteIcon, 0f, 1f, 0.25f));
@@ -180,7 +180,7 @@ public class SubScreenForgeOver : GameSubScreen
                     new Vector3(0, -300, 0),
                     new Vector3(0, 0, 0),
                     0.25f,
-                    AnimCurves.Instance.animCurves[0]));
+                    AnimCurves.Instance.animCurves[(int)eAnimCurves.ExpoOut]));
 
             // The trailing argument delays the discount badge slide until after the retry panel
             // has moved in.
@@ -190,7 +190,7 @@ public class SubScreenForgeOver : GameSubScreen
                     new Vector3(-28f, 0.8f, 0f),
                     new Vector3(22f, 0.8f, 0f),
                     0.15f,
-                    AnimCurves.Instance.animCurves[0],
+                    AnimCurves.Instance.animCurves[(int)eAnimCurves.ExpoOut],
                     false,
                     0.25f));
         }

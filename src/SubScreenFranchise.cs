@@ -79,12 +79,12 @@ public class SubScreenFranchise : GameSubScreen
         // Places the panel off screen before the slide so it doesn't show at its old spot for a
         // frame.
         containerOffer.transform.localPosition = new Vector3(1200, 0, 0);
-        yield return StartCoroutine(TinyUtils.Move(containerOffer.transform, new Vector3(1200, 0, 0), new Vector3(0, 0, 0), 0.25f, AnimCurves.Instance.animCurves[0]));
+        yield return StartCoroutine(TinyUtils.Move(containerOffer.transform, new Vector3(1200, 0, 0), new Vector3(0, 0, 0), 0.25f, AnimCurves.Instance.animCurves[(int)eAnimCurves.ExpoOut]));
     }
 
     IEnumerator SequenceEnd()
     {
-        yield return StartCoroutine(TinyUtils.Move(containerOffer.transform, new Vector3(0, 0, 0), new Vector3(1200, 0, 0), 0.25f, AnimCurves.Instance.animCurves[0]));
+        yield return StartCoroutine(TinyUtils.Move(containerOffer.transform, new Vector3(0, 0, 0), new Vector3(1200, 0, 0), 0.25f, AnimCurves.Instance.animCurves[(int)eAnimCurves.ExpoOut]));
         Exit();
         yield return null;
     }

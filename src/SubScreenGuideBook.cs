@@ -167,8 +167,8 @@ public class SubScreenGuideBook : GameSubScreen {
 
 
         StartCoroutine(TinyUtils.Fade(container, 0, 1, 0.1f));
-        StartCoroutine(TinyUtils.Scale(container.transform, new Vector3(0, 1, 1), new Vector3(1, 1, 1), 0.25f, AnimCurves.Instance.animCurves[0]));
-        StartCoroutine(TinyUtils.Move(container.transform, new Vector3(0, -1000, 0), new Vector3(0, 0, 0), 0.25f, AnimCurves.Instance.animCurves[0]));
+        StartCoroutine(TinyUtils.Scale(container.transform, new Vector3(0, 1, 1), new Vector3(1, 1, 1), 0.25f, AnimCurves.Instance.animCurves[(int)eAnimCurves.ExpoOut]));
+        StartCoroutine(TinyUtils.Move(container.transform, new Vector3(0, -1000, 0), new Vector3(0, 0, 0), 0.25f, AnimCurves.Instance.animCurves[(int)eAnimCurves.ExpoOut]));
 
         yield return new WaitForSeconds(0.45f);
     }
@@ -301,12 +301,12 @@ public class SubScreenGuideBook : GameSubScreen {
         if (lastPage != CurPage) {
             // Find has no null check, so lastPage must name an existing page in this tab.
             UIWidget lastContainerPage = containerPages[(int)curTab].transform.Find("containerPage" + lastPage.ToString()).GetComponent<UIWidget>();
-            StartCoroutine(TinyUtils.Fade(lastContainerPage, 1, 0, 0.25f, AnimCurves.Instance.animCurves[3]));
+            StartCoroutine(TinyUtils.Fade(lastContainerPage, 1, 0, 0.25f, AnimCurves.Instance.animCurves[(int)eAnimCurves.CurveLinear]));
         }
 
         UIWidget newPage = containerPages[(int)curTab].transform.Find("containerPage" + page.ToString()).GetComponent<UIWidget>();
 
-        StartCoroutine(TinyUtils.Fade(newPage, 0, 1, 0.25f, AnimCurves.Instance.animCurves[3]));
+        StartCoroutine(TinyUtils.Fade(newPage, 0, 1, 0.25f, AnimCurves.Instance.animCurves[(int)eAnimCurves.CurveLinear]));
 
         if (containerPages[(int)curTab].transform.Find("containerPage" + page.ToString()) != null && containerPages[(int)curTab].transform.Find("containerPage" + page.ToString()).GetComponent<CmpGuidePage>() != null) {
             containerPages[(int)curTab].transform.Find("containerPage" + page.ToString()).GetComponent<CmpGuidePage>().Init();

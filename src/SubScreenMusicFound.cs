@@ -188,7 +188,7 @@ public class SubScreenMusicFound : GameSubScreen {
 
             // Slides the jukebox from -1000 to -435; the final position is set after the loop
             // because the last frame can overshoot the curve end.
-            float x = -1000 + 565 * AnimCurves.Instance.animCurves[0].Evaluate(i/time);
+            float x = -1000 + 565 * AnimCurves.Instance.animCurves[(int)eAnimCurves.ExpoOut].Evaluate(i/time);
 
             spriteJuke.localPosition = new Vector3(x, 10, 0);
 
@@ -206,13 +206,13 @@ public class SubScreenMusicFound : GameSubScreen {
 
             i += Time.deltaTime;
 
-            float x = -2 + 235 * AnimCurves.Instance.animCurves[0].Evaluate(i/time);
+            float x = -2 + 235 * AnimCurves.Instance.animCurves[(int)eAnimCurves.ExpoOut].Evaluate(i/time);
 
             spriteBG.SetDimensions(Mathf.RoundToInt(x), 58);
 
 
             // Title drops from 600 to 160 while the background widens.
-            float y = 600 - 440 * AnimCurves.Instance.animCurves[0].Evaluate(i / time);
+            float y = 600 - 440 * AnimCurves.Instance.animCurves[(int)eAnimCurves.ExpoOut].Evaluate(i / time);
             labelTitle.transform.localPosition = new Vector3(116, y, 0);
 
             yield return null;
@@ -245,7 +245,7 @@ public class SubScreenMusicFound : GameSubScreen {
 
             i += Time.deltaTime;
 
-            float f = -650 + 650 * AnimCurves.Instance.animCurves[0].Evaluate(i / time);
+            float f = -650 + 650 * AnimCurves.Instance.animCurves[(int)eAnimCurves.ExpoOut].Evaluate(i / time);
             containerBottom.topAnchor.absolute = Mathf.RoundToInt(f);
 
             yield return null;

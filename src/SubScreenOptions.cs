@@ -119,7 +119,7 @@ public class SubScreenOptions : GameSubScreen
 			new Vector3(0, -800, 0), 
 			new Vector3(0, 0, 0), 
 			0.25f, 
-			AnimCurves.Instance.animCurves[0], 
+			AnimCurves.Instance.animCurves[(int)eAnimCurves.ExpoOut], 
 			false));
 			
 		yield return new WaitForSeconds(0.25f);
@@ -134,7 +134,7 @@ public class SubScreenOptions : GameSubScreen
 				new Vector3(-900, 65, 0), 
 				new Vector3(-515, 65, 0), 
 				0.25f, 
-				AnimCurves.Instance.animCurves[0], 
+				AnimCurves.Instance.animCurves[(int)eAnimCurves.ExpoOut], 
 				false));
 				
 			StartCoroutine(TinyUtils.Move(
@@ -142,7 +142,7 @@ public class SubScreenOptions : GameSubScreen
 				new Vector3(900, 20, 0), 
 				new Vector3(515, 20, 0), 
 				0.25f, 
-				AnimCurves.Instance.animCurves[0], 
+				AnimCurves.Instance.animCurves[(int)eAnimCurves.ExpoOut], 
 				false));
 				
 			yield return new WaitForSeconds(0.25f);

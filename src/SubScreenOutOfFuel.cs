@@ -199,7 +199,7 @@ public class SubScreenOutOfFuel : GameSubScreen
                 new Vector3(-800, 152, 0),
                 new Vector3(-170, 152, 0),
                 0.25f * skipMod,
-                AnimCurves.Instance.animCurves[6]));
+                AnimCurves.Instance.animCurves[(int)eAnimCurves.CurveSqrt]));
 
         StartCoroutine(
             TinyUtils.Move(
@@ -207,7 +207,7 @@ public class SubScreenOutOfFuel : GameSubScreen
                 new Vector3(800, 124, 0),
                 new Vector3(-108, 124, 0),
                 0.25f * skipMod,
-                AnimCurves.Instance.animCurves[6]));
+                AnimCurves.Instance.animCurves[(int)eAnimCurves.CurveSqrt]));
 
 
         if (!skipping)
@@ -219,7 +219,7 @@ public class SubScreenOutOfFuel : GameSubScreen
                 new Vector3(0, -500, 0),
                 new Vector3(0, -268, 0),
                 0.25f * skipMod,
-                AnimCurves.Instance.animCurves[0]));
+                AnimCurves.Instance.animCurves[(int)eAnimCurves.ExpoOut]));
 
         if (!skipping)
             yield return new WaitForSeconds(0.25f);
@@ -230,7 +230,7 @@ public class SubScreenOutOfFuel : GameSubScreen
                 new Vector3(-1000, 36, 0),
                 new Vector3(-268, 36, 0),
                 0.25f * skipMod,
-                AnimCurves.Instance.animCurves[0]));
+                AnimCurves.Instance.animCurves[(int)eAnimCurves.ExpoOut]));
 
         if (!skipping)
             yield return new WaitForSeconds(0.15f);
@@ -240,7 +240,7 @@ public class SubScreenOutOfFuel : GameSubScreen
                 new Vector3(1000, 36, 0),
                 new Vector3(268, 36, 0),
                 0.25f * skipMod,
-                AnimCurves.Instance.animCurves[0]));
+                AnimCurves.Instance.animCurves[(int)eAnimCurves.ExpoOut]));
 
         if (!skipping)
             yield return new WaitForSeconds(0.25f);
@@ -251,7 +251,7 @@ public class SubScreenOutOfFuel : GameSubScreen
                 buttonSkipHiddenPos,
                 buttonSkipMainPos,
                 0.1f * skipMod,
-                AnimCurves.Instance.animCurves[0]));
+                AnimCurves.Instance.animCurves[(int)eAnimCurves.ExpoOut]));
 
         if (!skipping)
             yield return new WaitForSeconds(0.25f);

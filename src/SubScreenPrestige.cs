@@ -117,16 +117,16 @@ public class SubScreenPrestige : GameSubScreen {
 
         yield return new WaitForSeconds(0.25f);
 
-        StartCoroutine(TinyUtils.Move(containerTitle.transform, new Vector3(0, 600, 0), new Vector3(0, 0, 0), 0.25f, AnimCurves.Instance.animCurves[0]));
+        StartCoroutine(TinyUtils.Move(containerTitle.transform, new Vector3(0, 600, 0), new Vector3(0, 0, 0), 0.25f, AnimCurves.Instance.animCurves[(int)eAnimCurves.ExpoOut]));
 
         SoundManager.Instance.Play2DSound(eSFX.SmitheryTraded);
         yield return new WaitForSeconds(0.25f);
 
-        StartCoroutine(TinyUtils.Move(spriteRocker.transform, new Vector3(-820, -10, 0), new Vector3(-146, -10, 0), 0.25f, AnimCurves.Instance.animCurves[0]));
+        StartCoroutine(TinyUtils.Move(spriteRocker.transform, new Vector3(-820, -10, 0), new Vector3(-146, -10, 0), 0.25f, AnimCurves.Instance.animCurves[(int)eAnimCurves.ExpoOut]));
         yield return new WaitForSeconds(0.25f);
 
         // 17-73 gives y = -56 for both ends.
-        StartCoroutine(TinyUtils.Move(containerPlat.transform, new Vector3(1000, 17-73, 0), new Vector3(91, 17-73, 0), 0.25f, AnimCurves.Instance.animCurves[0]));
+        StartCoroutine(TinyUtils.Move(containerPlat.transform, new Vector3(1000, 17-73, 0), new Vector3(91, 17-73, 0), 0.25f, AnimCurves.Instance.animCurves[(int)eAnimCurves.ExpoOut]));
 
         StartCoroutine(PlayFireworks());
 
@@ -197,6 +197,6 @@ public class SubScreenPrestige : GameSubScreen {
 
         // Starts from -290 rather than the -215 set in Restart, so the button jumps before sliding
         // in.
-        StartCoroutine(TinyUtils.Move(containerButton.transform, new Vector3(0, -290, 0), new Vector3(0, 0, 0), 0.25f, AnimCurves.Instance.animCurves[0]));
+        StartCoroutine(TinyUtils.Move(containerButton.transform, new Vector3(0, -290, 0), new Vector3(0, 0, 0), 0.25f, AnimCurves.Instance.animCurves[(int)eAnimCurves.ExpoOut]));
     }
 }

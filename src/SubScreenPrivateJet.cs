@@ -136,7 +136,7 @@ public class SubScreenPrivateJet : GameSubScreen {
         public void UpdateInfo() {
             spriteFlash.alpha = 0;
             if (SelectedRelic != null) {
-                StartCoroutine(TinyUtils.Scale(spriteIcon.transform, new Vector3(5.25f,5.25f,5.25f), new Vector3(6f,6f,6f), 0.1f, AnimCurves.Instance.animCurves[0]));
+                StartCoroutine(TinyUtils.Scale(spriteIcon.transform, new Vector3(5.25f,5.25f,5.25f), new Vector3(6f,6f,6f), 0.1f, AnimCurves.Instance.animCurves[(int)eAnimCurves.ExpoOut]));
                 // The second assignment overrides the first: the prompt is blank when the relic is
                 // maxed or still locked, so "Unlock Relic" only appears on unlocked level-0
                 // relics.

@@ -89,26 +89,26 @@ public class SubScreenRate : GameSubScreen {
         // The bottom buttons stay hidden until their fade starts, so they cannot be seen before
         // the stars finish.
         containerBottom.alpha = 0;
-        StartCoroutine(TinyUtils.Move(containerInfo.transform, new Vector3(0, -800, 0), new Vector3(0, 0, 0), 0.4f, AnimCurves.Instance.animCurves[0]));
+        StartCoroutine(TinyUtils.Move(containerInfo.transform, new Vector3(0, -800, 0), new Vector3(0, 0, 0), 0.4f, AnimCurves.Instance.animCurves[(int)eAnimCurves.ExpoOut]));
         StartCoroutine(TinyUtils.Fade(containerInfo, 0, 1, 0.2f));
 
         yield return new WaitForSeconds(0.3f);
-        StartCoroutine(TinyUtils.Move(spriteStars[0].transform, new Vector3(-216, 60, 0), new Vector3(-216, 176, 0), 0.1f, AnimCurves.Instance.animCurves[0]));
+        StartCoroutine(TinyUtils.Move(spriteStars[0].transform, new Vector3(-216, 60, 0), new Vector3(-216, 176, 0), 0.1f, AnimCurves.Instance.animCurves[(int)eAnimCurves.ExpoOut]));
 
         yield return new WaitForSeconds(0.05f);
-        StartCoroutine(TinyUtils.Move(spriteStars[1].transform, new Vector3(-108, 60, 0), new Vector3(-108, 176, 0), 0.1f, AnimCurves.Instance.animCurves[0]));
+        StartCoroutine(TinyUtils.Move(spriteStars[1].transform, new Vector3(-108, 60, 0), new Vector3(-108, 176, 0), 0.1f, AnimCurves.Instance.animCurves[(int)eAnimCurves.ExpoOut]));
 
         yield return new WaitForSeconds(0.05f);
-        StartCoroutine(TinyUtils.Move(spriteStars[2].transform, new Vector3(0, 60, 0), new Vector3(0, 176, 0), 0.1f, AnimCurves.Instance.animCurves[0]));
+        StartCoroutine(TinyUtils.Move(spriteStars[2].transform, new Vector3(0, 60, 0), new Vector3(0, 176, 0), 0.1f, AnimCurves.Instance.animCurves[(int)eAnimCurves.ExpoOut]));
 
         yield return new WaitForSeconds(0.05f);
-        StartCoroutine(TinyUtils.Move(spriteStars[3].transform, new Vector3(108, 60, 0), new Vector3(108, 176, 0), 0.1f, AnimCurves.Instance.animCurves[0]));
+        StartCoroutine(TinyUtils.Move(spriteStars[3].transform, new Vector3(108, 60, 0), new Vector3(108, 176, 0), 0.1f, AnimCurves.Instance.animCurves[(int)eAnimCurves.ExpoOut]));
 
         yield return new WaitForSeconds(0.05f);
-        StartCoroutine(TinyUtils.Move(spriteStars[4].transform, new Vector3(216, 60, 0), new Vector3(216, 176, 0), 0.1f, AnimCurves.Instance.animCurves[0]));
+        StartCoroutine(TinyUtils.Move(spriteStars[4].transform, new Vector3(216, 60, 0), new Vector3(216, 176, 0), 0.1f, AnimCurves.Instance.animCurves[(int)eAnimCurves.ExpoOut]));
 
         yield return new WaitForSeconds(0.2f);
-        StartCoroutine(TinyUtils.Move(containerBottom.transform, new Vector3(0, -350, 0), new Vector3(0, 0, 0), 0.25f, AnimCurves.Instance.animCurves[0]));
+        StartCoroutine(TinyUtils.Move(containerBottom.transform, new Vector3(0, -350, 0), new Vector3(0, 0, 0), 0.25f, AnimCurves.Instance.animCurves[(int)eAnimCurves.ExpoOut]));
         // Fades the buttons in alongside the slide, using the delay argument of 0.05s.
         StartCoroutine(TinyUtils.Fade(containerBottom, 0, 1, 0.125f, null, false, 0.05f));
 

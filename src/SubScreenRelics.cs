@@ -176,7 +176,7 @@ public class SubScreenRelics : GameSubScreen
 
         if (SelectedRelic != null)
         {
-            StartCoroutine (TinyUtils.Scale (spriteIcon.transform, new Vector3 (5.25f,5.25f,5.25f),new Vector3(6,6,6), .1f, AnimCurves.Instance.animCurves[0]));
+            StartCoroutine (TinyUtils.Scale (spriteIcon.transform, new Vector3 (5.25f,5.25f,5.25f),new Vector3(6,6,6), .1f, AnimCurves.Instance.animCurves[(int)eAnimCurves.ExpoOut]));
             // The second assignment overrides the first: the upgrade caption is blank for maxed or
             // locked relics.
             labelUpgrade.text = SelectedRelic.GetLevel () > 0 ? "Next\nUpgrade" : "Unlock\nRelic";

@@ -183,7 +183,7 @@ public class SubScreenSmiths : GameSubScreen
 
     public void UpdateInfo()
     {        
-        StartCoroutine(TinyUtils.Scale(spriteIcon.transform, new Vector3(3.5f, 3.5f, 3.5f), new Vector3(4f, 4f, 4f), 0.1f, AnimCurves.Instance.animCurves[0]));
+        StartCoroutine(TinyUtils.Scale(spriteIcon.transform, new Vector3(3.5f, 3.5f, 3.5f), new Vector3(4f, 4f, 4f), 0.1f, AnimCurves.Instance.animCurves[(int)eAnimCurves.ExpoOut]));
 
         labelName.text = (SelectedSmith.GetLevel() > 0) ? SelectedSmith.name.ToUpper() : "???";
         // Rarity 2 and above counts as mythical; it shows the badge, colours the name and later

@@ -139,11 +139,11 @@ public class SubScreenStarter : GameSubScreen
             yield return new WaitForSeconds(1);
         }
 
-        StartCoroutine(TinyUtils.Move(containerOffer.transform, new Vector3(0, -800, 0), new Vector3(0, 0, 0), 0.35f, AnimCurves.Instance.animCurves[0]));
+        StartCoroutine(TinyUtils.Move(containerOffer.transform, new Vector3(0, -800, 0), new Vector3(0, 0, 0), 0.35f, AnimCurves.Instance.animCurves[(int)eAnimCurves.ExpoOut]));
         yield return new WaitForSeconds(0.5f);
 
         containerValue.gameObject.SetActive(true);
-        StartCoroutine(TinyUtils.Scale(containerValue.transform, new Vector3(1.3f, 1.3f, 1.3f), new Vector3(1f,1f,1f), 0.4f, AnimCurves.Instance.animCurves[6]));
+        StartCoroutine(TinyUtils.Scale(containerValue.transform, new Vector3(1.3f, 1.3f, 1.3f), new Vector3(1f,1f,1f), 0.4f, AnimCurves.Instance.animCurves[(int)eAnimCurves.CurveSqrt]));
         yield return new WaitForSeconds(0.25f);
 
         // Counted only at the end, so leaving early means the intro plays again next time.

@@ -175,7 +175,7 @@ public class SubScreenUpgrades : GameSubScreen
 
     public void UpdateInfo()
     {
-        base.StartCoroutine(TinyUtils.Scale(this.spriteIcon.transform, new Vector3(2.5f, 2.5f, 2.5f), new Vector3(3f, 3f, 3f), 0.1f, AnimCurves.Instance.animCurves[0], false, 0f, false));
+        base.StartCoroutine(TinyUtils.Scale(this.spriteIcon.transform, new Vector3(2.5f, 2.5f, 2.5f), new Vector3(3f, 3f, 3f), 0.1f, AnimCurves.Instance.animCurves[(int)eAnimCurves.ExpoOut], false, 0f, false));
         this.spriteFlash.alpha = 0f;
         this.labelName.text = this.SelectedUpgrade.upgrade.ToString().ToUpper();
         // Label order matters: level 0 overrides the enhance state, and the label is hidden once

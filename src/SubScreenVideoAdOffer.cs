@@ -122,7 +122,7 @@ public class SubScreenVideoAdOffer : GameSubScreen
             timer += Time.deltaTime;
             // The curve moves the TV from x = -1000 to -395 (-1000 + 605) when it evaluates to 1
             // at the end.
-            float xValue = -1000 + 605 * AnimCurves.Instance.animCurves [0].Evaluate (timer/time);
+            float xValue = -1000 + 605 * AnimCurves.Instance.animCurves [(int)eAnimCurves.ExpoOut].Evaluate (timer/time);
             spriteTV.localPosition = new Vector3(xValue, 50,0);
 
             yield return null;
@@ -138,9 +138,9 @@ public class SubScreenVideoAdOffer : GameSubScreen
         {
             timer += Time.deltaTime;
             // Widens the background from 2 to 237 while the title drops from y = 600 to 160.
-            float bgX = -2 + 235 * AnimCurves.Instance.animCurves [0].Evaluate (timer/time); 
+            float bgX = -2 + 235 * AnimCurves.Instance.animCurves [(int)eAnimCurves.ExpoOut].Evaluate (timer/time); 
             spriteBG.SetDimensions (Mathf.RoundToInt(bgX), 58);
-            float lY = 600 - 440 * AnimCurves.Instance.animCurves [0].Evaluate (timer/time); 
+            float lY = 600 - 440 * AnimCurves.Instance.animCurves [(int)eAnimCurves.ExpoOut].Evaluate (timer/time); 
             labelTitle.transform.localPosition = new Vector3(144, lY, 0);
             yield return null;
         }
@@ -171,7 +171,7 @@ public class SubScreenVideoAdOffer : GameSubScreen
         {
             timer += Time.deltaTime;
             // Raises the bottom container's top anchor from -650 to 0.
-            float anchor = -650 + 650 * AnimCurves.Instance.animCurves [0].Evaluate (timer/time);
+            float anchor = -650 + 650 * AnimCurves.Instance.animCurves [(int)eAnimCurves.ExpoOut].Evaluate (timer/time);
             containerBottom.topAnchor.absolute = Mathf.RoundToInt(anchor);
             yield return null;
         }

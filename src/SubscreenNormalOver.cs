@@ -307,11 +307,11 @@ public class SubScreenNormalOver : GameSubScreen
 			yield return new WaitForSeconds(0.25f);
 		}
 		
-		StartCoroutine(TinyUtils.Move(containerDay.transform, new Vector3(-244,257,0), new Vector3(265,257,0),0.25f * skipMult,AnimCurves.Instance.animCurves[0]));
+		StartCoroutine(TinyUtils.Move(containerDay.transform, new Vector3(-244,257,0), new Vector3(265,257,0),0.25f * skipMult,AnimCurves.Instance.animCurves[(int)eAnimCurves.ExpoOut]));
 		if (!skipping) {
 			yield return new WaitForSeconds(0.25f);
 		}
-		StartCoroutine(TinyUtils.Move(containerScore.transform, new Vector3(-550,0,0), new Vector3(0,0,0),0.25f * skipMult,AnimCurves.Instance.animCurves[0]));
+		StartCoroutine(TinyUtils.Move(containerScore.transform, new Vector3(-550,0,0), new Vector3(0,0,0),0.25f * skipMult,AnimCurves.Instance.animCurves[(int)eAnimCurves.ExpoOut]));
 		if (!skipping) {
 			yield return new WaitForSeconds(0.3f);
 		}
@@ -330,7 +330,7 @@ public class SubScreenNormalOver : GameSubScreen
 		if (!skipping) {
 			yield return new WaitForSeconds(0.5f);
 		}
-		StartCoroutine(TinyUtils.Move(containerChest.transform, new Vector3(-200,-236,0), new Vector3(248,-236,0),0.25f * skipMult,AnimCurves.Instance.animCurves[0]));
+		StartCoroutine(TinyUtils.Move(containerChest.transform, new Vector3(-200,-236,0), new Vector3(248,-236,0),0.25f * skipMult,AnimCurves.Instance.animCurves[(int)eAnimCurves.ExpoOut]));
 		SoundManager.Instance.Play2DSound(eSFX.UI_Hit,0.75f,1,0.1f);
 		if (!skipping) {
 			i = 0;
@@ -342,7 +342,7 @@ public class SubScreenNormalOver : GameSubScreen
 			}
 		}
 		StartCoroutine(TinyUtils.Fade(containerMerchant,0,1,0.25f * skipMult));
-		StartCoroutine(TinyUtils.Move(containerMerchant.transform, new Vector3(600,106,0), new Vector3(-124,106,0),0.25f * skipMult,AnimCurves.Instance.animCurves[0]));
+		StartCoroutine(TinyUtils.Move(containerMerchant.transform, new Vector3(600,106,0), new Vector3(-124,106,0),0.25f * skipMult,AnimCurves.Instance.animCurves[(int)eAnimCurves.ExpoOut]));
 		if (!skipping) {
 			yield return new WaitForSeconds(0.4f);
 		}
@@ -450,7 +450,7 @@ public class SubScreenNormalOver : GameSubScreen
             SoundManager.Instance.Play2DSound( eSFX.Achievement );
             labelFranchiseBonus.gameObject.SetActive(true);
             StartCoroutine( TinyUtils.Fade( labelFranchise, 0f, 1f, 0.15f * skipMult ) );
-            StartCoroutine( TinyUtils.Scale( labelFranchiseBonus.transform, new Vector3( 1.15f, 1.15f, 1.15f ), new Vector3( 1, 1, 1 ), 0.15f * skipMult, AnimCurves.Instance.animCurves[6], false ) );
+            StartCoroutine( TinyUtils.Scale( labelFranchiseBonus.transform, new Vector3( 1.15f, 1.15f, 1.15f ), new Vector3( 1, 1, 1 ), 0.15f * skipMult, AnimCurves.Instance.animCurves[(int)eAnimCurves.CurveSqrt], false ) );
 
             if (!skipping) {
                 yield return new WaitForSeconds(0.2f);
@@ -493,8 +493,8 @@ public class SubScreenNormalOver : GameSubScreen
         }
 
 
-        StartCoroutine(TinyUtils.Move(containerLeaderboard.transform, new Vector3(-64,-175,0), new Vector3(-64,0,0),0.25f * skipMult,AnimCurves.Instance.animCurves[0]));
-        StartCoroutine(TinyUtils.Move(containerShare.transform, new Vector3(64,-175,0), new Vector3(64,0,0),0.25f * skipMult,AnimCurves.Instance.animCurves[0],false,0.125f));
+        StartCoroutine(TinyUtils.Move(containerLeaderboard.transform, new Vector3(-64,-175,0), new Vector3(-64,0,0),0.25f * skipMult,AnimCurves.Instance.animCurves[(int)eAnimCurves.ExpoOut]));
+        StartCoroutine(TinyUtils.Move(containerShare.transform, new Vector3(64,-175,0), new Vector3(64,0,0),0.25f * skipMult,AnimCurves.Instance.animCurves[(int)eAnimCurves.ExpoOut],false,0.125f));
 		
 		if (!skipping) {
 			yield return new WaitForSeconds(1f);
