@@ -63,8 +63,8 @@ public class GameSubScreen : MonoBehaviour
         while (i < time)
         {
             i += Time.deltaTime;
-            float a = i / time;
-            this.containerMain.alpha = a;
+            float alpha = i / time;
+            this.containerMain.alpha = alpha;
             yield return null;
         }
         this.containerMain.alpha = 1f;
@@ -80,8 +80,8 @@ public class GameSubScreen : MonoBehaviour
         while (i < time)
         {
             i += Time.deltaTime;
-            float a = 1f - i / time;
-            this.containerMain.alpha = a;
+            float alpha = 1f - i / time;
+            this.containerMain.alpha = alpha;
             yield return null;
         }
         this.containerMain.alpha = 0f;

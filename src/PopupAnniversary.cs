@@ -141,8 +141,8 @@ public class PopupAnniversary : GamePopup
 		{
 			cur += Time.deltaTime * timeMultiple;
 			
-			float w = 126f * AnimCurves.Instance.animCurves[(int)eAnimCurves.ExpoOut].Evaluate(cur/time);
-			spriteBubble.SetDimensions(Mathf.RoundToInt(w), 44);
+			float width = 126f * AnimCurves.Instance.animCurves[(int)eAnimCurves.ExpoOut].Evaluate(cur/time);
+			spriteBubble.SetDimensions(Mathf.RoundToInt(width), 44);
 			
 			yield return null;
 		}
