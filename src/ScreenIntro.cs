@@ -50,11 +50,6 @@ public class ScreenIntro : GameScreen
     private int tapCount = 0;
     private bool sequenceFinished = false;
 
-    public ScreenIntro()
-    {
-        
-    }
-
     public override void Awake()
     {
         base.Awake();
@@ -64,7 +59,6 @@ public class ScreenIntro : GameScreen
 
         for (int i = 0; i < containerSpeech.Length; ++i)
         {
-            string speechName = "containerSpeech" + ((eIntroChar)i).ToString();
             containerSpeech[i] = transform.Find("containerSpeech" + ((eIntroChar)i).ToString()).GetComponent<UIWidget>();
             labelSpeech[i] = containerSpeech[i].GetComponentInChildren<UILabel>();
             effect[i] = labelSpeech[i].GetComponent<TypewriterEffect>();
@@ -81,7 +75,7 @@ public class ScreenIntro : GameScreen
         buttonSkip = containerSkip.GetComponentInChildren<ButtonNGUI>();
         buttonSkip.ClickCallback = ButtonSkip;
 
-        BG_Intro = GameManager.Instance.Backgrounds[2].gameObject;
+        BG_Intro = GameManager.Instance.Backgrounds[(int)eBackgrounds.Intro].gameObject;
 
         CharBoy = BG_Intro.transform.Find("intro_boy").gameObject;
         AnimBoy = CharBoy.GetComponentInChildren<Animator>();
@@ -140,7 +134,7 @@ public class ScreenIntro : GameScreen
 
     private void Reset()
     {
-        BG_Intro.gameObject.SetActive(true);
+        BG_Intro.SetActive(true);
 
         spritePhone.gameObject.SetActive(false);
 
@@ -164,12 +158,12 @@ public class ScreenIntro : GameScreen
         CharGirl.transform.localPosition = new Vector3(13, -2, 0);
         CharSquire.transform.localPosition = new Vector3(0, 8, 0);
 
-        CharBoy.gameObject.SetActive(true);
-        CharGirl.gameObject.SetActive(true);
-        CharSquire.gameObject.SetActive(false);
+        CharBoy.SetActive(true);
+        CharGirl.SetActive(true);
+        CharSquire.SetActive(false);
 
-        Rope.gameObject.SetActive(false);
-        Book.gameObject.SetActive(false);
+        Rope.SetActive(false);
+        Book.SetActive(false);
 
         spriteDust.gameObject.SetActive(false);
     }
@@ -244,9 +238,9 @@ public class ScreenIntro : GameScreen
 
     private IEnumerator Squire()
     {
-        CharSquire.gameObject.SetActive(true);
+        CharSquire.SetActive(true);
 
-        Rope.gameObject.SetActive(true);
+        Rope.SetActive(true);
         AnimSquire.Play("intro_squire_rappel");
 
         StartCoroutine(TinyUtils.Move(Rope.transform, new Vector3(0, 7, 0), new Vector3(0f, -1, 0), 0.75f));
@@ -258,7 +252,7 @@ public class ScreenIntro : GameScreen
         yield return new WaitForSeconds(1f);
 
 
-        StartCoroutine(TinyUtils.Move(CharSquire.transform, new Vector3(-0.8f, 7, 0), new Vector3(-0.8f, -1, 0), 1f, AnimCurves.Instance.animCurves[6]));
+        StartCoroutine(TinyUtils.Move(CharSquire.transform, new Vector3(-0.8f, 7, 0), new Vector3(-0.8f, -1, 0), 1f, AnimCurves.Instance.animCurves[(int)eAnimCurves.CurveSqrt]));
         SoundManager.Instance.Play2DSound(eSFX.Squire_Falls);
 
         yield return new WaitForSeconds(1f);
@@ -312,8 +306,8 @@ public class ScreenIntro : GameScreen
         yield return new WaitForSeconds(2f);
         Speech(eIntroChar.Ceiling);
 
-        Book.gameObject.SetActive(true);
-        StartCoroutine(TinyUtils.Move(Book.transform, new Vector3(0, 7, 0), new Vector3(0, -.6f, 0), .75f, animCurve:AnimCurves.Instance.animCurves[6]));
+        Book.SetActive(true);
+        StartCoroutine(TinyUtils.Move(Book.transform, new Vector3(0, 7, 0), new Vector3(0, -.6f, 0), .75f, animCurve:AnimCurves.Instance.animCurves[(int)eAnimCurves.CurveSqrt]));
 
         yield return new WaitForSeconds(0.75f);
         GameManager.Instance.CreateFX(eFX.AnvilHit, new Vector2(0, -0.75f));
@@ -364,7 +358,7 @@ public class ScreenIntro : GameScreen
     private IEnumerator Messages()
     {
         containerMessage.alpha = 1f;
-        StartCoroutine(TinyUtils.Move(containerMessage.transform, new Vector3(0, -900, 0), new Vector3(0, 0, 0), .25f, AnimCurves.Instance.animCurves[0]));
+        StartCoroutine(TinyUtils.Move(containerMessage.transform, new Vector3(0, -900, 0), new Vector3(0, 0, 0), .25f, AnimCurves.Instance.animCurves[(int)eAnimCurves.ExpoOut]));
 
         yield return new WaitForSeconds(1f);
         StartCoroutine(TinyUtils.Fade(containerJeb, 0f, 1f, 0.1f));
@@ -400,7 +394,7 @@ public class ScreenIntro : GameScreen
         containerKidsMessage.alpha = 1f;
 
         yield return new WaitForSeconds(4f);
-        StartCoroutine(TinyUtils.Move(containerMessage.transform, new Vector3(0, 0, 0), new Vector3(0, -900, 0), .25f, AnimCurves.Instance.animCurves[0]));
+        StartCoroutine(TinyUtils.Move(containerMessage.transform, new Vector3(0, 0, 0), new Vector3(0, -900, 0), .25f, AnimCurves.Instance.animCurves[(int)eAnimCurves.ExpoOut]));
 
         yield return new WaitForSeconds(0.5f);
         yield return null;
@@ -458,7 +452,7 @@ public class ScreenIntro : GameScreen
         GameManager.Instance.Controller.Characters[0].transform.localPosition = new Vector3(-4.1f, -2, 0);
         GameManager.Instance.Controller.Characters[1].transform.localPosition = new Vector3(4.1f, -2, 0);
 
-        BG_Intro.gameObject.SetActive(false);
+        BG_Intro.SetActive(false);
 
         UIManager.Instance.SetActiveScreen(eScreens.Start);
     }

@@ -129,23 +129,23 @@ public class ScreenStart : GameScreen
 		containerStarter = anchorTopRight.transform.Find("containerStarter").GetComponent<UIWidget>();
 		containerFranchise = anchorTopRight.transform.Find("containerFranchise").GetComponent<UIWidget>();
 
-		buttonsMain[0] = containerSmiths.transform.Find(                   "buttonSmiths").GetComponent<ButtonNGUI>();
-		buttonsMain[1] = containerUpgrade.transform.Find(                   "buttonUpgrade").GetComponent<ButtonNGUI>();
-		buttonsMain[2] = containerForge.transform.Find(                  "buttonForge").GetComponent<ButtonNGUI>();
-		buttonsMain[3] = containerRelics.transform.Find(                   "buttonRelics").GetComponent<ButtonNGUI>();
-		buttonsMain[4] = containerShop.transform.Find(                   "buttonShop").GetComponent<ButtonNGUI>();
-		buttonsMain[5] = containerSideButtons.transform.Find(               "buttonOptions").GetComponent<ButtonNGUI>();
-		buttonsMain[8] = containerCamera.GetComponentInChildren<ButtonNGUI>();
-		buttonsMain[9] = containerGuideBook.GetComponentInChildren<ButtonNGUI>();
-		buttonsMain[10] = containerDaily.GetComponentInChildren<ButtonNGUI>();
-		buttonsMain[11] = containerStarter.GetComponentInChildren<ButtonNGUI>();
-		buttonsMain[12] = containerFranchise.GetComponentInChildren<ButtonNGUI>();
-        buttonsMain[13] = containerPrivateJet.GetComponentInChildren<ButtonNGUI>();
+		buttonsMain[(int)eButtonsMain.Smiths] = containerSmiths.transform.Find(                   "buttonSmiths").GetComponent<ButtonNGUI>();
+		buttonsMain[(int)eButtonsMain.Upgrade] = containerUpgrade.transform.Find(                   "buttonUpgrade").GetComponent<ButtonNGUI>();
+		buttonsMain[(int)eButtonsMain.Forge] = containerForge.transform.Find(                  "buttonForge").GetComponent<ButtonNGUI>();
+		buttonsMain[(int)eButtonsMain.Relics] = containerRelics.transform.Find(                   "buttonRelics").GetComponent<ButtonNGUI>();
+		buttonsMain[(int)eButtonsMain.Shop] = containerShop.transform.Find(                   "buttonShop").GetComponent<ButtonNGUI>();
+		buttonsMain[(int)eButtonsMain.Options] = containerSideButtons.transform.Find(               "buttonOptions").GetComponent<ButtonNGUI>();
+		buttonsMain[(int)eButtonsMain.Camera] = containerCamera.GetComponentInChildren<ButtonNGUI>();
+		buttonsMain[(int)eButtonsMain.Guide] = containerGuideBook.GetComponentInChildren<ButtonNGUI>();
+		buttonsMain[(int)eButtonsMain.Daily] = containerDaily.GetComponentInChildren<ButtonNGUI>();
+		buttonsMain[(int)eButtonsMain.Starter] = containerStarter.GetComponentInChildren<ButtonNGUI>();
+		buttonsMain[(int)eButtonsMain.Franchise] = containerFranchise.GetComponentInChildren<ButtonNGUI>();
+        buttonsMain[(int)eButtonsMain.PrivateJet] = containerPrivateJet.GetComponentInChildren<ButtonNGUI>();
         // Each lock sprite is looked up under its main button, so the prefab must keep
         // "spriteLock" as a direct child of those buttons.
-        buttonsLock[0]  = buttonsMain[1].transform.Find(                "spriteLock").GetComponent<ButtonNGUI>();
-		buttonsLock[1]  = buttonsMain[2].transform.Find(                "spriteLock").GetComponent<ButtonNGUI>();
-		buttonsLock[2]  = buttonsMain[3].transform.Find(                "spriteLock").GetComponent<ButtonNGUI>();
+        buttonsLock[0]  = buttonsMain[(int)eButtonsMain.Upgrade].transform.Find(                "spriteLock").GetComponent<ButtonNGUI>();
+		buttonsLock[1]  = buttonsMain[(int)eButtonsMain.Forge].transform.Find(                "spriteLock").GetComponent<ButtonNGUI>();
+		buttonsLock[2]  = buttonsMain[(int)eButtonsMain.Relics].transform.Find(                "spriteLock").GetComponent<ButtonNGUI>();
 		labelGold       = containerCurrency.transform.Find(     "labelGold" ).GetComponent<UILabel>();
 		labelGems       = containerCurrency.transform.Find(     "labelGems" ).GetComponent<UILabel>();
 		labelIron       = containerCurrency.transform.Find(     "labelIron").GetComponent<UILabel>();
@@ -263,7 +263,7 @@ public class ScreenStart : GameScreen
 
 	void ButtonLockRelics()
 	{
-		UIManager.Instance.SetPopup(ePopups.Squire, new object[] { "Relics unlock after you find the " + KeyItemData.GetDefByID(6).name + "." });
+		UIManager.Instance.SetPopup(ePopups.Squire, new object[] { "Relics unlock after you find the " + KeyItemData.GetDefByID((int)eKeyItems.Relics).name + "." });
 	}
 
 	void ButtonStart()
@@ -398,8 +398,8 @@ public class ScreenStart : GameScreen
 		SetNotif(eButtonsMain.Relics, RelicData.HasUnseenRelics() && SaveManager.ActivePlayer.lockStatus[(int)eLocks.MainMenuRelics] != (int)eLockStatus.Locked);
 		SetNotif(eButtonsMain.Guide, AchievementData.ReadyToCollect() > 0);
 		SetNotif(eButtonsMain.Camera, SaveManager.GetStat(eStats.PhotosTaken) == 0);
-		// The badge stays on until buttonNotif[4] is non-zero.
-		SetNotif(eButtonsMain.Daily, DailyTaskData.ReadyToCollect() > 0 || SaveManager.ActivePlayer.buttonNotif[4] == 0);
+		// The badge stays on until the StartFaxMachine notif flag is non-zero.
+		SetNotif(eButtonsMain.Daily, DailyTaskData.ReadyToCollect() > 0 || SaveManager.ActivePlayer.buttonNotif[(int)eButtonNotifs.StartFaxMachine] == 0);
 		SetNotif(eButtonsMain.Starter, true);
 		// Badge within 5 days either side of franchiseDay. For example, franchiseDay 20 lights it
 		// on days 15 to 25.
@@ -457,7 +457,7 @@ public class ScreenStart : GameScreen
 
 		//New Blueprint
 		if (UIManager.Instance.activeSubscreen == eSubscreen.None && GameManager.Instance.blueprintsFound.Count > 0 && UIManager.Instance.activeSubscreen != eSubscreen.BlueprintsFound) {
-			var temp = UIManager.Instance.SetSubscreen(eSubscreen.BlueprintsFound);
+			UIManager.Instance.SetSubscreen(eSubscreen.BlueprintsFound);
 			canStart = true;
 			yield break;
 		}
@@ -486,7 +486,7 @@ public class ScreenStart : GameScreen
 		//Anniversary
 		int annVal = AnniversaryData.GetIsAnniversaryReady();
 		if (UIManager.Instance.activeSubscreen == eSubscreen.None && annVal != -1) {
-			GamePopup popup = UIManager.Instance.SetPopup(ePopups.Anniversary, new object[] { annVal }, false);
+			UIManager.Instance.SetPopup(ePopups.Anniversary, new object[] { annVal }, false);
 			canStart = true;
 			yield break;
 		}
@@ -494,7 +494,7 @@ public class ScreenStart : GameScreen
 		//Jukebox
 		if (SaveManager.ActivePlayer.eventsSeen[(int)eEvents.RecievedJukebox] == 0 && SaveManager.ActivePlayer.day >= 7 && SaveManager.ActivePlayer.keyItemStatus[(int)eKeyItems.Jukebox] == 0) {
 			UIManager.Instance.SetCmp(eGameCmps.Confetti, null);
-			GamePopup popup = UIManager.Instance.SetPopup(ePopups.Anniversary, new object[] { 1 }, false);
+			UIManager.Instance.SetPopup(ePopups.Anniversary, new object[] { 1 }, false);
 			canStart = true;
 			SaveManager.ActivePlayer.CheckEvent(eEvents.RecievedJukebox);
 			SaveManager.ActivePlayer.keyItemStatus[(int)eKeyItems.Jukebox] = (int)eKeyStatus.Collected;
@@ -505,7 +505,7 @@ public class ScreenStart : GameScreen
 		if (UIManager.Instance.activeSubscreen == eSubscreen.None && UIManager.Instance.activePopup == ePopups.None && ServerManager.CheckConnectionCached() && !SaveManager.ActivePlayer.ratedUs && SaveManager.ActivePlayer.rateUsCounter == 0 && GameManager.Instance.CurGameMode != GameMode.Forge) {
 			// Rearms the counter so the prompt waits for the next countdown.
 			SaveManager.ActivePlayer.rateUsCounter = C.Settings.RateUsCounter;
-			var temp = UIManager.Instance.SetSubscreen(eSubscreen.Rate);
+			UIManager.Instance.SetSubscreen(eSubscreen.Rate);
 			canStart = true;
 			yield break;
 		}

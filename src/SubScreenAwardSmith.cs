@@ -47,10 +47,6 @@ public class SubScreenAwardSmith : GameSubScreen
  private ButtonNGUI buttonRerollGem;
  private bool goMarket;
 
- public SubScreenAwardSmith()
- {
- }
-
  /// <summary>
  /// All child lookups use fixed hierarchy names; renaming a child in the prefab makes Find return
  /// null and the GetComponent call throw.
@@ -169,14 +165,14 @@ public class SubScreenAwardSmith : GameSubScreen
   animCapsuleShake.gameObject.SetActive(false);
   character.gameObject.SetActive(false);
   containerTitle.gameObject.SetActive(false);
-  spriteBadge.gameObject.SetActive(false);
+  spriteBadge.SetActive(false);
   animElectricOrb[0].gameObject.SetActive(false);
   animElectricOrb[1].gameObject.SetActive(false);
   animBadge.gameObject.SetActive(false);
   character.gameObject.GetComponentInChildren<SortOnLayer>().enabled = false;
 
   // Prepare position!
-  containerInfo.bottomAnchor.absolute = (int)-10f;
+  containerInfo.bottomAnchor.absolute = -10;
   containerReroll.transform.localPosition = new Vector3(0, -600, 0);
   animCapsuleShake.transform.localPosition = new Vector3(-600, 226, 0);
   labelTitle.transform.localPosition = new Vector3(-240, 50, 0);
@@ -204,7 +200,7 @@ public class SubScreenAwardSmith : GameSubScreen
   animRays.SetColor(tempString);
   spriteBadgeIcon.gameObject.SetActive(isMythical);
 
-  tempString = isMythical ? C.UIColors[2] : C.UIColors[5];
+  tempString = isMythical ? C.UIColors[(int)eUIColors.textColor2] : C.UIColors[(int)eUIColors.textColor5];
   labelTitle.text = "[" + tempString + "]" + smith.name.ToUpper() + "[-] ";
 
   quadBG.material = Resources.Load<Material>("materials/" + matName);
@@ -299,14 +295,14 @@ public class SubScreenAwardSmith : GameSubScreen
    i = 0;
    time = .1f;
    scaleMax = 200f;
-   spriteBadge.gameObject.SetActive(true);
+   spriteBadge.SetActive(true);
 
    while(i < time)
    {
     i += Time.deltaTime;
-    // The badge scale is 210 plus up to 200 from curve 0, so it ends near 410 if the curve ends at
-    // 1.
-    float scale = 210f + scaleMax * AnimCurves.Instance.animCurves[0].Evaluate(i / time);
+    // The badge scale is 210 plus up to 200 from the ExpoOut curve, so it ends near 410 if the
+    // curve ends at 1.
+    float scale = 210f + scaleMax * AnimCurves.Instance.animCurves[(int)eAnimCurves.ExpoOut].Evaluate(i / time);
     spriteBadge.transform.localScale = new Vector3(scale, scale, scale);
     yield return null;
    }
@@ -318,7 +314,7 @@ public class SubScreenAwardSmith : GameSubScreen
   if(!wasOwned)
   {
    animNew.gameObject.SetActive(true);
-   StartCoroutine(TinyUtils.Scale(animNew.transform, new Vector3(600f, 600f, 600f), new Vector3(410.5f, 410.5f, 410.5f), .15f, AnimCurves.Instance.animCurves[6], false));
+   StartCoroutine(TinyUtils.Scale(animNew.transform, new Vector3(600f, 600f, 600f), new Vector3(410.5f, 410.5f, 410.5f), .15f, AnimCurves.Instance.animCurves[(int)eAnimCurves.CurveSqrt], false));
   }
 
 
@@ -353,7 +349,7 @@ public class SubScreenAwardSmith : GameSubScreen
    while(i < time)
    {
     i += Time.deltaTime;
-    int pos = Mathf.RoundToInt((float)finalPos * AnimCurves.Instance.animCurves[0].Evaluate(i / time));
+    int pos = Mathf.RoundToInt(finalPos * AnimCurves.Instance.animCurves[(int)eAnimCurves.ExpoOut].Evaluate(i / time));
     containerInfo.bottomAnchor.absolute = pos;
     yield return null;
    }
@@ -364,7 +360,7 @@ public class SubScreenAwardSmith : GameSubScreen
    // Mythical repeats leave the re-roll panel off-screen at y -600, so no re-roll is offered for
    // them.
    if(!isMythical)
-    StartCoroutine(TinyUtils.Move(containerReroll.transform, new Vector3(0f, -600f, 0), new Vector3(0f, 0, 0), .25f, AnimCurves.Instance.animCurves[0]));
+    StartCoroutine(TinyUtils.Move(containerReroll.transform, new Vector3(0f, -600f, 0), new Vector3(0f, 0, 0), .25f, AnimCurves.Instance.animCurves[(int)eAnimCurves.ExpoOut]));
   }
 
 

@@ -73,11 +73,11 @@ public class SubScreenGuideBook : GameSubScreen {
         containerBook = container.transform.Find("containerBook").GetComponent<UIWidget>();
         containerTabButtons = container.transform.Find("containerTabs").GetComponent<UIWidget>();
 
-        containerPages[0] = container.transform.Find("containerTips").GetComponent<UIWidget>();
-        containerPages[1] = container.transform.Find("containerStats").GetComponent<UIWidget>();
-        containerPages[2] = container.transform.Find("containerAchievements").GetComponent<UIWidget>();
-        containerPages[3] = container.transform.Find("containerKeyItems").GetComponent<UIWidget>();
-        containerPages[4] = container.transform.Find("containerBonuses").GetComponent<UIWidget>();
+        containerPages[(int)eGuideTabs.Tips] = container.transform.Find("containerTips").GetComponent<UIWidget>();
+        containerPages[(int)eGuideTabs.Stats] = container.transform.Find("containerStats").GetComponent<UIWidget>();
+        containerPages[(int)eGuideTabs.Achievements] = container.transform.Find("containerAchievements").GetComponent<UIWidget>();
+        containerPages[(int)eGuideTabs.KeyItems] = container.transform.Find("containerKeyItems").GetComponent<UIWidget>();
+        containerPages[(int)eGuideTabs.Bonuses] = container.transform.Find("containerBonuses").GetComponent<UIWidget>();
 
         labelPage = containerBook.transform.Find("labelPage").GetComponent<UILabel>();
         buttonPageL = containerBook.transform.Find("buttonL").GetComponent<ButtonNGUI>();
@@ -91,20 +91,20 @@ public class SubScreenGuideBook : GameSubScreen {
         }
 
 
-        buttonTabs[0].ClickCallback = ButtonTab0;
-        buttonTabs[1].ClickCallback = ButtonTab1;
-        buttonTabs[2].ClickCallback = ButtonTab2;
-        buttonTabs[3].ClickCallback = ButtonTab3;
-        buttonTabs[4].ClickCallback = ButtonTab4;
+        buttonTabs[(int)eGuideTabs.Tips].ClickCallback = ButtonTab0;
+        buttonTabs[(int)eGuideTabs.Stats].ClickCallback = ButtonTab1;
+        buttonTabs[(int)eGuideTabs.Achievements].ClickCallback = ButtonTab2;
+        buttonTabs[(int)eGuideTabs.KeyItems].ClickCallback = ButtonTab3;
+        buttonTabs[(int)eGuideTabs.Bonuses].ClickCallback = ButtonTab4;
 
 
-        containerPages[0].transform.Find("containerPage0").gameObject.AddComponent<CmpGuidePageTips0>();
+        containerPages[(int)eGuideTabs.Tips].transform.Find("containerPage0").gameObject.AddComponent<CmpGuidePageTips0>();
         // Page 99 is a hidden Tips page reached only through ButtonR.
-        containerPages[0].transform.Find("containerPage99").gameObject.AddComponent<CmpGuidePageTips99>();
-        containerPages[1].transform.Find("containerPage0").gameObject.AddComponent<CmpGuidePageStats0>();
-        containerPages[2].transform.Find("containerPage0").gameObject.AddComponent<CmpGuidePageAchievements0>();
-        containerPages[3].transform.Find("containerPage0").gameObject.AddComponent<CmpGuidePageKeyItems0>();
-        containerPages[4].transform.Find("containerPage0").gameObject.AddComponent<CmpGuidePageBonuses0>();
+        containerPages[(int)eGuideTabs.Tips].transform.Find("containerPage99").gameObject.AddComponent<CmpGuidePageTips99>();
+        containerPages[(int)eGuideTabs.Stats].transform.Find("containerPage0").gameObject.AddComponent<CmpGuidePageStats0>();
+        containerPages[(int)eGuideTabs.Achievements].transform.Find("containerPage0").gameObject.AddComponent<CmpGuidePageAchievements0>();
+        containerPages[(int)eGuideTabs.KeyItems].transform.Find("containerPage0").gameObject.AddComponent<CmpGuidePageKeyItems0>();
+        containerPages[(int)eGuideTabs.Bonuses].transform.Find("containerPage0").gameObject.AddComponent<CmpGuidePageBonuses0>();
     }
 
 
@@ -118,8 +118,8 @@ public class SubScreenGuideBook : GameSubScreen {
     void ButtonTab1() {
         if (curTab != eGuideTabs.Stats) {
 
-            // buttonNotif[n] marks tab n+1 as seen and stops its flashing; Tips has no flag.
-            SaveManager.ActivePlayer.buttonNotif[0] = 1;
+            // Each tab's buttonNotif flag marks it as seen and stops its flashing; Tips has no flag.
+            SaveManager.ActivePlayer.buttonNotif[(int)eButtonNotifs.GuideBookStats] = 1;
 
             SetTab(SubScreenGuideBook.eGuideTabs.Stats);
         }
@@ -128,7 +128,7 @@ public class SubScreenGuideBook : GameSubScreen {
     void ButtonTab2() {
         if (curTab != eGuideTabs.Achievements) {
 
-            SaveManager.ActivePlayer.buttonNotif[1] = 1;
+            SaveManager.ActivePlayer.buttonNotif[(int)eButtonNotifs.GuideBookAchievements] = 1;
 
             SetTab(SubScreenGuideBook.eGuideTabs.Achievements);
         }
@@ -137,7 +137,7 @@ public class SubScreenGuideBook : GameSubScreen {
     void ButtonTab3() {
         if (curTab != eGuideTabs.KeyItems) {
 
-            SaveManager.ActivePlayer.buttonNotif[2] = 1;
+            SaveManager.ActivePlayer.buttonNotif[(int)eButtonNotifs.GuideBookKeyItems] = 1;
 
             SetTab(SubScreenGuideBook.eGuideTabs.KeyItems);
         }
@@ -146,7 +146,7 @@ public class SubScreenGuideBook : GameSubScreen {
     void ButtonTab4() {
         if (curTab != eGuideTabs.Bonuses) {
 
-            SaveManager.ActivePlayer.buttonNotif[3] = 1;
+            SaveManager.ActivePlayer.buttonNotif[(int)eButtonNotifs.GuideBookBonuses] = 1;
 
             SetTab(SubScreenGuideBook.eGuideTabs.Bonuses);
         }
@@ -167,8 +167,8 @@ public class SubScreenGuideBook : GameSubScreen {
 
 
         StartCoroutine(TinyUtils.Fade(container, 0, 1, 0.1f));
-        StartCoroutine(TinyUtils.Scale(container.transform, new Vector3(0, 1, 1), new Vector3(1, 1, 1), 0.25f, AnimCurves.Instance.animCurves[0]));
-        StartCoroutine(TinyUtils.Move(container.transform, new Vector3(0, -1000, 0), new Vector3(0, 0, 0), 0.25f, AnimCurves.Instance.animCurves[0]));
+        StartCoroutine(TinyUtils.Scale(container.transform, new Vector3(0, 1, 1), new Vector3(1, 1, 1), 0.25f, AnimCurves.Instance.animCurves[(int)eAnimCurves.ExpoOut]));
+        StartCoroutine(TinyUtils.Move(container.transform, new Vector3(0, -1000, 0), new Vector3(0, 0, 0), 0.25f, AnimCurves.Instance.animCurves[(int)eAnimCurves.ExpoOut]));
 
         yield return new WaitForSeconds(0.45f);
     }
@@ -187,26 +187,26 @@ public class SubScreenGuideBook : GameSubScreen {
 
     public void CheckTabButtonNotifs() {
 
-        buttonTabs[1].GetComponentInChildren<TweenAlpha>().enabled = (SaveManager.ActivePlayer.buttonNotif[0] == 0);
-        if (SaveManager.ActivePlayer.buttonNotif[0] == 1) {
-            buttonTabs[1].GetComponentInChildren<TweenAlpha>().value = 1.0f;
+        buttonTabs[(int)eGuideTabs.Stats].GetComponentInChildren<TweenAlpha>().enabled = (SaveManager.ActivePlayer.buttonNotif[(int)eButtonNotifs.GuideBookStats] == 0);
+        if (SaveManager.ActivePlayer.buttonNotif[(int)eButtonNotifs.GuideBookStats] == 1) {
+            buttonTabs[(int)eGuideTabs.Stats].GetComponentInChildren<TweenAlpha>().value = 1.0f;
         }
 
         // Achievements keeps flashing while any reward can be collected, even once seen.
-        buttonTabs[2].GetComponentInChildren<TweenAlpha>().enabled = (SaveManager.ActivePlayer.buttonNotif[1] == 0 || AchievementData.ReadyToCollect() > 0);
-        if (SaveManager.ActivePlayer.buttonNotif[1] == 1) {
-            buttonTabs[2].GetComponentInChildren<TweenAlpha>().value = 1.0f;
+        buttonTabs[(int)eGuideTabs.Achievements].GetComponentInChildren<TweenAlpha>().enabled = (SaveManager.ActivePlayer.buttonNotif[(int)eButtonNotifs.GuideBookAchievements] == 0 || AchievementData.ReadyToCollect() > 0);
+        if (SaveManager.ActivePlayer.buttonNotif[(int)eButtonNotifs.GuideBookAchievements] == 1) {
+            buttonTabs[(int)eGuideTabs.Achievements].GetComponentInChildren<TweenAlpha>().value = 1.0f;
         }
 
-        buttonTabs[3].GetComponentInChildren<TweenAlpha>().enabled = (SaveManager.ActivePlayer.buttonNotif[2] == 0);
-        if (SaveManager.ActivePlayer.buttonNotif[2] == 1) {
-            buttonTabs[3].GetComponentInChildren<TweenAlpha>().value = 1.0f;
+        buttonTabs[(int)eGuideTabs.KeyItems].GetComponentInChildren<TweenAlpha>().enabled = (SaveManager.ActivePlayer.buttonNotif[(int)eButtonNotifs.GuideBookKeyItems] == 0);
+        if (SaveManager.ActivePlayer.buttonNotif[(int)eButtonNotifs.GuideBookKeyItems] == 1) {
+            buttonTabs[(int)eGuideTabs.KeyItems].GetComponentInChildren<TweenAlpha>().value = 1.0f;
         }
 
         
-        buttonTabs[4].GetComponentInChildren<TweenAlpha>().enabled = (SaveManager.ActivePlayer.buttonNotif[3] == 0);
-        if (SaveManager.ActivePlayer.buttonNotif[3] == 1) {
-            buttonTabs[4].GetComponentInChildren<TweenAlpha>().value = 1.0f;
+        buttonTabs[(int)eGuideTabs.Bonuses].GetComponentInChildren<TweenAlpha>().enabled = (SaveManager.ActivePlayer.buttonNotif[(int)eButtonNotifs.GuideBookBonuses] == 0);
+        if (SaveManager.ActivePlayer.buttonNotif[(int)eButtonNotifs.GuideBookBonuses] == 1) {
+            buttonTabs[(int)eGuideTabs.Bonuses].GetComponentInChildren<TweenAlpha>().value = 1.0f;
         }
     }
 
@@ -301,12 +301,12 @@ public class SubScreenGuideBook : GameSubScreen {
         if (lastPage != CurPage) {
             // Find has no null check, so lastPage must name an existing page in this tab.
             UIWidget lastContainerPage = containerPages[(int)curTab].transform.Find("containerPage" + lastPage.ToString()).GetComponent<UIWidget>();
-            StartCoroutine(TinyUtils.Fade(lastContainerPage, 1, 0, 0.25f, AnimCurves.Instance.animCurves[3]));
+            StartCoroutine(TinyUtils.Fade(lastContainerPage, 1, 0, 0.25f, AnimCurves.Instance.animCurves[(int)eAnimCurves.CurveLinear]));
         }
 
         UIWidget newPage = containerPages[(int)curTab].transform.Find("containerPage" + page.ToString()).GetComponent<UIWidget>();
 
-        StartCoroutine(TinyUtils.Fade(newPage, 0, 1, 0.25f, AnimCurves.Instance.animCurves[3]));
+        StartCoroutine(TinyUtils.Fade(newPage, 0, 1, 0.25f, AnimCurves.Instance.animCurves[(int)eAnimCurves.CurveLinear]));
 
         if (containerPages[(int)curTab].transform.Find("containerPage" + page.ToString()) != null && containerPages[(int)curTab].transform.Find("containerPage" + page.ToString()).GetComponent<CmpGuidePage>() != null) {
             containerPages[(int)curTab].transform.Find("containerPage" + page.ToString()).GetComponent<CmpGuidePage>().Init();

@@ -119,7 +119,7 @@ public class SubScreenOptions : GameSubScreen
 			new Vector3(0, -800, 0), 
 			new Vector3(0, 0, 0), 
 			0.25f, 
-			AnimCurves.Instance.animCurves[0], 
+			AnimCurves.Instance.animCurves[(int)eAnimCurves.ExpoOut], 
 			false));
 			
 		yield return new WaitForSeconds(0.25f);
@@ -134,7 +134,7 @@ public class SubScreenOptions : GameSubScreen
 				new Vector3(-900, 65, 0), 
 				new Vector3(-515, 65, 0), 
 				0.25f, 
-				AnimCurves.Instance.animCurves[0], 
+				AnimCurves.Instance.animCurves[(int)eAnimCurves.ExpoOut], 
 				false));
 				
 			StartCoroutine(TinyUtils.Move(
@@ -142,7 +142,7 @@ public class SubScreenOptions : GameSubScreen
 				new Vector3(900, 20, 0), 
 				new Vector3(515, 20, 0), 
 				0.25f, 
-				AnimCurves.Instance.animCurves[0], 
+				AnimCurves.Instance.animCurves[(int)eAnimCurves.ExpoOut], 
 				false));
 				
 			yield return new WaitForSeconds(0.25f);
@@ -312,7 +312,7 @@ public class SubScreenOptions : GameSubScreen
 	
 	private void ButtonLeaderboard()
 	{
-		UnityServices.ShowLeaderboard(0);
+		UnityServices.ShowLeaderboard((int)eLeaderboard.TopSmiths);
 	}
 	
 	private void ButtonMoreGames()
@@ -333,8 +333,8 @@ public class SubScreenOptions : GameSubScreen
 	
 	private void SetButton(ButtonNGUI button, int value)
 	{
-		// A setting of 0 (feature enabled) uses colour 6; any other value uses colour 2.
-		string color = value == 0 ? C.UIColors[6] : C.UIColors[2];
+		// A setting of 0 (feature enabled) uses the Button colour; any other value uses textColor2.
+		string color = value == 0 ? C.UIColors[(int)eUIColors.Button] : C.UIColors[(int)eUIColors.textColor2];
 		
 		button.SetButtonColor(color);
 	}

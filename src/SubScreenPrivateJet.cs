@@ -136,7 +136,7 @@ public class SubScreenPrivateJet : GameSubScreen {
         public void UpdateInfo() {
             spriteFlash.alpha = 0;
             if (SelectedRelic != null) {
-                StartCoroutine(TinyUtils.Scale(spriteIcon.transform, new Vector3(5.25f,5.25f,5.25f), new Vector3(6f,6f,6f), 0.1f, AnimCurves.Instance.animCurves[0]));
+                StartCoroutine(TinyUtils.Scale(spriteIcon.transform, new Vector3(5.25f,5.25f,5.25f), new Vector3(6f,6f,6f), 0.1f, AnimCurves.Instance.animCurves[(int)eAnimCurves.ExpoOut]));
                 // The second assignment overrides the first: the prompt is blank when the relic is
                 // maxed or still locked, so "Unlock Relic" only appears on unlocked level-0
                 // relics.
@@ -169,11 +169,10 @@ public class SubScreenPrivateJet : GameSubScreen {
                 // Reads the static relic field directly, which is the same object as
                 // SelectedRelic.
                 spriteIcon.spriteName = relic.IsUnlocked ? "relicIcon_" + SelectedRelic.id : "relicIcon_mystery";
-                string rType = "icon_relicType_" + relic.slotType.ToString().ToLower();
-                spriteRelicType.spriteName = rType;
+                spriteRelicType.spriteName = "icon_relicType_" + relic.slotType.ToString().ToLower();
                 buttonBuy.gameObject.SetActive(!SelectedRelic.IsMaxed && SelectedRelic.IsUnlocked);
                 buttonEquip.gameObject.SetActive(SelectedRelic.GetLevel() > 0);
-                buttonEquip.SetButtonColor(SelectedRelic.IsEquipped ? C.UIColors[8] : C.UIColors[6]);
+                buttonEquip.SetButtonColor(SelectedRelic.IsEquipped ? C.UIColors[(int)eUIColors.Header] : C.UIColors[(int)eUIColors.Button]);
                 labelRequires.gameObject.SetActive(!SelectedRelic.IsUnlocked);
                 labelMaxLevel.gameObject.SetActive(SelectedRelic.IsMaxed && SelectedRelic.MaxLevel > 1);
                 // The start screen is refreshed too because spending resources or changing the
@@ -189,7 +188,7 @@ public class SubScreenPrivateJet : GameSubScreen {
             if (GameManager.Instance.HasResources(SelectedRelic.GetCostType(), SelectedRelic.GetCost()) && !SelectedRelic.IsMaxed ) {
                 GameManager.Instance.AddRelicLevel(SelectedRelic.id);
                 // Buying also equips the relic right away, so the new level is visible at once.
-                SaveManager.ActivePlayer.equippedRelics[5] = SelectedRelic.id;
+                SaveManager.ActivePlayer.equippedRelics[(int)eRelicSlots.Background] = SelectedRelic.id;
                 fxUpgrade.gameObject.SetActive(true);
                 fxUpgrade.Play();
                 // The two scale coroutines make a pulse: grow to 1.1 over 0.1s, then shrink back
@@ -216,9 +215,9 @@ public class SubScreenPrivateJet : GameSubScreen {
             // Unequipping never leaves the slot empty; it falls back to the first background in id
             // order.
             if (SelectedRelic.IsEquipped) {
-                SaveManager.ActivePlayer.equippedRelics[5] = bgDefs[0].id;
+                SaveManager.ActivePlayer.equippedRelics[(int)eRelicSlots.Background] = bgDefs[0].id;
             } else {
-                SaveManager.ActivePlayer.equippedRelics[5] = SelectedRelic.id;
+                SaveManager.ActivePlayer.equippedRelics[(int)eRelicSlots.Background] = SelectedRelic.id;
                 SoundManager.Instance.Play2DSound(SelectedRelic.onEquipSound);
             }
             GameManager.Instance.SetCurrentSmitheryBG();

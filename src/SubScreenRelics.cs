@@ -43,7 +43,7 @@ public class SubScreenRelics : GameSubScreen
     /// <summary>
     /// One slot tab per child "CmpSlot0".."CmpSlot5"; index i maps to (eRelicSlots)i.
     /// </summary>
-    CmpRelicSlot[]              cmpRelicSlots = new CmpRelicSlot[6];
+    CmpRelicSlot[]              cmpRelicSlots = new CmpRelicSlot[(int)eRelicSlots.COUNT];
 
     public static CmpRelic      selectedRelicCmp;
     public eRelicSlots          selectedSlot; 
@@ -91,8 +91,7 @@ public class SubScreenRelics : GameSubScreen
             GameObject go = containerSlots.transform.Find("CmpSlot" + i.ToString()).gameObject;
 
             cmpRelicSlots[i] = go.AddComponent<CmpRelicSlot>();
-            eRelicSlots slot = (eRelicSlots)i;
-            cmpRelicSlots[i].Init(slot);
+            cmpRelicSlots[i].Init((eRelicSlots)i);
         }
 
 
@@ -158,7 +157,7 @@ public class SubScreenRelics : GameSubScreen
         containerMain.alpha = 1;
 
         // The sixth slot tab is hidden every time the screen opens.
-        cmpRelicSlots[5].gameObject.SetActive(false);
+        cmpRelicSlots[(int)eRelicSlots.Background].gameObject.SetActive(false);
 
         // The event check has an empty body, so only its side effect inside CheckEvent, if any,
         // takes place.
@@ -177,7 +176,7 @@ public class SubScreenRelics : GameSubScreen
 
         if (SelectedRelic != null)
         {
-            StartCoroutine (TinyUtils.Scale (spriteIcon.transform, new Vector3 (5.25f,5.25f,5.25f),new Vector3(6,6,6), .1f, AnimCurves.Instance.animCurves[0]));
+            StartCoroutine (TinyUtils.Scale (spriteIcon.transform, new Vector3 (5.25f,5.25f,5.25f),new Vector3(6,6,6), .1f, AnimCurves.Instance.animCurves[(int)eAnimCurves.ExpoOut]));
             // The second assignment overrides the first: the upgrade caption is blank for maxed or
             // locked relics.
             labelUpgrade.text = SelectedRelic.GetLevel () > 0 ? "Next\nUpgrade" : "Unlock\nRelic";
@@ -206,9 +205,7 @@ public class SubScreenRelics : GameSubScreen
 
             spriteGoldIcon.SetActive<UISprite> (SelectedRelic.attrib == eAttributes.None ? false : true);
             spriteIcon.spriteName = relic.IsUnlocked ? "relicIcon_" + SelectedRelic.id : "relicIcon_mystery";
-            string id =  "icon_relicType_" + relic.slotType.ToString ().ToLower ();
-
-            spriteRelicType.spriteName = id;
+            spriteRelicType.spriteName = "icon_relicType_" + relic.slotType.ToString ().ToLower ();
             buttonBuy.gameObject.SetActive (!SelectedRelic.IsMaxed && SelectedRelic.IsUnlocked);
             buttonEquip.gameObject.SetActive (SelectedRelic.GetLevel () > 0);
             buttonEquip.SetButtonColor (SelectedRelic.IsEquipped ? C.UIColors [(int)eUIColors.Header] : C.UIColors [(int)eUIColors.Button]);
@@ -273,7 +270,7 @@ public class SubScreenRelics : GameSubScreen
 
             if(relicDef.slotType == SelectedSlot)
             {
-                GameObject relicCmpGO = NGUITools.AddChild (grid.transform.gameObject, Resources.Load ("UI/CmpRelic") as GameObject);
+                GameObject relicCmpGO = NGUITools.AddChild (grid.gameObject, Resources.Load ("UI/CmpRelic") as GameObject);
                 relicCmpGO.GetComponent<CmpRelic> ().Init (relicDef.id, this);
                 cmpRelics.Add (relicCmpGO.GetComponent<CmpRelic> ());
             }

@@ -18,15 +18,10 @@ public class SubScreenShop : GameSubScreen
  private List<CmpStoreItemType> gridItemTypes = new List<CmpStoreItemType>();
  private eStoreItemCategory curCategory;
  /// <summary>
- /// Indexed by the category enum, so it assumes the six categories map to 0 through 5.
+ /// Indexed by the category enum, one entry per category.
  /// </summary>
- private string[] subTitles = new string[6];
+ private string[] subTitles = new string[(int)eStoreItemCategory.COUNT];
  private float salesUpdateTimer = 0;
-
- public SubScreenShop() : base()
- {
-
- }
 
  public override void Awake()
  {
@@ -58,14 +53,14 @@ public class SubScreenShop : GameSubScreen
   // Tabs are built once; later Inits reuse them. Special is never given a tab.
   if(gridItemTypes.Count == 0)
   {
-   for(int i = 0; i < 6; i++)
+   for(int i = 0; i < (int)eStoreItemCategory.COUNT; i++)
    {
     eStoreItemCategory cat = (eStoreItemCategory)i;
     
     // Only load if available:
     if(cat != eStoreItemCategory.Special && StoreItemData.IsCategoryAvailable(cat))
     {
-     GameObject item = NGUITools.AddChild(gridSelect.transform.gameObject, Resources.Load("ui/CmpStoreItemType") as GameObject);
+     GameObject item = NGUITools.AddChild(gridSelect.gameObject, Resources.Load("ui/CmpStoreItemType") as GameObject);
      item.GetComponent<CmpStoreItemType>().Init(cat);
      item.transform.localScale = new Vector3(1, 1, 1);
 
@@ -137,24 +132,24 @@ public class SubScreenShop : GameSubScreen
   // A sales amount of 0.25 becomes "25% More Gems".
   string amountStr = (Mathf.RoundToInt(amount * 100f) + "% More Gems");
   string timeStr = ServerManager.GetSalesTimeLeft();
-  string tempString;
+  string subTitle;
 
   if(StoreItemData.CategoryHasSale(curCategory))
   {
-   tempString = "SALE! [" + C.UIColors[7] + "]" + amountStr + "[-] for [" + C.UIColors[6] + "]" + timeStr + "[-]";
+   subTitle = "SALE! [" + C.UIColors[(int)eUIColors.Orange] + "]" + amountStr + "[-] for [" + C.UIColors[(int)eUIColors.Button] + "]" + timeStr + "[-]";
   }
   else
   {
-   tempString = subTitles[(int)curCategory];
+   subTitle = subTitles[(int)curCategory];
 
    // Once stats[12] is above zero, the IAP subtitle is replaced by a different line.
    if(SaveManager.ActivePlayer.stats[12] > 0f && curCategory == eStoreItemCategory.IAP)
-    tempString = "It's dangerous to go alone...";
+    subTitle = "It's dangerous to go alone...";
   }
 
   if(labelSubTitle)
   {
-   labelSubTitle.text = tempString;
+   labelSubTitle.text = subTitle;
   }
  }
 
@@ -190,7 +185,7 @@ public class SubScreenShop : GameSubScreen
   {
    for(int i = 0; i < items.Count; i++)
    {
-    GameObject item = NGUITools.AddChild(gridContents.transform.gameObject, Resources.Load("ui/CmpStoreItem") as GameObject);
+    GameObject item = NGUITools.AddChild(gridContents.gameObject, Resources.Load("ui/CmpStoreItem") as GameObject);
     item.GetComponent<CmpStoreItem>().Init(items[i]);
     item.transform.localScale = new Vector3(1, 1, 1);
     gridItems.Add(item.GetComponent<CmpStoreItem>());

@@ -118,9 +118,9 @@ public class SubScreenSmiths : GameSubScreen
             SmithyDef def = SmithyData.SmithListAll[i];
             if (!def.IsDisabled)
             {
-                GameObject smith = NGUITools.AddChild(grid.transform.gameObject, Resources.Load("UI/CmpSmith") as GameObject);
-                smith.GetComponent<CmpSmith>().Init(def.id, this);
-                cmpSmiths.Add(smith.GetComponent<CmpSmith>());
+                GameObject entry = NGUITools.AddChild(grid.gameObject, Resources.Load("UI/CmpSmith") as GameObject);
+                entry.GetComponent<CmpSmith>().Init(def.id, this);
+                cmpSmiths.Add(entry.GetComponent<CmpSmith>());
             }
         }
         grid.Reposition();
@@ -183,13 +183,13 @@ public class SubScreenSmiths : GameSubScreen
 
     public void UpdateInfo()
     {        
-        StartCoroutine(TinyUtils.Scale(spriteIcon.transform, new Vector3(3.5f, 3.5f, 3.5f), new Vector3(4f, 4f, 4f), 0.1f, AnimCurves.Instance.animCurves[0]));
+        StartCoroutine(TinyUtils.Scale(spriteIcon.transform, new Vector3(3.5f, 3.5f, 3.5f), new Vector3(4f, 4f, 4f), 0.1f, AnimCurves.Instance.animCurves[(int)eAnimCurves.ExpoOut]));
 
         labelName.text = (SelectedSmith.GetLevel() > 0) ? SelectedSmith.name.ToUpper() : "???";
         // Rarity 2 and above counts as mythical; it shows the badge, colours the name and later
         // picks the other chest pattern.
         labelName.transform.Find("spriteMythical").gameObject.SetActive(((int)SelectedSmith.rarity >= 2));
-        labelName.color = ((int)SelectedSmith.rarity >= 2) ? TinyUtils.HexToColor(C.UIColors[7]) : Color.white;
+        labelName.color = ((int)SelectedSmith.rarity >= 2) ? TinyUtils.HexToColor(C.UIColors[(int)eUIColors.Orange]) : Color.white;
         labelLevel.text = "#" + SelectedSmith.Num.ToString();
         labelDesc.text = SelectedSmith.desc;
         labelSpecial.text = (SelectedSmith.GetLevel() > 0) ? SelectedSmith.special : "???";
@@ -223,12 +223,11 @@ public class SubScreenSmiths : GameSubScreen
 
         // Counts are [owned, total]; once every smith is owned the owned count gets the highlight
         // colour too. Example: 12/40 is plain, 40/40 is highlighted.
-        string colorAlert = (SmithyData.GetCounts()[0] == SmithyData.GetCounts()[1]) ? "[" + C.UIColors[7] + "]" : string.Empty;
+        string colorAlert = (SmithyData.GetCounts()[0] == SmithyData.GetCounts()[1]) ? "[" + C.UIColors[(int)eUIColors.Orange] + "]" : string.Empty;
         labelCount.text = colorAlert + SmithyData.GetCounts()[0].ToString() + "/";
-        labelCountTotal.text = "[" + C.UIColors[7] + "]" + SmithyData.GetCounts()[1].ToString();
+        labelCountTotal.text = "[" + C.UIColors[(int)eUIColors.Orange] + "]" + SmithyData.GetCounts()[1].ToString();
 
-        string chestId = ((int)SelectedSmith.rarity >= 2) ? "patternIcon_14" : "patternIcon_11";
-        spriteChest.spriteName = chestId;
+        spriteChest.spriteName = ((int)SelectedSmith.rarity >= 2) ? "patternIcon_14" : "patternIcon_11";
         spriteChest.gameObject.SetActive(SelectedSmith.unlockType == eUnlockType.Normal);
         labelOr.text = (C.Settings.CanBuySmiths) ? "or" : string.Empty;
         // Normal unlocks show the buy button only when the settings allow buying smiths; Buy

@@ -124,11 +124,11 @@ public class SubScreenUpgrades : GameSubScreen
         }
         set
         {
-            UpgradeDef upgradeDef = this.upgrade;
+            UpgradeDef previous = this.upgrade;
             this.upgrade = value;
             // Assigning the same upgrade again does not refresh; callers that change state without
             // changing the selection call UpdateInfo directly.
-            if (upgradeDef != this.upgrade)
+            if (previous != this.upgrade)
             {
                 this.UpdateInfo();
             }
@@ -175,7 +175,7 @@ public class SubScreenUpgrades : GameSubScreen
 
     public void UpdateInfo()
     {
-        base.StartCoroutine(TinyUtils.Scale(this.spriteIcon.transform, new Vector3(2.5f, 2.5f, 2.5f), new Vector3(3f, 3f, 3f), 0.1f, AnimCurves.Instance.animCurves[0], false, 0f, false));
+        base.StartCoroutine(TinyUtils.Scale(this.spriteIcon.transform, new Vector3(2.5f, 2.5f, 2.5f), new Vector3(3f, 3f, 3f), 0.1f, AnimCurves.Instance.animCurves[(int)eAnimCurves.ExpoOut], false, 0f, false));
         this.spriteFlash.alpha = 0f;
         this.labelName.text = this.SelectedUpgrade.upgrade.ToString().ToUpper();
         // Label order matters: level 0 overrides the enhance state, and the label is hidden once
@@ -196,9 +196,9 @@ public class SubScreenUpgrades : GameSubScreen
         this.labelDesc.text = this.SelectedUpgrade.desc;
         this.labelDesc.text = this.labelDesc.text.Replace("[value]", this.SelectedUpgrade.GetAttribValue().ToString());
         // The owned count turns to highlight colour only when every upgrade is owned, e.g. 12/12.
-        string text = (UpgradeData.GetCounts()[0] != UpgradeData.GetCounts()[1]) ? string.Empty : ("[" + C.UIColors[7] + "]");
-        this.labelCount.text = text + UpgradeData.GetCounts()[0].ToString() + "/";
-        this.labelCountTotal.text = "[" + C.UIColors[7] + "]" + UpgradeData.GetCounts()[1].ToString();
+        string colorStart = (UpgradeData.GetCounts()[0] != UpgradeData.GetCounts()[1]) ? string.Empty : ("[" + C.UIColors[(int)eUIColors.Orange] + "]");
+        this.labelCount.text = colorStart + UpgradeData.GetCounts()[0].ToString() + "/";
+        this.labelCountTotal.text = "[" + C.UIColors[(int)eUIColors.Orange] + "]" + UpgradeData.GetCounts()[1].ToString();
         this.spriteFill.gameObject.SetActive(!this.SelectedUpgrade.GetReadyToEnhance() && this.SelectedUpgrade.GetLevel() > 0);
         // Fraction of steps toward the next level, e.g. status 3/4 gives 0.75; a maxed upgrade is
         // forced to full.
@@ -225,8 +225,7 @@ public class SubScreenUpgrades : GameSubScreen
         int prestigeUpgradesRequired = GameManager.Instance.GetPrestigeUpgradesRequired();
         // A required count of zero or less means trade-in is available, so the sell button and
         // value replace the requirement text.
-        string text2 = (prestigeUpgradesRequired <= 0) ? ("Trade in your Smithery and all your Gold and Iron for " + GameManager.Instance.GetPrestigeAmount().ToString() + " Plat?") : "When you upgrade enough you can trade in your Smithery, Gold and Iron for super rare Plat.";
-        this.labelSellDesc.text = text2;
+        this.labelSellDesc.text = (prestigeUpgradesRequired <= 0) ? ("Trade in your Smithery and all your Gold and Iron for " + GameManager.Instance.GetPrestigeAmount().ToString() + " Plat?") : "When you upgrade enough you can trade in your Smithery, Gold and Iron for super rare Plat.";
         this.labelSellReq.text = "Requires\n" + prestigeUpgradesRequired.ToString() + " More\nUpgrades";
         this.labelSellReq.gameObject.SetActive(prestigeUpgradesRequired > 0);
         this.buttonSell.gameObject.SetActive(prestigeUpgradesRequired <= 0);
@@ -256,9 +255,9 @@ public class SubScreenUpgrades : GameSubScreen
                 UpgradeDef upgradeDef = UpgradeData.Data[i];
                 if (!upgradeDef.disabled)
                 {
-                    GameObject gameObject = NGUITools.AddChild(this.grid.transform.gameObject, Resources.Load("UI/CmpUpgrade") as GameObject);
-                    gameObject.GetComponent<CmpUpgrade>().Init(upgradeDef.ID, this);
-                    this.cmpUpgrades.Add(gameObject.GetComponent<CmpUpgrade>());
+                    GameObject entry = NGUITools.AddChild(this.grid.gameObject, Resources.Load("UI/CmpUpgrade") as GameObject);
+                    entry.GetComponent<CmpUpgrade>().Init(upgradeDef.ID, this);
+                    this.cmpUpgrades.Add(entry.GetComponent<CmpUpgrade>());
                 }
             }
         }
